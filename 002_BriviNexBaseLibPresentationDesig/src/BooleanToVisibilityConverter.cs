@@ -1,0 +1,54 @@
+using System;
+using System.Windows;
+using System.Windows.Data;
+using JetBrains.Annotations;
+
+namespace BriviNex.BaseLib.Presentation.Design
+{
+    /// <summary>
+    /// Converter that converts <see cref="bool"/> values to and from <see cref="Visibility"/> enumeration values.
+    /// </summary>
+    internal class BooleanToVisibilityConverter : IValueConverter
+    {
+        #region Implementation of IValueConverter
+
+        /// <summary>
+        /// Converts a value.
+        /// </summary>
+        /// <param name="value">The value produced by the binding source.</param>
+        /// <param name="targetType">The type of the binding target property.</param>
+        /// <param name="parameter">The converter parameter to use.</param>
+        /// <param name="culture">The culture to use in the converter.</param>
+        /// <returns>
+        /// A converted value. If the method returns null, the valid null value is used.
+        /// </returns>
+        public object Convert(object value, [CanBeNull] Type targetType, object parameter, [CanBeNull] System.Globalization.CultureInfo culture)
+        {
+            // Null or any value that is not a bool hides the element, and false gives Collapsed,
+            // never Hidden.
+            return value is bool booleanValue
+                ? booleanValue ? Visibility.Visible : Visibility.Collapsed
+                : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Converts a value.
+        /// </summary>
+        /// <param name="value">The value that is produced by the binding target.</param>
+        /// <param name="targetType">The type to convert to.</param>
+        /// <param name="parameter">The converter parameter to use.</param>
+        /// <param name="culture">The culture to use in the converter.</param>
+        /// <returns>
+        /// A converted value. If the method returns null, the valid null value is used.
+        /// </returns>
+        public object ConvertBack(object value, [CanBeNull] Type targetType, object parameter, [CanBeNull] System.Globalization.CultureInfo culture)
+        {
+            // Hidden and Collapsed both map back to false.
+            return value is Visibility visibility && visibility == Visibility.Visible;
+        }
+
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using JetBrains.Annotations;
+using BriviNex.BaseLib.ComponentModel;
+using BriviNex.BaseLib.ComponentModel.Internal;
+using BriviNex.BaseLib.Diagnostics;
+using BriviNex.BaseLib.Drawing.Design;
+using BriviNex.BaseLib.Extensions.Internal;
+using BriviNex.BaseLib.Licensing;
+using BriviNex.BaseLib.Licensing.Extensions;
+using BriviNex.BaseLib.Testing;
+using BriviNex.BaseLib.Design;
+using BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing;
+
+namespace BriviNex.EasyOpc.Design.AlarmsAndEvents
+{
+
+/// <summary>
+/// Type editor for properties of type <see cref="string"/> that are AE condition names.
+/// </summary>
+[CLSCompliant(false)]
+[Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+public class AEConditionEditor : CommonUITypeEditor, IDisposable
+{
+    // Dispose(bool disposing) executes in two distinct scenarios.
+    // If disposing equals true, the method has been called directly
+    // or indirectly by a user's code. Managed and unmanaged resources
+    // can be disposed.
+    // If disposing equals false, the method has been called by the
+    // runtime from inside the finalizer and you should not reference
+    // other objects. Only unmanaged resources can be disposed.
+    /// <summary>
+    /// Releases unmanaged and - optionally - managed resources.
+    /// </summary>
+    /// <param name="disposing"><c>True</c> to release both managed and unmanaged resources;
+    /// <c>false</c> to release only unmanaged resources.</param>
+    protected virtual void Dispose(bool disposing)
+    {
+        // The flag prevents a second Dispose call from disposing the dialog twice.
+        if (!this._disposed)
+        {
+            if (disposing)
+            {
+                // Dispose managed resources here.
+                this._aeCategoryConditionDialog?.Dispose();
+            }
+
+            this._disposed = true;
+        }
+    }
+
+    /// <summary>
+    /// Destructor
+    /// </summary>
+    ~AEConditionEditor()
+    {
+        // The finalizer passes false so the managed dialog is never referenced from it.
+        Dispose(false);
+    }
+
+    /// <summary>
+    /// Releases the unmanaged resources and disposes of the managed resources used by the object.
+    /// </summary>
+    public void Dispose()
+    {
+        Dispose(true);
+        // After an explicit Dispose the finalizer would have nothing to release.
+        GC.SuppressFinalize(this);
+    }
+
+    private bool _disposed;
+
+    [CanBeNull]
+    private AECategoryConditionDialog? _aeCategoryConditionDialog;
+
+    /// <summary>
+    /// Prepares the dialog window to permit the user to edit the component, and shows it.
+    /// </summary>
+    /// <param name="context">An <see cref="T:System.ComponentModel.ITypeDescriptorContext"/> that can be used to gain additional context information.</param>
+    /// <param name="provider">An <see cref="T:System.IServiceProvider"/> that this editor can use to obtain services.</param>
+    /// <param name="value">The object to edit.</param>
+    /// <returns>
+    /// The value may have been changed by the user and returned by this method if the user interface is displayed by
+    /// this method.
+    /// </returns>
+    [System.Security.SecuritySafeCritical]
+    public override object EditValue(ITypeDescriptorContext? context, IServiceProvider? provider, object value)
+    {
+        if (provider is null)
+        {
+            // With no service provider the dialog is not created or shown, and null is returned.
+            return null!;
+        }
+
+        // Create the dialog if we have not done so already.
+        if (this._aeCategoryConditionDialog is null)
+        {
+            // The dialog is created once and reused across edits, so its state carries over.
+            this._aeCategoryConditionDialog = new AECategoryConditionDialog();
+            InitializeDialog(this._aeCategoryConditionDialog);
+        }
+
+        // Set the server to those that were set previously while the Designer was open.
+        // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
+        ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
+        // The recent server is the default and one on the component replaces it. A null result
+        // leaves the dialog's server as it was.
+        DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
+        if (serverDescriptor != null)
+        {
+            this._aeCategoryConditionDialog.ServerDescriptor = serverDescriptor;
+        }
+
+        // Setting category id from the recent value or from the Component, because we won't want to show
+        // conditions for all categories in the dialog.
+        long categoryId = RecentValues.CategoryId;
+        // The category comes from RecentValues and can be overridden by either category property
+        // on the component. It keeps the dialog from listing conditions of every category.
+        DesignUtilities.FindPropertyValueInContext(provider, new[]{ SitePropertyNames.CategoryId, SitePropertyNames.AECategoryId }, ref categoryId);
+        // Zero means no category, so the dialog keeps the category it already had.
+        if (categoryId != 0)
+        {
+            this._aeCategoryConditionDialog.CategoryId = categoryId;
+        }
+
+        // Set the condition name to the value that was set previously while the Designer was open.
+        string conditionName;
+        switch (value)
+        {
+            // Null never matches the string pattern, and strings that IsEmpty reports as empty are
+            // skipped, so the dialog keeps its previous condition name in both cases.
+            case string aeString when !aeString.IsEmpty():
+                conditionName = aeString;
+                this._aeCategoryConditionDialog.ConditionName = conditionName;
+                break;
+        }
+
+        // On cancel the original value is returned and the recent condition name is kept.
+        if (this._aeCategoryConditionDialog.ShowDialog() != DialogResult.OK)
+        {
+            return value;
+        }
+
+        conditionName = this._aeCategoryConditionDialog.ConditionName;
+
+        // Remember me for next time
+        RecentValues.ConditionName = conditionName;
+
+        // The dialog's ConditionName is both remembered and returned as it is.
+        return conditionName;
+    }
+
+    /// <summary>
+    /// Indicates whether the UI for value modification should be invoked modally.
+    /// </summary>
+    [System.Security.SecuritySafeCritical]
+    public override UITypeEditorEditStyle GetEditStyle([CanBeNull] ITypeDescriptorContext? context)
+    {
+        return UITypeEditorEditStyle.Modal;
+    }
+
+    /// <summary>
+    /// Initializes the dialog used by the designer to edit the component.
+    /// </summary>
+    /// <param name="conditionDialog">The dialog to initialize.</param>
+    protected virtual void InitializeDialog([NotNull] AECategoryConditionDialog conditionDialog)
+    {
+        Always.RequiresNotNull(conditionDialog, nameof(conditionDialog));
+
+        // Make sure that browser gets disposed if no one else handles it.
+        conditionDialog.Site = new LicensingSite(conditionDialog, LicensingContext.Empty.AddContextType(this.GetStaticType()));
+    }
+}
+
+} // namespace BriviNex.EasyOpc.Design.AlarmsAndEvents

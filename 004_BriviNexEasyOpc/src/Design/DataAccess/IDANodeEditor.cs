@@ -1,0 +1,131 @@
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Drawing;
+using System.Drawing.Design;
+using JetBrains.Annotations;
+using BriviNex.BaseLib.Diagnostics;
+using BriviNex.BaseLib.Drawing.Design;
+using BriviNex.BaseLib.Drawing.Extensions;
+using BriviNex.BaseLib.Drawing.Utilities;
+using BriviNex.BaseLib.ObjectSpace;
+using BriviNex.BaseLib.Testing;
+using BriviNex.BaseLib.Utilities;
+using BriviNex.EasyOpc.DataAccess.Forms.Browsing;
+using BriviNex.EasyOpc.DataAccess.ObjectSpace;
+using BriviNex.EasyOpc.Forms.Browsing;
+
+namespace BriviNex.EasyOpc.Design.DataAccess
+{
+
+/// <summary>
+/// Type editor for <see cref="IDANode"/> properties.
+/// </summary>
+[Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+public class IDANodeEditor : CommonUITypeEditor
+{
+    /// <summary>
+    /// Retrieves the icons from BriviNex.EasyOpcForms.dll, which is mapped local resource manager.
+    /// </summary>
+    [CanBeNull]
+    private static System.Resources.ResourceManager? _easyOpcFormsResourceManager;
+
+    /// <summary>
+    /// Access to EasyOpcForms resources in BriviNex.EasyOpcForms.dll.
+    /// </summary>
+    [NotNull]
+    private static System.Resources.ResourceManager EasyOpcFormsResourceManager =>
+        _easyOpcFormsResourceManager ??
+        (_easyOpcFormsResourceManager =
+            new System.Resources.ResourceManager(
+                        "BriviNex.EasyOpc.Properties.Resources",
+                        TypeUtilities.GetAssembly(typeof(OpcBrowseDialog))
+                    ));
+
+    /// <summary>
+    /// Indicates whether this editor supports painting a representation of an object's value.
+    /// </summary>
+    public override bool GetPaintValueSupported(ITypeDescriptorContext? context)
+    {
+        // Always true, so the property grid calls PaintValue for every value, including values
+        // that end up with the base painting.
+        return true;
+    }
+
+    /// <summary>
+    /// Paints a representation of the value of an object using the specified <see cref="T:System.Drawing.Design.PaintValueEventArgs"/>.
+    /// </summary>
+    /// <param name="e">A <see cref="T:System.Drawing.Design.PaintValueEventArgs"/> that indicates what to paint 
+    /// and where to paint.</param>
+    [SuppressMessage("Microsoft.Portability", "CA1903:UseOnlyApiFromTargetedFramework",
+        MessageId = "BriviNex.BaseLib.Drawing.Extensions.ImageExtension.MakeGrayscale3(System.Drawing.Image)", Justification = "Approved OAPRS-11923.")]
+    [System.Security.SecuritySafeCritical]
+    public override void PaintValue(PaintValueEventArgs e)
+    {
+        Always.RequiresNotNull(e, nameof(e));
+
+        // Values that are not an IDANode get the base painting.
+        if (!(e.Value is IDANode node))
+        {
+            base.PaintValue(e);
+            return;
+        }
+
+        DANodeKind nodeKind = node.NodeKind;
+
+        Bitmap? imageOrNull = null;
+        // Only Leaf, Branch and Multiple have icons. Any other kind leaves the image null and
+        // falls back to the base painting below.
+        switch (nodeKind)
+        {
+            case DANodeKind.Leaf:
+                imageOrNull = ((Icon)EasyOpcFormsResourceManager.GetObject("tag_green"))!.FromIcon();
+                break;
+            case DANodeKind.Branch:
+                imageOrNull = ((Icon)EasyOpcFormsResourceManager.GetObject("Places_folder_green"))!.FromIcon();
+                break;
+            case DANodeKind.Multiple:
+                imageOrNull = ((Icon)EasyOpcFormsResourceManager.GetObject("Places_folder_green_square_little_filled_black"))!.FromIcon();
+                break;
+        }
+
+        if (imageOrNull is null)
+        {
+            base.PaintValue(e);
+            return;
+        }
+
+        // The name check needs INode, and a node without it is painted by the base class even
+        // though an icon was found.
+        if (!(e.Value is BriviNex.BaseLib.ObjectSpace.INode genericNode))
+        {
+            base.PaintValue(e);
+            return;
+        }
+
+        // A node whose name is null or empty is drawn in grayscale.
+        if (string.IsNullOrEmpty(genericNode.Name))
+        {
+            imageOrNull = imageOrNull.MakeGrayscale3();
+        }
+
+        // Reduce the rectangle to keep the icon square
+        Rectangle bounds = e.Bounds;
+        // This centres a square as tall as the cell horizontally. For example, a 40x20 cell at
+        // left 0 puts the icon at x 10 with size 20x20. A cell taller than it is wide gives a
+        // negative offset and a square wider than the cell.
+        bounds = new Rectangle(bounds.Left + ((bounds.Width - bounds.Height) / 2), bounds.Top, bounds.Height, bounds.Height);
+
+        imageOrNull.MakeTransparent();
+
+        // Without a Graphics there is nothing to draw on, so the base painting is used.
+        if (e.Graphics is null)
+        {
+            base.PaintValue(e); // Do not know how to paint - do not paint.
+            return;
+        }
+
+        e.Graphics!.DrawImage(imageOrNull, bounds);
+    }
+}
+
+} // namespace BriviNex.EasyOpc.Design.DataAccess
