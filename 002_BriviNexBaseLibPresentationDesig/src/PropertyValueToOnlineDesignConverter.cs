@@ -21,7 +21,7 @@ namespace BriviNex.BaseLib.Presentation.Design
     /// <summary>
     /// Converter, for two property synchronization editors of live binding extenders.
     /// </summary>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     internal class PropertyValueToOnlineDesignConverter : IMultiValueConverter
     {
         /// <summary>

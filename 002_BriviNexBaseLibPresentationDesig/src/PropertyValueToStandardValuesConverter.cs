@@ -15,7 +15,7 @@ namespace BriviNex.BaseLib.Presentation.Design
     /// Converts a PropertyValue to the standard values of its property's TypeConverter, or null
     /// when any piece is missing or an exception occurs.
     /// </summary>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     internal class PropertyValueToStandardValuesConverter : IValueConverter
     {
         public object Convert(object value, [CanBeNull] Type targetType, object parameter,

@@ -19,7 +19,7 @@ namespace BriviNex.BaseLib.Presentation.Design
     /// with support for <c>PaintValue</c> method rendering.
     /// </summary>
     /// <typeparam name="T">Type to be converted.</typeparam>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     internal class PropertyValueToStringValueWithPaintValueSupportConverter<T> : IMultiValueConverter
     {
         /// <summary>

@@ -19,7 +19,7 @@ namespace BriviNex.BaseLib.Presentation.Design
     /// Converter, used for editing properties of object, which implement the <see cref="INamedReference" /> interface
     /// (e.g. referred via the <see cref="NamedReferenceConverter" />.
     /// </summary>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     internal class TwoWayNamedReferenceMultiValueConverter : System.Windows.Markup.MarkupExtension,
         System.Windows.Data.IMultiValueConverter
     {

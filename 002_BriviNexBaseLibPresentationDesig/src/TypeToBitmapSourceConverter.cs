@@ -8,7 +8,7 @@ namespace BriviNex.BaseLib.Presentation.Design {
     /// <summary>
     /// Conversion <see cref="Type"/> to <see cref="System.Windows.Media.Imaging.BitmapSource"/>.
     /// </summary>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     internal class TypeToBitmapSourceConverter : IValueConverter
     {
         public object Convert(

@@ -6,7 +6,7 @@ namespace BriviNex.BaseLib.Presentation.Design
     /// <summary>
     /// Provides XAML editor resources.
     /// </summary>
-    [Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
+    [BaseLib.Testing.Tester("BriviNex.UnitTestLib.Testers.DefaultCtorTester, BriviNex.UnitTestLib, Version=5.54.1311.1, Culture=neutral, PublicKeyToken=c45dd07c296c13ff")]
     public partial class EditorResources : ResourceDictionary
     {
         /// <summary>

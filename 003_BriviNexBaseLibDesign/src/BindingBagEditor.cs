@@ -204,7 +204,7 @@ namespace BriviNex.BaseLib.Design
             IContainer container = context == null ? null : context.Container;
             BindingBag bindingBag1 = value as BindingBag;
 
-            BindingBag bindingBag = EditBindingBag(editorService, component, container, bindingBag1, Component != null);
+            BindingBag bindingBag = EditBindingBag(editorService, component, container, bindingBag1, component != null && !(component is BindingExtender));
             // A cancelled edit returns null, which maps back to the incoming value.
             return bindingBag ?? bindingBag1;
         }

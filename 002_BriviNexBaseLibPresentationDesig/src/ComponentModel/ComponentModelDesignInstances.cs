@@ -14,6 +14,7 @@ using BriviNex.BaseLib.Collections.Generic;
 using BriviNex.BaseLib.Collections.Generic.Extensions;
 using BriviNex.BaseLib.Presentation.ComponentModel;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal;
+using BriviNex.BaseLib.Presentation.Design.Customizable;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
 using BriviNex.BaseLib.Presentation.Design.Extensions;
 using Component = System.ComponentModel.Component;

@@ -16,6 +16,7 @@ using JetBrains.Annotations;
 using BriviNex.BaseLib.Extensions.Internal;
 using BriviNex.BaseLib.Presentation.ComponentModel;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal;
+using BriviNex.BaseLib.Presentation.Design.Customizable;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
 
 namespace BriviNex.BaseLib.Presentation.Design.ComponentModel

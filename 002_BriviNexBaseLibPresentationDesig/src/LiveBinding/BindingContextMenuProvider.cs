@@ -24,7 +24,6 @@ using BriviNex.BaseLib.Presentation.Design.Utilities;
 using BriviNex.BaseLib.Presentation.LiveBinding;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal;
 using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
-using BriviNex.BaseLib.Presentation.Design.ComponentModel.Internal.Utilities;
 
 namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
 {
@@ -72,7 +71,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
             this.Items?.Add(this._globalLiveBindingMenuGroup);
 
             this._editLiveComponentBagMenuAction = new MenuAction(Resource1.BindingContextMenuProvider_EditLiveComponentBagMenuAction_DisplayNameText) {Checkable = false};
-            this._editLiveComponentBagMenuAction.Execute += this.EditLiveComponentBag_Execute;
+            this._editLiveComponentBagMenuAction.Execute += EditLiveComponentBag_Execute;
             this._globalLiveBindingMenuGroup.Items?.Add(this._editLiveComponentBagMenuAction);
 
             // The ObjectName starts as null and is assigned on each status update. Change

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using BriviNex.BaseLib.Collections.Generic;
+using JetBrains.Annotations;
+
+namespace BriviNex.BaseLib.LiveBinding
+{
+    /// <summary>
+    /// Extends the components of a form with their live bindings.
+    /// </summary>
+    [ProvideProperty("BindingBag", typeof(IComponent))]
+    [Designer("BriviNex.BaseLib.Design.AbstractBinderDesigner, " + AssemblyNames.BaseLibVSDesign)]
+    public class BindingExtender : Component, IExtenderProvider
+    {
+        /// <summary>
+        /// Every component on the form, except the extender itself, can have bindings.
+        /// </summary>
+        public bool CanExtend(object extendee)
+        {
+            return (extendee is IComponent) && (extendee != this);
+        }
+
+        /// <summary>
+        /// The bags of the extendees that have bindings.
+        /// </summary>
+        [NotNull]
+        private readonly Dictionary<IComponent, BindingBag> _bindingBags =
+            new Dictionary<IComponent, BindingBag>(ReferenceEqualityComparer<IComponent>.Instance);
+
+        /// <summary>
+        /// Gets the bindings of the extendee; an extendee without bindings gets an empty bag whose provider is
+        /// the point binder of this extender.
+        /// </summary>
+        [Description("The live bindings of this component.")]
+        [NotNull]
+        public BindingBag GetBindingBag([NotNull] IComponent extendee)
+        {
+            return _bindingBags.TryGetValue(extendee, out BindingBag bindingBag)
+                ? bindingBag
+                : new BindingBag(Container?.Components.OfType<PointBinder>().FirstOrDefault(binder => binder.BindingExtender == this), null);
+        }
+
+        /// <summary>
+        /// Replaces the bindings of the extendee; a null or empty bag removes them.
+        /// </summary>
+        public void SetBindingBag([NotNull] IComponent extendee, [CanBeNull] BindingBag bindingBag)
+        {
+            if ((bindingBag == null) || (bindingBag.Bindings.Length == 0))
+                _bindingBags.Remove(extendee);
+            else
+                _bindingBags[extendee] = bindingBag;
+        }
+    }
+}
