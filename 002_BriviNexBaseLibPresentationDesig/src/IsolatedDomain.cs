@@ -90,7 +90,10 @@ namespace BriviNex.BaseLib.Presentation.Design
         protected void End()
         {
             // The resolver is disposed inside the isolated domain before the domain is unloaded.
-            _facade?.End();
+            // A plain null test keeps this a virtual-dispatch call, which reaches the facade through its proxy
+            // on every runtime (Mono runs a null-conditional call on the proxy object itself).
+            if (_facade != null)
+                _facade.End();
             _facade = null;
 
             if (_isolatedDomain != null)

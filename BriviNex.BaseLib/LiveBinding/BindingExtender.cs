@@ -51,5 +51,33 @@ namespace BriviNex.BaseLib.LiveBinding
             else
                 _bindingBags[extendee] = bindingBag;
         }
+
+        /// <summary>
+        /// All the bindings of all the extendees, as one bag; setting it replaces them all, each binding going to the
+        /// extendee it targets (bindings without a target are dropped).
+        /// </summary>
+        /// <remarks>A binding kept for an extendee without a target is given that extendee as its target.</remarks>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [NotNull]
+        public BindingBag ComposedBindingBag
+        {
+            get
+            {
+                foreach (var pair in _bindingBags)
+                {
+                    foreach (var binding in pair.Value.Bindings.Where(binding => binding.ValueTarget.TargetComponent == null))
+                        binding.ValueTarget.TargetComponent = pair.Key;
+                }
+                return new BindingBag(GetBindingBag(this).BindingProvider, _bindingBags.Values.SelectMany(bag => bag.Bindings).ToArray());
+            }
+            set
+            {
+                _bindingBags.Clear();
+                foreach (var group in value.Bindings.Where(binding => binding.ValueTarget.TargetComponent != null)
+                             .GroupBy(binding => binding.ValueTarget.TargetComponent, ReferenceEqualityComparer<IComponent>.Instance))
+                    _bindingBags[group.Key] = new BindingBag(value.BindingProvider, group.ToArray());
+            }
+        }
     }
 }

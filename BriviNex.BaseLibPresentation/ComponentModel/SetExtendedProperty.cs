@@ -17,7 +17,7 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel
     /// </remarks>
     [PresentationAdjustment("Provider", PropertyBehaviors.ReferenceToName | PropertyBehaviors.NameToReference | PropertyBehaviors.OriginalToClone | PropertyBehaviors.ResetReference)]
     [PresentationAdjustment("Extendee", PropertyBehaviors.ReferenceToName | PropertyBehaviors.NameToReference | PropertyBehaviors.OriginalToClone | PropertyBehaviors.ResetReference)]
-    public class SetExtendedProperty : ComponentExtension, IElementExtension
+    public class SetExtendedProperty : ComponentExtension, IElementExtension, Internal.IValueSource
     {
         /// <summary>
         /// The extender provider (or a named reference to it).

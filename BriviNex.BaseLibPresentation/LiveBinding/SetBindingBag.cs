@@ -29,6 +29,17 @@ namespace BriviNex.BaseLib.Presentation.LiveBinding
         public BindingCollection Bindings => Value as BindingCollection ?? (BindingCollection)(Value = new BindingCollection());
 
         /// <summary>
+        /// The value, kept out of the document: it is written as <see cref="Bindings"/>.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public new object Value
+        {
+            get => base.Value;
+            set => base.Value = value;
+        }
+
+        /// <summary>
         /// A binding bag of the bindings, with the binding provider of the owner's current bag.
         /// </summary>
         protected override object GetValueForProvider(object provider, IComponent owner)

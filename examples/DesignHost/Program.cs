@@ -32,6 +32,7 @@ namespace DesignHost
         {
             Application.EnableVisualStyles();
             SampleSetup.SetUpAlarmsAndEvents();
+            SampleSetup.SetUpDataAccess();
             var services = new ServiceContainer();
             services.AddService(typeof(INameCreationService), new NameCreationService());
             var surface = new DesignSurface(services);

@@ -45,5 +45,23 @@ namespace DesignHost
             plant.AddSource("Pump1");
             ae.RootArea.AddArea("Utilities").AddSource("Compressor");
         }
+
+        /// <summary>
+        /// Fills the data-access address space of the sample server: branches and items with their properties,
+        /// a branch that is an item too, and an item the server lists without a name.
+        /// </summary>
+        public static void SetUpDataAccess()
+        {
+            var root = SampleServer().DA.Root;
+            var tank1 = root.AddBranch("Plant").AddBranch("Tank1");
+            tank1.AddItem("Level").AddProperty(1, "Item Canonical DataType").AddProperty(2, "Item Value")
+                .AddProperty(101, "Item Description").AddProperty(102, "High EU").AddProperty(103, "Low EU");
+            tank1.AddItem("Temperature").AddProperty(1, "Item Canonical DataType").AddProperty(2, "Item Value")
+                .AddProperty(100, "EU Units");
+            root.AddBranch("Simulation", isItem: true).AddProperty(101, "Item Description")
+                .AddItem("Random").AddProperty(1, "Item Canonical DataType").AddProperty(2, "Item Value");
+            root.AddItem("Counter").AddProperty(1, "Item Canonical DataType").AddProperty(2, "Item Value");
+            root.AddItem("").AddProperty(2, "Item Value");
+        }
     }
 }

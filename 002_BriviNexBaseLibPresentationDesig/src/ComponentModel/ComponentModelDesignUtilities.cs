@@ -36,7 +36,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// in case of WinForms components, it will only return the given model item if the model item has a name.
         /// </remarks>
         [CanBeNull]
-        public static object AsExtendee([CanBeNull] ModelItem modelItem)
+        public static object AsExtendee([CanBeNull] this ModelItem modelItem)
         {
             object instance = modelItem?.GetCurrentValue();
 
@@ -110,7 +110,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// missing.
         /// </summary>
         [NotNull]
-        public static ModelProperty GetExtensionsModelPropertyNotNull([CanBeNull] ModelProperty componentBagProperty)
+        public static ModelProperty GetExtensionsModelPropertyNotNull([CanBeNull] this ModelProperty componentBagProperty)
         {
             ModelProperty extensionsModelProperty = componentBagProperty?.Value?.Properties?.Find("Extensions");
             if (extensionsModelProperty == null)
@@ -156,13 +156,13 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// Replaces or adds one entry, then clears the property once the collection ends up empty,
         /// so no empty extensions object is left in the markup.
         /// </summary>
-        public static void SaveSetExtendedProperty([NotNull] ModelProperty extensionsModelProperty,
+        public static void SaveSetExtendedProperty([NotNull] this ModelProperty extensionsModelProperty,
             [NotNull] SetExtendedProperty setExtendedProperty, [CanBeNull] IPresentationContext presentationContext,
-            [CanBeNull] string extensionsPropertyName)
+            [CanBeNull] string extensionsPropertyName = null)
         {
             ModelItemCollection elementExtensionsCollection =
                 GetExtensionsModelItemCollection(extensionsModelProperty, extensionsPropertyName);
-            SaveSetExtendedProperty(elementExtensionsCollection, setExtendedProperty, presentationContext, false);
+            SaveSetExtendedProperty(elementExtensionsCollection, setExtendedProperty, presentationContext, extensionsPropertyName == null);
             if (!elementExtensionsCollection.Any())
                 extensionsModelProperty.ClearValue();
         }
@@ -230,7 +230,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         }
 
 
-        public static void SaveSetElementExtendedProperty([NotNull] ModelItem elementModelItem,
+        public static void SaveSetElementExtendedProperty([NotNull] this ModelItem elementModelItem,
             [NotNull] SetExtendedProperty setExtendedProperty, [CanBeNull] IPresentationContext presentationContext)
         {
             SaveSetExtendedProperty(GetElementExtensionsModelProperty(elementModelItem),
@@ -288,7 +288,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// Rewrites the root bag's extensions from scratch. A null or empty input only clears the
         /// property, and it does so only when the property is set.
         /// </summary>
-        public static void SaveComponentExtensions([NotNull] ModelProperty extensionsModelProperty,
+        public static void SaveComponentExtensions([NotNull] this ModelProperty extensionsModelProperty,
             [CanBeNull] IEnumerable<ComponentExtension> extensions)
         {
             var extensionsArray = extensions?.ToArray();
@@ -324,7 +324,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// Element version of SaveComponentExtensions: the extendee is not compared, and adjusted
         /// extensions that are not IElementExtension are silently dropped.
         /// </summary>
-        public static void SaveElementExtensions([NotNull] ModelItem elementModelItem,
+        public static void SaveElementExtensions([NotNull] this ModelItem elementModelItem,
             [CanBeNull] IEnumerable<ComponentExtension> extensions)
         {
             ModelProperty extensionsModelProperty = GetElementExtensionsModelProperty(elementModelItem);
@@ -373,7 +373,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         /// through.
         /// </summary>
         [CanBeNull]
-        public static ModelProperty GetExtensionsModelProperty([NotNull] ModelProperty collectionModelProperty)
+        public static ModelProperty GetExtensionsModelProperty([NotNull] this ModelProperty collectionModelProperty)
         {
             ModelProperty extensionsModelProperty = collectionModelProperty.Parent?.Properties?.Find("Extensions");
 
@@ -459,6 +459,37 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
             [CanBeNull] IPresentationContext presentationContext)
         {
             return AdjustmentDesignUtilities.AdjustAndSaveValue(modelProperty.SetValue, value, name, presentationContext);
+        }
+
+        /// <summary>
+        /// Collects the values that the extender providers of its container give a sited component, as
+        /// <see cref="SetExtendedProperty"/> entries. For saving, only properties that can be set back and values
+        /// that should be serialized are taken.
+        /// </summary>
+        [NotNull]
+        public static IEnumerable<ComponentExtension> GetExtenderExtensions([NotNull] this IComponent component, bool forSaving)
+        {
+            var result = new List<ComponentExtension>();
+            foreach (PropertyDescriptor propertyDescriptor in TypeDescriptor.GetProperties(component))
+            {
+                var extenderAttribute = propertyDescriptor?.Attributes[typeof(ExtenderProvidedPropertyAttribute)] as ExtenderProvidedPropertyAttribute;
+                PropertyDescriptor extenderProperty = extenderAttribute?.ExtenderProperty;
+                if (extenderAttribute?.Provider == null || extenderProperty == null)
+                    continue;
+                MethodInfo getter = GetExtendedPropertyGetter(extenderProperty, component.GetType());
+                if (getter == null || (forSaving && GetExtendedPropertySetter(extenderProperty, component.GetType()) == null))
+                    continue;
+                var setExtendedProperty = new SetExtendedProperty
+                {
+                    Provider = extenderAttribute.Provider,
+                    Extendee = component,
+                    PropertyName = extenderProperty.Name,
+                    Value = getter.Invoke(extenderAttribute.Provider, new object[] { component }),
+                };
+                if (!forSaving || setExtendedProperty.ShouldSerialize())
+                    result.Add(setExtendedProperty);
+            }
+            return result;
         }
 
         /// <summary>

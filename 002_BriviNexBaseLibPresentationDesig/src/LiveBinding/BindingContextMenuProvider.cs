@@ -491,7 +491,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                             }
                             else
                             {
-                                cannotSetObjects.Add(string.Format(CultureInfo.CurrentCulture, Resource1.BindingContextMenuProvider_EditLiveBindings_UnknownObjectTextFormat, elements[i]), null);
+                                cannotSetObjects[string.Format(CultureInfo.CurrentCulture, Resource1.BindingContextMenuProvider_EditLiveBindings_UnknownObjectTextFormat, elements[i])] = null;
                             }
                         }
                         else
@@ -660,8 +660,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                     string defaultExtenderName = PresentationComponentModelUtilities.GetObjectName(pointBinder.BindingExtender);
                     if (bindingExtender == null || string.IsNullOrEmpty(defaultExtenderName))
                     {
-                        // The message format is used without arguments here.
-                        throw new InvalidOperationException(Resource1.BindingExtenderNotFoundTextFormat);
+                        throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Resource1.BindingExtenderNotFoundTextFormat, defaultExtenderName ?? Resource1.NoExtenderText));
                     }
 
                     if (!(ComponentModelDesignInstances.Current.FindObject(extendee) is IComponent component))

@@ -50,12 +50,8 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
             // Without an extendee no extender can be asked CanExtend, so both lists stay empty.
             if (extendee != null)
             {
-                ComponentModelDesignUtilities.GetRootComponentBag(anyModelItem, out ModelProperty rootComponentModelProperty);
-                // Only the first item of the root bag is inspected for its "Components" property;
-                // an empty bag yields no components.
-                var componentCollection = rootComponentModelProperty?.Collection?.Count > 0
-                    ? rootComponentModelProperty.Collection?[0]?.Properties?.Find("Components")
-                    : null;
+                // The "Components" property of the root's component bag; none without a bag.
+                var componentCollection = ComponentModelDesignUtilities.GetRootComponentBagComponentsModelProperty(anyModelItem);
                 if (componentCollection?.Collection != null)
                 {
                     foreach (var componentModelItem in componentCollection.Collection)

@@ -26,6 +26,9 @@ namespace BriviNex.BaseLib.Forms.Common
         [NotNull]
         private readonly CheckBox _disabledCheckBox;
 
+        [NotNull]
+        private readonly FlowLayoutPanel _panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Location = Point.Empty };
+
         /// <summary>
         /// The value as loaded or last entered, before clamping; the settings are applied to it whenever they change.
         /// </summary>
@@ -48,26 +51,23 @@ namespace BriviNex.BaseLib.Forms.Common
         /// </summary>
         public TimeSpanInput()
         {
-            var panel = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Location = Point.Empty };
             for (int i = 0; i < UnitLengths.Length; i++)
             {
                 // The first unit takes any count; each other one stays below one of the unit before it.
                 _unitInputs[i] = new NumericUpDown
                 {
                     Name = UnitNames[i],
-                    Width = i == 0 ? 56 : 48,
+                    Width = i == UnitLengths.Length - 1 ? 72 : 52,
                     Maximum = i == 0 ? 99999 : UnitLengths[i - 1] / UnitLengths[i] - 1,
-                    TextAlign = HorizontalAlignment.Right,
                 };
                 _unitInputs[i].ValueChanged += Input_Changed;
-                panel.Controls.Add(_unitInputs[i]);
-                panel.Controls.Add(new Label { Text = UnitSymbols[i], AutoSize = true, Padding = new Padding(0, 4, 0, 0) });
+                _panel.Controls.Add(_unitInputs[i]);
+                _panel.Controls.Add(new Label { Text = UnitSymbols[i], AutoSize = true, Padding = new Padding(0, 4, 0, 0) });
             }
             _disabledCheckBox = new CheckBox { Name = "disabled", Text = "Disabled", AutoSize = true, Visible = false };
             _disabledCheckBox.CheckedChanged += Input_Changed;
-            panel.Controls.Add(_disabledCheckBox);
-            Controls.Add(panel);
-            Size = panel.PreferredSize;
+            _panel.Controls.Add(_disabledCheckBox);
+            Controls.Add(_panel);
             ShowValue();
         }
 
@@ -154,6 +154,7 @@ namespace BriviNex.BaseLib.Forms.Common
             {
                 bool disabled = _allowDisabling && _value.Equals(_disabledValue);
                 _disabledCheckBox.Visible = _allowDisabling;
+                Size = _panel.PreferredSize;
                 _disabledCheckBox.Checked = disabled;
                 // While disabled, the inputs rest at the smallest value, which is taken when the user enables again.
                 decimal rest = (decimal) Clamp(disabled ? _minValue : _value);

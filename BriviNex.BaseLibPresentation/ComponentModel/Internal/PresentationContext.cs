@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Xaml;
 using JetBrains.Annotations;
@@ -36,14 +37,21 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal
         {
             if (!IsValid || string.IsNullOrEmpty(name))
                 return null;
-            object found = NameResolver?.Resolve(name);
+            return NameResolver?.Resolve(name) ?? (RootObjectProvider?.RootObject is DependencyObject root ? FindInRoot(root, name) : null);
+        }
+
+        /// <summary>
+        /// The object of that name in the name scope of the root, else in its component bag; kept apart so that the
+        /// framework's element types load only for a root element.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [CanBeNull]
+        private static object FindInRoot([NotNull] DependencyObject root, [NotNull] string name)
+        {
+            object found = (root as FrameworkElement)?.FindName(name);
             if (found != null)
                 return found;
-            object root = RootObjectProvider?.RootObject;
-            found = (root as FrameworkElement)?.FindName(name);
-            if (found != null)
-                return found;
-            foreach (var component in (IEnumerable<IComponent>)Live.GetComponentBag(root as DependencyObject)?.Components ?? Array.Empty<IComponent>())
+            foreach (var component in (IEnumerable<IComponent>)Live.GetComponentBag(root)?.Components ?? Array.Empty<IComponent>())
             {
                 if (string.Equals(Utilities.PresentationComponentModelUtilities.GetObjectName(component), name))
                     return component;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using JetBrains.Annotations;
 
@@ -21,12 +22,20 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities
                     return component.Site?.Name;
                 case INamedReference namedReference:
                     return namedReference.GetReferenceName();
-                case FrameworkElement element:
-                    return element.Name;
-                case FrameworkContentElement contentElement:
-                    return contentElement.Name;
+                case DependencyObject element:
+                    return GetElementName(element);
             }
             return null;
+        }
+
+        /// <summary>
+        /// The name of a framework element; kept apart so that the framework's element types load only for elements.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [CanBeNull]
+        private static string GetElementName([NotNull] DependencyObject element)
+        {
+            return (element as FrameworkElement)?.Name ?? (element as FrameworkContentElement)?.Name;
         }
     }
 }

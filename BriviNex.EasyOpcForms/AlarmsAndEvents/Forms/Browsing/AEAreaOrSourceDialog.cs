@@ -1,12 +1,13 @@
 using System.Windows.Forms;
 using JetBrains.Annotations;
+using BriviNex.EasyOpc.Forms.Browsing;
 
 namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
 {
     /// <summary>
     /// Lets the user pick an area or a source in the area tree of an alarms-and-events server.
     /// </summary>
-    public class AEAreaOrSourceDialog : AEBrowseDialog
+    public class AEAreaOrSourceDialog : OpcBrowseDialog
     {
         /// <summary>
         /// The picked area or source; a null descriptor for none.

@@ -1,11 +1,12 @@
 using System.Windows.Forms;
+using BriviNex.EasyOpc.Forms.Browsing;
 
 namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
 {
     /// <summary>
     /// Lets the user pick an event attribute of a category of an alarms-and-events server.
     /// </summary>
-    public class AEAttributeDialog : AEBrowseDialog
+    public class AEAttributeDialog : OpcBrowseDialog
     {
         /// <summary>
         /// The category whose attributes are listed.

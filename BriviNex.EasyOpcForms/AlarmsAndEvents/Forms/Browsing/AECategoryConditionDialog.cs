@@ -1,12 +1,13 @@
 using System.Windows.Forms;
 using JetBrains.Annotations;
+using BriviNex.EasyOpc.Forms.Browsing;
 
 namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
 {
     /// <summary>
     /// Lets the user pick a condition name of a category of an alarms-and-events server.
     /// </summary>
-    public class AECategoryConditionDialog : AEBrowseDialog
+    public class AECategoryConditionDialog : OpcBrowseDialog
     {
         /// <summary>
         /// The category whose conditions are listed.

@@ -1,11 +1,12 @@
 using System.Windows.Forms;
+using BriviNex.EasyOpc.Forms.Browsing;
 
 namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
 {
     /// <summary>
     /// Lets the user pick an event category of an alarms-and-events server.
     /// </summary>
-    public class AECategoryDialog : AEBrowseDialog
+    public class AECategoryDialog : OpcBrowseDialog
     {
         /// <summary>
         /// The picked category; 0 for none.

@@ -2,17 +2,17 @@ using System.Drawing;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 
-namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
+namespace BriviNex.EasyOpc.Forms.Browsing
 {
     /// <summary>
-    /// The window of the alarms-and-events browse dialogs: a tree of what the server returns, a message line,
+    /// The window of the OPC browse dialogs: a tree of what the server returns, a message line,
     /// and OK/Cancel. OK is enabled while an element is picked.
     /// </summary>
-    internal sealed class AEBrowseForm : Form
+    internal sealed class OpcBrowseForm : Form
     {
         private readonly Button _okButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Enabled = false };
 
-        public AEBrowseForm([NotNull] string title, bool multiSelect)
+        public OpcBrowseForm([NotNull] string title, bool multiSelect)
         {
             Text = title;
             ClientSize = new Size(360, 400);

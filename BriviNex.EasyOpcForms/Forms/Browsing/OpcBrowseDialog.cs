@@ -3,13 +3,13 @@ using System.Windows.Forms;
 using JetBrains.Annotations;
 using BriviNex.BaseLib.Diagnostics;
 
-namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
+namespace BriviNex.EasyOpc.Forms.Browsing
 {
     /// <summary>
-    /// The common part of the alarms-and-events browse dialogs: asks the server for its elements, lists them with
+    /// The common part of the OPC browse dialogs: asks the server for its elements, lists them with
     /// the current value preselected, and takes the user's pick on OK.
     /// </summary>
-    public abstract class AEBrowseDialog : CommonDialog
+    public abstract class OpcBrowseDialog : CommonDialog
     {
         [NotNull]
         private ServerDescriptor _serverDescriptor = new ServerDescriptor();
@@ -43,7 +43,7 @@ namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
         /// <inheritdoc />
         protected override bool RunDialog(IntPtr hwndOwner)
         {
-            using (var form = new AEBrowseForm(Title, MultiSelect))
+            using (var form = new OpcBrowseForm(Title, MultiSelect))
             {
                 try
                 {
@@ -55,7 +55,7 @@ namespace BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing
                 }
 
                 object value = Value;
-                form.Tree.SelectedNode = value == null ? null : AEBrowseForm.FindNode(form.Tree.Nodes, node => value.Equals(node.Tag));
+                form.Tree.SelectedNode = value == null ? null : OpcBrowseForm.FindNode(form.Tree.Nodes, node => value.Equals(node.Tag));
                 if (form.Tree.SelectedNode != null && MultiSelect)
                     form.Tree.SelectedNode.Checked = true;
 

@@ -1,0 +1,64 @@
+using System;
+using System.Drawing.Design;
+using System.Runtime.Serialization;
+using JetBrains.Annotations;
+
+namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
+{
+    /// <summary>
+    /// A plain copy of a toolbox item that can be carried out of the isolated domain of a scan without loading the
+    /// component's assembly or a custom toolbox item class in the receiving domain.
+    /// </summary>
+    [Serializable]
+    internal class CrossDomainToolboxItem : ToolboxItem
+    {
+        /// <summary>The custom properties the browsing reads (see <see cref="ToolboxItemExtension"/>).</summary>
+        [NotNull]
+        private static readonly string[] CustomPropertyNames = { "Category", "ItemTypeNamespace", "OriginalAssemblyLocation" };
+
+        /// <summary>
+        /// Initializes a new instance copying everything readable from <paramref name="source"/>.
+        /// </summary>
+        public CrossDomainToolboxItem([NotNull] ToolboxItem source)
+        {
+            TypeName = source.TypeName;
+            AssemblyName = source.AssemblyName;
+            DisplayName = source.DisplayName;
+            Bitmap = source.Bitmap;
+            Company = source.Company;
+            Description = source.Description;
+            // Both setters take copies of their collections, which an item may not have.
+            if (source.DependentAssemblies != null)
+                DependentAssemblies = source.DependentAssemblies;
+            if (source.Filter != null)
+                Filter = source.Filter;
+            foreach (var name in CustomPropertyNames)
+                Properties[name] = source.Properties[name];
+        }
+
+        /// <summary>
+        /// Initializes a new instance from serialized data.
+        /// </summary>
+        protected CrossDomainToolboxItem(SerializationInfo info, StreamingContext context)
+        {
+            Deserialize(info, context);
+        }
+
+        /// <inheritdoc />
+        protected override void Serialize(SerializationInfo info, StreamingContext context)
+        {
+            base.Serialize(info, context);
+            foreach (var name in CustomPropertyNames)
+                info.AddValue("Custom" + name, Properties[name] as string);
+        }
+
+        /// <inheritdoc />
+        protected override void Deserialize(SerializationInfo info, StreamingContext context)
+        {
+            // Set first: the base may lock the item at its end.
+            foreach (var name in CustomPropertyNames)
+                Properties[name] = info.GetString("Custom" + name);
+            base.Deserialize(info, context);
+        }
+    }
+}
