@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.Design
@@ -11,19 +12,19 @@ namespace BriviNex.BaseLib.Design
     public static class DesignUtilities
     {
         /// <summary>
-        /// Looks for a property with the given name on the component being edited (the context's instance, else
-        /// the designer's primary selection), then on its site. When one holds a <typeparamref name="T"/>, stores
+        /// Looks for a property with the given name on the component being edited (the instance of the context
+        /// that the provider is or gives), then on its site. When one holds a <typeparamref name="T"/>, stores
         /// it in <paramref name="value"/> and returns true; otherwise leaves <paramref name="value"/> as it is and
         /// returns false.
         /// </summary>
         public static bool FindPropertyValueInContext<T>([CanBeNull] IServiceProvider provider, [NotNull] string propertyName, ref T value)
         {
-            // The .NET property grid hands its context as the provider; Mono's hands a service container over
-            // the component's site, where the designer's selection (what the grid shows) gives the component.
+            // The .NET property grid hands its context as the provider; Mono's hands a service container whose
+            // editor service is a control of the grid, whose selected item is the context.
             var context = provider as ITypeDescriptorContext
-                ?? provider?.GetService(typeof(ITypeDescriptorContext)) as ITypeDescriptorContext;
-            object instance = context?.Instance
-                ?? (provider?.GetService(typeof(ISelectionService)) as ISelectionService)?.PrimarySelection;
+                ?? provider?.GetService(typeof(ITypeDescriptorContext)) as ITypeDescriptorContext
+                ?? GridContext(provider?.GetService(typeof(IWindowsFormsEditorService)) as Control);
+            object instance = context?.Instance;
             return FindPropertyValue(instance, propertyName, ref value)
                 || FindPropertyValue((instance as IComponent)?.Site, propertyName, ref value);
         }
@@ -41,6 +42,14 @@ namespace BriviNex.BaseLib.Design
             }
 
             return false;
+        }
+
+        [CanBeNull]
+        private static ITypeDescriptorContext GridContext([CanBeNull] Control control)
+        {
+            while (control != null && !(control is PropertyGrid))
+                control = control.Parent;
+            return (control as PropertyGrid)?.SelectedGridItem as ITypeDescriptorContext;
         }
 
         private static bool FindPropertyValue<T>([CanBeNull] object owner, [NotNull] string propertyName, ref T value)

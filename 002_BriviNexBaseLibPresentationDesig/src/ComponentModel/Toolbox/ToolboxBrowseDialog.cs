@@ -126,6 +126,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         private void ResetInputsOutputs()
         {
             InputsOutputs = ToolboxBrowseInputsOutputs.Default;
+            BrowseSupport = new ToolboxBrowseSupport(Inputs, InputsOutputs);
         }
 
         /// <summary>
