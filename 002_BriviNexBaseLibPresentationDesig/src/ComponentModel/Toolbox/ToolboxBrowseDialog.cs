@@ -141,6 +141,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         private void ResetInputs()
         {
             Inputs = ToolboxBrowseInputs.Default;
+            BrowseSupport = new ToolboxBrowseSupport(Inputs, InputsOutputs);
         }
 
         /// <summary>
