@@ -47,6 +47,10 @@ namespace BriviNex.BaseLib.Presentation.Design
                     builder.AddCustomAttributes(typeof(ComponentBag), PropertyValueEditorFor<ComponentBagEditor>());
                     builder.AddCustomAttributes(typeof(ComponentBag), "Components", PropertyValueEditorFor<ComponentBagEditor>(),
                         new NewItemTypesAttribute(typeof(BindingExtender), typeof(PointBinder), typeof(CompositeConnectivity)));
+                    builder.AddCustomAttributes(typeof(ElementExtensions), PropertyValueEditorFor<ExtensionsEditor>());
+                    builder.AddCustomAttributes(typeof(SetExtendedProperty), "Value", PropertyValueEditorFor<AutoPropertyValueEditor>());
+                    builder.AddCustomAttributes(typeof(PointBinder), "Connectivity", PropertyValueEditorFor<ReferenceStandardValuesEditor>());
+                    builder.AddCustomAttributes(typeof(PointBinder), "BindingExtender", PropertyValueEditorFor<ReferenceStandardValuesEditor>());
                 }
                 return builder.CreateTable();
             }

@@ -49,7 +49,15 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                 return PresentationContext;
             if (serviceType == typeof(ITypeDescriptorContext))
                 return this;
-            return (Instance as IComponent)?.Site?.GetService(serviceType);
+            object service = (Instance as IComponent)?.Site?.GetService(serviceType);
+            if (service == null && serviceType == typeof(IReferenceService))
+            {
+                // Reference converters list the named objects themselves, not the references the container holds.
+                var provider = new ContainerNamedReferenceProvider();
+                provider.AddContainer(Container);
+                service = new WpfReferenceService(provider);
+            }
+            return service;
         }
 
         /// <summary>

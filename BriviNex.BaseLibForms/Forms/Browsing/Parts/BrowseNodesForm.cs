@@ -52,6 +52,8 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
         private BrowseNodesControlOptions _options = new BrowseNodesControlOptions();
         private TreeNode _listBranch;
         private bool _navigating;
+        private List<object> _closedPath;
+        private List<IEnumerable<object>> _closedSelectedNodePaths;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="BrowseNodesForm"/> class.
@@ -91,11 +93,14 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
 
         /// <summary>
         /// Gets the path of the current node, from the root: the selected tree node, then the selected leaf, if any.
+        /// Once the form is closed, the path at closing.
         /// </summary>
         public IEnumerable<object> CurrentPath
         {
             get
             {
+                if (_closedPath != null)
+                    return _closedPath;
                 var path = BranchPath(_tree.SelectedNode);
                 if (_list.SelectedItems.Count > 0)
                     path.Add(_list.SelectedItems[0].Tag);
@@ -111,6 +116,8 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
         {
             get
             {
+                if (_closedSelectedNodePaths != null)
+                    return _closedSelectedNodePaths;
                 var branchPath = BranchPath(_tree.SelectedNode);
                 return _list.SelectedItems.Cast<ListViewItem>()
                     .Select(item => (IEnumerable<object>)branchPath.Concat(new[] { item.Tag }).ToArray()).ToList();
@@ -133,6 +140,8 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
             if (refreshAppearance)
                 ApplyAppearance();
 
+            _closedPath = null;
+            _closedSelectedNodePaths = null;
             _tree.Nodes.Clear();
             _leaves.Clear();
             _listBranch = null;
@@ -148,6 +157,19 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
             if (browseSupport.MultiSelect)
                 foreach (var selectedPath in browseSupport.SelectedNodePaths)
                     SelectLeaf(selectedPath.LastOrDefault());
+        }
+
+        /// <summary>
+        /// Keeps the selection as it is at closing: the controls may drop it while their windows are destroyed.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel)
+            {
+                _closedPath = CurrentPath.ToList();
+                _closedSelectedNodePaths = SelectedNodePaths.ToList();
+            }
         }
 
         private void ApplyAppearance()
@@ -318,7 +340,7 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
 
         private void OnTreeSelected([CanBeNull] TreeNode treeNode)
         {
-            if (treeNode == null)
+            if (treeNode == null || _closedPath != null)
                 return;
             if (!_navigating && _listBranch != null && _listBranch != treeNode)
             {
@@ -333,6 +355,8 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
 
         private void OnListSelected()
         {
+            if (_closedPath != null)
+                return;
             if (_list.SelectedItems.Count > 0)
                 ShowInformation(_list.SelectedItems[0].Tag);
             UpdateState();
