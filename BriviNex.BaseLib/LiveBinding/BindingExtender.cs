@@ -14,11 +14,11 @@ namespace BriviNex.BaseLib.LiveBinding
     public class BindingExtender : Component, IExtenderProvider
     {
         /// <summary>
-        /// Every component on the form, except the extender itself, can have bindings.
+        /// Every component on the form, except the extender itself and the bindings, can have bindings.
         /// </summary>
         public bool CanExtend(object extendee)
         {
-            return (extendee is IComponent) && (extendee != this);
+            return (extendee is IComponent) && (extendee != this) && !(extendee is IAbstractBinding);
         }
 
         /// <summary>

@@ -95,7 +95,9 @@ namespace DesignHost
         {
             if (item == null)
                 return null;
-            var components = item.CreateComponents(host, new Hashtable());
+            // The product's items wire their components in CreateComponentsCore(host, values), which Mono calls only
+            // through this overload; Mono's own control designers cannot take it, so plain items go the short way.
+            var components = item.GetType() == typeof(ToolboxItem) ? item.CreateComponents(host) : item.CreateComponents(host, new Hashtable());
             var root = (Form)host.RootComponent;
             foreach (var control in components.OfType<Control>().Where(control => control.Parent == null))
             {

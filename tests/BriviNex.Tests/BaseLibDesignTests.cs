@@ -238,6 +238,8 @@ namespace BriviNex.Tests
 
             Assert.Equal(1, dialog.Runs);
             Assert.Equal(1, changed);
+            // The product's browse dialogs get this designer by name.
+            Assert.IsType<ConcreteCommonDialogDesigner>(host.GetDesigner(host.CreateComponent(typeof(BriviNex.EasyOpc.AlarmsAndEvents.Forms.Browsing.AECategoryDialog))));
         }
 
         private static DialogResult Press(Form strip, string buttonName)

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 using JetBrains.Annotations;
 using BriviNex.BaseLib.Diagnostics;
@@ -9,6 +10,7 @@ namespace BriviNex.EasyOpc.Forms.Browsing
     /// The common part of the OPC browse dialogs: asks the server for its elements, lists them with
     /// the current value preselected, and takes the user's pick on OK.
     /// </summary>
+    [Designer("BriviNex.BaseLib.Design.ConcreteCommonDialogDesigner, " + BaseLib.AssemblyNames.BaseLibVSDesign)]
     public abstract class OpcBrowseDialog : CommonDialog
     {
         [NotNull]
