@@ -1,5 +1,8 @@
 using System;
+using System.Drawing;
 using System.Drawing.Design;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Runtime.Serialization;
 using JetBrains.Annotations;
 
@@ -24,7 +27,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             TypeName = source.TypeName;
             AssemblyName = source.AssemblyName;
             DisplayName = source.DisplayName;
-            Bitmap = source.Bitmap;
+            // The bitmap travels as bytes: a Bitmap would cross the domains by reference, and die with the scan's
+            // domain.
+            _bitmapBytes = ToBytes(source.Bitmap);
             Company = source.Company;
             Description = source.Description;
             // Both setters take copies of their collections, which an item may not have.
@@ -35,6 +40,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             foreach (var name in CustomPropertyNames)
                 Properties[name] = source.Properties[name];
         }
+
+        [CanBeNull]
+        private byte[] _bitmapBytes;
 
         /// <summary>
         /// Initializes a new instance from serialized data.
@@ -50,6 +58,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             base.Serialize(info, context);
             foreach (var name in CustomPropertyNames)
                 info.AddValue("Custom" + name, Properties[name] as string);
+            info.AddValue("CustomBitmap", _bitmapBytes ?? ToBytes(Bitmap));
         }
 
         /// <inheritdoc />
@@ -59,6 +68,21 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             foreach (var name in CustomPropertyNames)
                 Properties[name] = info.GetString("Custom" + name);
             base.Deserialize(info, context);
+            _bitmapBytes = (byte[])info.GetValue("CustomBitmap", typeof(byte[]));
+            if (!Locked)
+                Bitmap = _bitmapBytes == null ? null : new Bitmap(new MemoryStream(_bitmapBytes));
+        }
+
+        [CanBeNull]
+        private static byte[] ToBytes([CanBeNull] Image image)
+        {
+            if (image == null)
+                return null;
+            using (var stream = new MemoryStream())
+            {
+                image.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
         }
     }
 }

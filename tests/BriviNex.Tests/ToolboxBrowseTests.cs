@@ -1,0 +1,169 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BriviNex.BaseLib.Browsing;
+using BriviNex.BaseLib.Forms.Browsing.Parts;
+using BriviNex.BaseLib.LiveBinding;
+using BriviNex.BaseLib.Presentation.Design;
+using BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox;
+using BriviNex.EasyOpc.DataAccess.Connectivity;
+using BriviNex.EasyOpc.Toolbox;
+using DevEnv;
+using Microsoft.Win32;
+using Xunit;
+
+namespace BriviNex.Tests
+{
+    public class ToolboxBrowseTests
+    {
+        /// <summary>A component of this test assembly, which the toolbox directory also holds, with a category.</summary>
+        [Category("Test components")]
+        public class CategorizedComponent : Component
+        {
+        }
+
+        private const string FoldersKey = @"SOFTWARE\Microsoft\.NETFramework\v4.5.50709\AssemblyFoldersEx";
+
+        /// <summary>
+        /// Copies this project's toolbox assemblies (and this test assembly) to a new directory registered as a
+        /// toolbox directory, runs <paramref name="test"/> over it and unregisters it.
+        /// </summary>
+        private static void WithToolboxDirectory(Action<string> test)
+        {
+            var directory = Path.Combine(Path.GetTempPath(), "BriviNexToolbox" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(directory);
+            foreach (var type in new[] { typeof(PointBinder), typeof(DAConnectivity), typeof(DAConnectivityToolboxItem), typeof(ToolboxBrowseTests) })
+                File.Copy(type.Assembly.Location, Path.Combine(directory, Path.GetFileName(type.Assembly.Location)));
+            using (var hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
+            {
+                using (var key = hklm.CreateSubKey(FoldersKey + @"\BriviNex.Tests"))
+                    key.SetValue(null, directory);
+                try
+                {
+                    test(directory);
+                }
+                finally
+                {
+                    hklm.DeleteSubKeyTree(FoldersKey + @"\BriviNex.Tests");
+                    Directory.Delete(directory, true);
+                }
+            }
+        }
+
+        /// <summary>Runs the dialog; a timer drives its form once shown, and closes it after 10 s in any case.</summary>
+        private static DialogResult ShowDriven(CommonDialog dialog, Action<BrowseNodesForm> drive)
+        {
+            Exception failure = null;
+            var started = DateTime.Now;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    var form = Application.OpenForms.OfType<BrowseNodesForm>().FirstOrDefault(f => f.Visible);
+                    if (form != null || DateTime.Now - started > TimeSpan.FromSeconds(10))
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            if (form == null)
+                                throw new TimeoutException("The browse form was not shown.");
+                            drive(form);
+                        }
+                        catch (Exception exception)
+                        {
+                            failure = exception;
+                            form?.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                var result = dialog.ShowDialog();
+                if (failure != null)
+                    throw failure;
+                return result;
+            }
+        }
+
+        private static T Find<T>(Control parent) where T : Control =>
+            parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Find<T>)).FirstOrDefault(c => c != null);
+
+        [Fact]
+        public void BrowseDialogShowsTheIsolatedScansItemsByCategoryAndReturnsThePick()
+        {
+            WithToolboxDirectory(directory =>
+            {
+                // The scan runs in its own application domain, so its reflection-only loads stay there.
+                var items = new IsolatedToolboxItemSource().GetToolboxItems(null).ToList();
+                Assert.All(items, item => Assert.IsType<CrossDomainToolboxItem>(item));
+                Assert.Contains(items, item => item.TypeName == typeof(PointBinder).FullName);
+                Assert.DoesNotContain(items, item => item.TypeName == typeof(AbstractBinding).FullName);
+                var daItem = items.Single(item => item.TypeName == typeof(DAConnectivity).FullName);
+                Assert.Equal(typeof(DAConnectivity).Namespace, daItem.GetItemTypeNamespace());
+                Assert.Equal(Path.Combine(directory, Path.GetFileName(typeof(DAConnectivity).Assembly.Location)), daItem.GetItemTypeOriginalAssemblyLocation());
+
+                using (var dialog = new ToolboxBrowseDialog())
+                {
+                    // As the designer's Reset does: the browsing must then take the new inputs.
+                    var inputs = dialog.Inputs;
+                    TypeDescriptor.GetProperties(dialog)["Inputs"].ResetValue(dialog);
+                    Assert.NotSame(inputs, dialog.Inputs);
+                    dialog.Inputs.ToolboxItems = items;
+                    string[] categories = null;
+                    var result = ShowDriven(dialog, form =>
+                    {
+                        var tree = Find<TreeView>(form);
+                        var root = tree.Nodes[0];
+                        Assert.IsType<RootBrowseNode>(root.Tag);
+                        categories = root.Nodes.Cast<TreeNode>().Select(node => ((ToolboxCategoryNode)node.Tag).CategoryName).ToArray();
+                        tree.SelectedNode = root.Nodes.Cast<TreeNode>().Single(node => ((ToolboxCategoryNode)node.Tag).CategoryName == "Test components");
+                        var list = Find<ListView>(form);
+                        Assert.False(form.AcceptButton is Button ok && ok.Enabled, "OK is enabled without an item");
+                        list.Items.Cast<ListViewItem>().Single().Selected = true;
+                        Assert.True(((Button)form.AcceptButton).Enabled, "OK is disabled with an item chosen");
+                        ((Button)form.AcceptButton).PerformClick();
+                    });
+
+                    Assert.Equal(DialogResult.OK, result);
+                    Assert.Equal(new[] { "", "Test components" }, categories.OrderBy(name => name));
+                    Assert.Equal(typeof(CategorizedComponent).FullName, dialog.InputsOutputs.CurrentToolboxItem?.TypeName);
+                }
+            });
+        }
+
+        [Fact]
+        public void AddReferencesPrefersProjectsOfTheSolutionAndAddsNoDuplicates()
+        {
+            var solution = new DevEnvSolution();
+            var application = solution.AddProject("Application", "Application");
+            var classicProject = solution.AddProject("EasyOpcClassic", typeof(DAConnectivity).Assembly.GetName().Name);
+            RunningDevEnv.Register(solution);
+            try
+            {
+                var toolboxItem = new ToolboxItem(typeof(DAConnectivity)) { DependentAssemblies = new[] { typeof(PointBinder).Assembly.GetName() } };
+                var projectService = new ProjectService("Application");
+
+                projectService.AddReferencesFor(toolboxItem, true);
+                projectService.AddReferencesFor(toolboxItem, true);
+
+                var openSolution = ((DevEnvDte)RunningDevEnv.GetDte()).OpenSolution;
+                var references = openSolution.ProjectList.Single(project => project.Name == application.Name).LanguageProject.ReferenceList.List;
+                Assert.Equal(2, references.Count);
+                var classicReference = references.Single(reference => reference.Name == classicProject.AssemblyName);
+                Assert.Equal(classicProject.Name, ((DevEnvProject)classicReference.SourceProject).Name);
+                var baseLib = references.Single(reference => reference.Name == "BriviNex.BaseLib");
+                Assert.Null(baseLib.SourceProject);
+                var searchDirectory = Path.GetDirectoryName(new Uri(typeof(DAConnectivity).Assembly.CodeBase).LocalPath);
+                Assert.Equal(Path.Combine(searchDirectory, "BriviNex.BaseLib.dll"), baseLib.Path);
+                Assert.Throws<ArgumentException>(() => new ProjectService("Missing").AddReferencesFor(toolboxItem, true));
+            }
+            finally
+            {
+                RunningDevEnv.Register(null);
+            }
+        }
+    }
+}
