@@ -51,8 +51,11 @@ namespace BriviNex.EasyOpc.AlarmsAndEvents
                 .Concat(parent.Sources.Select(s => new AENodeElement(s, parent.Qualify(s), false))).ToArray();
         }
 
+        /// <summary>
+        /// Finds the registered server that the descriptor names, for the AE and DA clients.
+        /// </summary>
         [NotNull]
-        private static OpcServer Connect([NotNull] ServerDescriptor serverDescriptor)
+        internal static OpcServer Connect([NotNull] ServerDescriptor serverDescriptor)
         {
             Always.RequiresNotNull(serverDescriptor, nameof(serverDescriptor));
             return ServerRegistry.Find(serverDescriptor.Location, serverDescriptor.ServerClass, serverDescriptor.ObjectId)

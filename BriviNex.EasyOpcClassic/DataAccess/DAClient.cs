@@ -17,7 +17,7 @@ namespace BriviNex.EasyOpc.DataAccess
         [NotNull]
         public static DANodeElement[] BrowseNodes([NotNull] ServerDescriptor serverDescriptor, [CanBeNull] DANodeDescriptor branch)
         {
-            return Connect(serverDescriptor).DA.Browse(branch?.ItemId)
+            return AlarmsAndEvents.AEClient.Connect(serverDescriptor).DA.Browse(branch?.ItemId)
                 .Select(n => new DANodeElement(n.Name, n.ItemId, n.IsBranch, n.IsItem)).ToArray();
         }
 
@@ -28,16 +28,8 @@ namespace BriviNex.EasyOpc.DataAccess
         public static DAPropertyElement[] BrowseProperties([NotNull] ServerDescriptor serverDescriptor, [NotNull] DANodeDescriptor item)
         {
             Always.RequiresNotNull(item, nameof(item));
-            return Connect(serverDescriptor).DA.QueryAvailableProperties(item.ItemId)
+            return AlarmsAndEvents.AEClient.Connect(serverDescriptor).DA.QueryAvailableProperties(item.ItemId)
                 .Select(p => new DAPropertyElement(p.PropertyId, p.Description)).ToArray();
-        }
-
-        [NotNull]
-        private static OpcServer Connect([NotNull] ServerDescriptor serverDescriptor)
-        {
-            Always.RequiresNotNull(serverDescriptor, nameof(serverDescriptor));
-            return ServerRegistry.Find(serverDescriptor.Location, serverDescriptor.ServerClass, serverDescriptor.ObjectId)
-                ?? throw new InvalidOperationException($"The OPC server \"{serverDescriptor}\" is not registered.");
         }
     }
 }
