@@ -92,38 +92,15 @@ namespace BriviNex.Tests
 
         /// <summary>
         /// Runs EditValue and drives the dialog it opens: <paramref name="drive"/> gets the dialog's tree and
-        /// says whether to press OK (else Cancel). Returns the edited value; the dialog is given up after 10 s.
+        /// says whether to press OK (else Cancel). Returns the edited value.
         /// </summary>
         internal static object Edit(UITypeEditor editor, IServiceProvider provider, object value, Func<Form, TreeView, bool> drive)
         {
-            Exception error = null;
-            int ticks = 0;
-            using (var timer = new Timer { Interval = 50 })
+            return ModalDriver.Run(form => form.GetType().Name == "OpcBrowseForm", form =>
             {
-                timer.Tick += (sender, e) =>
-                {
-                    var form = Application.OpenForms.Cast<Form>()
-                        .FirstOrDefault(f => f.GetType().Name == "OpcBrowseForm" && !f.InvokeRequired);
-                    if (form == null && ++ticks < 200)
-                        return;
-                    timer.Stop();
-                    try
-                    {
-                        bool ok = drive(form, form.Controls.OfType<TreeView>().Single());
-                        ((Button)(ok ? form.AcceptButton : form.CancelButton)).PerformClick();
-                    }
-                    catch (Exception exception)
-                    {
-                        error = exception;
-                        form?.Close();
-                    }
-                };
-                timer.Start();
-                object result = editor.EditValue(provider as ITypeDescriptorContext, provider, value);
-                if (error != null)
-                    throw new Xunit.Sdk.XunitException("Driving the dialog failed: " + error);
-                return result;
-            }
+                bool ok = drive(form, form.Controls.OfType<TreeView>().Single());
+                ((Button)(ok ? form.AcceptButton : form.CancelButton)).PerformClick();
+            }, () => editor.EditValue(provider as ITypeDescriptorContext, provider, value));
         }
 
         private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)

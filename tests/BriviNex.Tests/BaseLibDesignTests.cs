@@ -56,39 +56,11 @@ namespace BriviNex.Tests
         private static IDesignerHost NewHost() => (IDesignerHost)new DesignSurface(typeof(Form)).GetService(typeof(IDesignerHost));
 
         /// <summary>
-        /// Runs <paramref name="run"/>, which opens a modal form; a timer drives the form once it is shown and
-        /// closes every open form if it never shows, so the test cannot hang.
+        /// Runs <paramref name="run"/>, which opens a modal form of type <typeparamref name="TForm"/>, and drives that form.
         /// </summary>
         private static T WithModal<TForm, T>(Action<TForm> drive, Func<T> run) where TForm : Form
         {
-            Exception failure = null;
-            var driven = false;
-            var ticks = 0;
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
-                    if (form != null && !driven)
-                    {
-                        driven = true;
-                        try { drive(form); }
-                        catch (Exception exception) { failure = exception; form.Close(); }
-                    }
-                    else if (++ticks > 200)
-                    {
-                        timer.Stop();
-                        foreach (var open in Application.OpenForms.Cast<Form>().ToList())
-                            open.Close();
-                    }
-                };
-                timer.Start();
-                var result = run();
-                if (failure != null)
-                    throw failure;
-                Assert.True(driven, "the modal form was not shown");
-                return result;
-            }
+            return ModalDriver.Run(form => form is TForm, form => drive((TForm)form), run);
         }
 
         private static void Click(Form form, string buttonName) => ((Button)form.Controls.Find(buttonName, true).Single()).PerformClick();

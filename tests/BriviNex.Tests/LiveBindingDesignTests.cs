@@ -250,29 +250,7 @@ namespace BriviNex.Tests
 
         private static T RunDialog<T>(Func<T> show, Action<Form> drive)
         {
-            var timer = new Timer { Interval = 100 };
-            var started = DateTime.Now;
-            timer.Tick += (sender, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(open => open.Visible && open.AcceptButton != null);
-                if (form == null)
-                {
-                    if ((DateTime.Now - started).TotalSeconds > 20)
-                        Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
-                    return;
-                }
-                timer.Stop();
-                drive(form);
-            };
-            timer.Start();
-            try
-            {
-                return show();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
+            return ModalDriver.Run(form => form.AcceptButton != null, drive, show);
         }
 
         [Fact]
@@ -289,31 +267,12 @@ namespace BriviNex.Tests
 
         private static DialogResult ShowAndEdit(PointEditorDialog dialog, string newPoint, bool ok)
         {
-            var timer = new Timer { Interval = 100 };
-            var started = DateTime.Now;
-            timer.Tick += (sender, e) =>
+            return ModalDriver.Run(form => form.Text == dialog.Title && form.Controls.OfType<PropertyGrid>().FirstOrDefault()?.SelectedObject != null, form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(open => open.Text == dialog.Title);
-                var grid = form?.Controls.OfType<PropertyGrid>().FirstOrDefault();
-                if (grid?.SelectedObject == null)
-                {
-                    if ((DateTime.Now - started).TotalSeconds > 20)
-                        Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
-                    return;
-                }
-                timer.Stop();
+                var grid = form.Controls.OfType<PropertyGrid>().First();
                 TypeDescriptor.GetProperties(grid.SelectedObject)["Point"].SetValue(grid.SelectedObject, newPoint);
                 ((Button)(ok ? form.AcceptButton : form.CancelButton)).PerformClick();
-            };
-            timer.Start();
-            try
-            {
-                return dialog.ShowDialog();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
+            }, dialog.ShowDialog);
         }
     }
 }

@@ -54,38 +54,10 @@ namespace BriviNex.Tests
             }
         }
 
-        /// <summary>Runs the dialog; a timer drives its form once shown, and closes it after 10 s in any case.</summary>
+        /// <summary>Runs the dialog and drives its browse form.</summary>
         private static DialogResult ShowDriven(CommonDialog dialog, Action<BrowseNodesForm> drive)
         {
-            Exception failure = null;
-            var started = DateTime.Now;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, e) =>
-                {
-                    var form = Application.OpenForms.OfType<BrowseNodesForm>().FirstOrDefault(f => f.Visible);
-                    if (form != null || DateTime.Now - started > TimeSpan.FromSeconds(10))
-                    {
-                        timer.Stop();
-                        try
-                        {
-                            if (form == null)
-                                throw new TimeoutException("The browse form was not shown.");
-                            drive(form);
-                        }
-                        catch (Exception exception)
-                        {
-                            failure = exception;
-                            form?.Close();
-                        }
-                    }
-                };
-                timer.Start();
-                var result = dialog.ShowDialog();
-                if (failure != null)
-                    throw failure;
-                return result;
-            }
+            return ModalDriver.Run(form => form is BrowseNodesForm, form => drive((BrowseNodesForm)form), dialog.ShowDialog);
         }
 
         private static T Find<T>(Control parent) where T : Control =>
