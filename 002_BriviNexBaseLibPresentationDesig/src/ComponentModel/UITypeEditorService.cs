@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
@@ -9,7 +8,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
     /// The editor service for UI type editors run from a <see cref="UITypeEditorButton"/>: drop-downs are shown in a
     /// pop-up under the button's value, with an optional link that asks for a new instance.
     /// </summary>
-    internal class UITypeEditorService : IWindowsFormsEditorService
+    internal class UITypeEditorService : WindowsFormsEditorService
     {
         [NotNull]
         private readonly UITypeEditorButton _owner;
@@ -21,9 +20,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         [CanBeNull]
         private readonly string _instanceCreationText;
 
-        [CanBeNull]
-        private Form _dropDownForm;
-
         public UITypeEditorService([NotNull] UITypeEditorButton owner, bool isDropDownResizable, Rectangle anchorScreenBounds,
             [CanBeNull] string instanceCreationText)
         {
@@ -33,14 +29,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
             _instanceCreationText = instanceCreationText;
         }
 
-        public void CloseDropDown()
+        protected override Form CreateDropDownForm(Control control)
         {
-            _dropDownForm?.Hide();
-        }
-
-        public void DropDownControl(Control control)
-        {
-            using (var form = new Form
+            var form = new Form
             {
                 FormBorderStyle = _isDropDownResizable ? FormBorderStyle.SizableToolWindow : FormBorderStyle.None,
                 ControlBox = false,
@@ -48,36 +39,21 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                 StartPosition = _anchorScreenBounds.IsEmpty ? FormStartPosition.CenterScreen : FormStartPosition.Manual,
                 Location = new Point(_anchorScreenBounds.Left, _anchorScreenBounds.Bottom),
                 ClientSize = new Size(System.Math.Max(control.Width, _anchorScreenBounds.Width), control.Height),
-            })
+            };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            if (_instanceCreationText != null)
             {
-                control.Dock = DockStyle.Fill;
-                form.Controls.Add(control);
-                if (_instanceCreationText != null)
+                var link = new LinkLabel { Text = _instanceCreationText, Dock = DockStyle.Bottom };
+                link.LinkClicked += (sender, e) =>
                 {
-                    var link = new LinkLabel { Text = _instanceCreationText, Dock = DockStyle.Bottom };
-                    link.LinkClicked += (sender, e) =>
-                    {
-                        _owner.CreateNewInstance = true;
-                        CloseDropDown();
-                    };
-                    form.Controls.Add(link);
-                    form.Height += link.Height;
-                }
-                form.Deactivate += (sender, e) => CloseDropDown();
-                _dropDownForm = form;
-                try
-                {
-                    form.ShowDialog();
-                }
-                finally
-                {
-                    _dropDownForm = null;
-                    // The control belongs to the editor, which may reuse it.
-                    form.Controls.Remove(control);
-                }
+                    _owner.CreateNewInstance = true;
+                    CloseDropDown();
+                };
+                form.Controls.Add(link);
+                form.Height += link.Height;
             }
+            return form;
         }
-
-        public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
     }
 }

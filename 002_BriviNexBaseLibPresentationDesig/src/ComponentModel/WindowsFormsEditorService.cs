@@ -18,21 +18,12 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         }
 
         /// <summary>
-        /// Shows the control in a borderless window at the mouse, until it is closed or loses focus.
+        /// Shows the control in the window of <see cref="CreateDropDownForm"/>, until it is closed or loses focus.
         /// </summary>
         public void DropDownControl([NotNull] Control control)
         {
-            using (var form = new Form
+            using (var form = CreateDropDownForm(control))
             {
-                FormBorderStyle = FormBorderStyle.None,
-                ShowInTaskbar = false,
-                StartPosition = FormStartPosition.Manual,
-                Location = Control.MousePosition,
-                ClientSize = new Size(Math.Max(control.Width, 1), Math.Max(control.Height, 1)),
-            })
-            {
-                control.Dock = DockStyle.Fill;
-                form.Controls.Add(control);
                 form.Deactivate += (sender, e) => CloseDropDown();
                 _dropDownForm = form;
                 try
@@ -46,6 +37,25 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                     form.Controls.Remove(control);
                 }
             }
+        }
+
+        /// <summary>
+        /// Creates the drop-down window holding the control: borderless, at the mouse.
+        /// </summary>
+        [NotNull]
+        protected virtual Form CreateDropDownForm([NotNull] Control control)
+        {
+            var form = new Form
+            {
+                FormBorderStyle = FormBorderStyle.None,
+                ShowInTaskbar = false,
+                StartPosition = FormStartPosition.Manual,
+                Location = Control.MousePosition,
+                ClientSize = new Size(Math.Max(control.Width, 1), Math.Max(control.Height, 1)),
+            };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            return form;
         }
 
         /// <inheritdoc />
