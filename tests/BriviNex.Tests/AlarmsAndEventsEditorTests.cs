@@ -64,18 +64,6 @@ namespace BriviNex.Tests
             public object GetService(Type serviceType) => null;
         }
 
-        /// <summary>The context the property grid hands an editor: here only the edited component.</summary>
-        private sealed class Context : ITypeDescriptorContext
-        {
-            public Context(object instance) { Instance = instance; }
-            public object Instance { get; }
-            public IContainer Container => null;
-            public PropertyDescriptor PropertyDescriptor => null;
-            public void OnComponentChanged() { }
-            public bool OnComponentChanging() => true;
-            public object GetService(Type serviceType) => null;
-        }
-
         /// <summary>
         /// What Mono's property grid hands an editor as provider when "..." is pressed on a property of the
         /// component: a new service container with the grid's view as the editor service.
@@ -125,7 +113,7 @@ namespace BriviNex.Tests
                 object result = editor.EditValue(null, null, 1L);
                 Assert.Null(result);
 
-                result = Edit(editor, new Context(new ServerComponent()), 0L, (form, tree) =>
+                result = Edit(editor, new EditorContext(new ServerComponent()), 0L, (form, tree) =>
                 {
                     listed = Listed(tree);
                     return Pick(tree, "Level (2)");
@@ -162,9 +150,9 @@ namespace BriviNex.Tests
             string[] first = null, second = null;
             using (var editor = new AEAttributeEditor())
             {
-                Edit(editor, new Context(new CategoryComponent { CategoryId = 1 }), 0L, (form, tree) => (first = Listed(tree)) == null);
+                Edit(editor, new EditorContext(new CategoryComponent { CategoryId = 1 }), 0L, (form, tree) => (first = Listed(tree)) == null);
                 RecentValues.CategoryId = 2;
-                Edit(editor, new Context(new ServerComponent()), 0L, (form, tree) => (second = Listed(tree)) == null);
+                Edit(editor, new EditorContext(new ServerComponent()), 0L, (form, tree) => (second = Listed(tree)) == null);
             }
 
             Assert.Equal(new[] { "Operator (10)" }, first);
@@ -178,7 +166,7 @@ namespace BriviNex.Tests
             string preselected = null;
             using (var editor = new AEConditionEditor())
             {
-                object result = Edit(editor, new Context(new CategoryComponent { CategoryId = 2 }), "LowAlarm", (form, tree) =>
+                object result = Edit(editor, new EditorContext(new CategoryComponent { CategoryId = 2 }), "LowAlarm", (form, tree) =>
                 {
                     listed = Listed(tree);
                     preselected = tree.SelectedNode?.Text;
@@ -202,7 +190,7 @@ namespace BriviNex.Tests
             // The editor the type names, as the property grid finds it (cached and shared, so not disposed here).
             var editor = (UITypeEditor)TypeDescriptor.GetEditor(typeof(AENodeDescriptor), typeof(UITypeEditor));
             Assert.IsType<AENodeDescriptorEditor>(editor);
-            object result = Edit(editor, new Context(component), new AENodeDescriptor("Plant.Tank1"), (form, tree) =>
+            object result = Edit(editor, new EditorContext(component), new AENodeDescriptor("Plant.Tank1"), (form, tree) =>
             {
                 listed = Listed(tree);
                 preselected = tree.SelectedNode?.FullPath;
@@ -225,7 +213,7 @@ namespace BriviNex.Tests
             var component = new ServerComponent { ServerDescriptor = new ServerDescriptor { ServerClass = "No.Such.Server" } };
             using (var editor = new AECategoryEditor())
             {
-                object result = Edit(editor, new Context(component), 5L, (form, tree) =>
+                object result = Edit(editor, new EditorContext(component), 5L, (form, tree) =>
                 {
                     Assert.Empty(tree.Nodes);
                     message = string.Concat(form.Controls.OfType<Label>().Select(label => label.Text));

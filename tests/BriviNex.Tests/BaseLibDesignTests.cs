@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using BriviNex.BaseLib.Design;
 using BriviNex.BaseLib.Drawing;
 using BriviNex.BaseLib.LiveBinding;
@@ -15,31 +14,6 @@ namespace BriviNex.Tests
 {
     public class BaseLibDesignTests
     {
-        /// <summary>
-        /// What the property grid hands a type editor: the edited instance, its container and the editor service.
-        /// </summary>
-        private sealed class GridContext : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            public GridContext(object instance, IContainer container, PropertyDescriptor propertyDescriptor)
-            {
-                Instance = instance;
-                Container = container;
-                PropertyDescriptor = propertyDescriptor;
-            }
-
-            public Action<Control> DropDown { get; set; }
-            public int CloseDropDownCount { get; private set; }
-            public IContainer Container { get; }
-            public object Instance { get; }
-            public PropertyDescriptor PropertyDescriptor { get; }
-            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-            public void CloseDropDown() => CloseDropDownCount++;
-            public void DropDownControl(Control control) => DropDown(control);
-            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
-        }
-
         private sealed class TestBinderDesigner : AbstractBinderDesigner
         {
             public static void Add(BindingExtender extender, IComponent extendee, AbstractBinding binding) => AddBinding(extender, extendee, binding);
@@ -81,7 +55,7 @@ namespace BriviNex.Tests
             var (host, textBox, binder, extender, bagProperty) = NewBoundForm();
             var editor = (UITypeEditor)bagProperty.GetEditor(typeof(UITypeEditor));
             Assert.IsType<BindingBagEditor>(editor);
-            var context = new GridContext(textBox, host.Container, bagProperty);
+            var context = new EditorContext(textBox, host.Container, bagProperty);
             Assert.Equal(UITypeEditorEditStyle.Modal, editor.GetEditStyle(context));
 
             BindingBagEditorForm shown = null;
@@ -111,7 +85,7 @@ namespace BriviNex.Tests
             host.Container.Add(original, "pointBinding1");
             var oldBag = new BindingBag(binder, new IAbstractBinding[] { original });
             extender.SetBindingBag(textBox, oldBag);
-            var context = new GridContext(textBox, host.Container, bagProperty);
+            var context = new EditorContext(textBox, host.Container, bagProperty);
 
             var result = WithModal<BindingBagEditorForm, object>(form =>
             {
@@ -131,7 +105,7 @@ namespace BriviNex.Tests
             var original = new PointBinding();
             host.Container.Add(original, "pointBinding1");
             extender.SetBindingBag(textBox, new BindingBag(binder, new IAbstractBinding[] { original }));
-            var context = new GridContext(textBox, host.Container, bagProperty);
+            var context = new EditorContext(textBox, host.Container, bagProperty);
 
             var newValue = WithModal<BindingBagEditorForm, object>(form =>
             {
@@ -157,7 +131,7 @@ namespace BriviNex.Tests
         public void SizeFactorEditorPicksANamedFactorStartingFromTheCurrentOne()
         {
             var editor = new SizeFactorEditor();
-            var context = new GridContext(null, null, null);
+            var context = new EditorContext();
             context.DropDown = control =>
             {
                 var listBox = (ListBox)control;
@@ -174,7 +148,7 @@ namespace BriviNex.Tests
         [Fact]
         public void SizeFactorEditorKeepsAnUnnamedValueWhenNothingIsPicked()
         {
-            var context = new GridContext(null, null, null);
+            var context = new EditorContext();
             context.DropDown = control => Assert.Null(((ListBox)control).SelectedItem);
 
             Assert.Equal(new SizeF(7f, 7f), new SizeFactorEditor().EditValue(context, context, new SizeF(7f, 7f)));

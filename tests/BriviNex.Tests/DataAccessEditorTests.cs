@@ -26,17 +26,6 @@ namespace BriviNex.Tests
             public DAPropertyId PropertyId { get; set; }
         }
 
-        private sealed class Context : ITypeDescriptorContext
-        {
-            public Context(object instance) => Instance = instance;
-            public IContainer Container => null;
-            public object Instance { get; }
-            public PropertyDescriptor PropertyDescriptor => null;
-            public object GetService(Type serviceType) => null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-        }
-
         private static readonly ServerDescriptor Server = new ServerDescriptor { ServerClass = "DATest.Server.1" };
 
         static DataAccessEditorTests()
@@ -58,7 +47,7 @@ namespace BriviNex.Tests
         {
             var editor = Editor(typeof(DAPropertyId));
             Assert.IsType<DAPropertyIdEditor>(editor);
-            return AlarmsAndEventsEditorTests.Edit(editor, new Context(component), component.PropertyId, (form, tree) => drive(tree));
+            return AlarmsAndEventsEditorTests.Edit(editor, new EditorContext(component), component.PropertyId, (form, tree) => drive(tree));
         }
 
         [Fact]

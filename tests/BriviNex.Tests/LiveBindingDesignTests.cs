@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using BriviNex.BaseLib.Design;
 using BriviNex.BaseLib.Drawing;
 using BriviNex.BaseLib.Connectivity;
@@ -44,17 +43,6 @@ namespace BriviNex.Tests
             object IServiceProvider.GetService(Type serviceType) => GetService(serviceType);
         }
 
-        private sealed class ContainerContext : ITypeDescriptorContext
-        {
-            public ContainerContext(IContainer container) => Container = container;
-            public IContainer Container { get; }
-            public object Instance => null;
-            public PropertyDescriptor PropertyDescriptor => null;
-            public object GetService(Type serviceType) => null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-        }
-
         [Fact]
         public void NamedReferencesForwardToTheirComponents()
         {
@@ -84,7 +72,7 @@ namespace BriviNex.Tests
             // The type converter of a reference resolves a name among the container's components, and keeps an
             // unknown name as a reference of its own type.
             TypeConverter converter = TypeDescriptor.GetConverter(typeof(ConnectivityNamedReference));
-            var context = new ContainerContext(container);
+            var context = new EditorContext(container: container);
             Assert.Same(connectivity, converter.ConvertFrom(context, CultureInfo.InvariantCulture, "connectivity1"));
             var unknown = Assert.IsType<ConnectivityNamedReference>(converter.ConvertFrom(context, CultureInfo.InvariantCulture, "missing"));
             Assert.Equal("missing", converter.ConvertToString(unknown));
@@ -218,7 +206,7 @@ namespace BriviNex.Tests
             var property = TypeDescriptor.CreateProperty(typeof(ComponentBag), "Components", typeof(Collection<IComponent>),
                 new Microsoft.Windows.Design.PropertyEditing.NewItemTypesAttribute(typeof(PointBinder), typeof(BindingExtender)));
             var editor = new NewItemTypesCollectionEditor(typeof(Collection<IComponent>), SizeFactors.Large);
-            var context = new PropertyContext(property);
+            var context = new EditorContext(propertyDescriptor: property);
             Type[] offered = null;
 
             object result = RunDialog(() => editor.EditValue(context, context, items), form =>
@@ -232,20 +220,6 @@ namespace BriviNex.Tests
             Assert.Same(items, result);
             RunDialog(() => editor.EditValue(context, context, items), form => ((Button)form.AcceptButton).PerformClick());
             Assert.False(editor.ChangesCanceled);
-        }
-
-        private sealed class PropertyContext : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            public PropertyContext(PropertyDescriptor propertyDescriptor) => PropertyDescriptor = propertyDescriptor;
-            public IContainer Container => null;
-            public object Instance => null;
-            public PropertyDescriptor PropertyDescriptor { get; }
-            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) { }
-            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
         }
 
         private static T RunDialog<T>(Func<T> show, Action<Form> drive)

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using BriviNex.EasyOpc.Design;
 using BriviNex.EasyOpc.UA.AddressSpace;
 using BriviNex.EasyOpc.UA.Design;
@@ -15,46 +14,33 @@ namespace BriviNex.Tests
 {
     public class MillisecondsAndCollectionEditorTests
     {
-        /// <summary>
-        /// What the property grid hands a type editor; the test's driver plays the user on the drop-down or dialog.
-        /// </summary>
-        private sealed class EditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            private readonly Action<Control> _drive;
-
-            public EditorHost(Action<Control> drive) => _drive = drive;
-
-            public IContainer Container => null;
-            public object Instance => null;
-            public PropertyDescriptor PropertyDescriptor => null;
-            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            public bool OnComponentChanging() => true;
-            public void OnComponentChanged() { }
-            public void CloseDropDown() { }
-            public void DropDownControl(Control control) => _drive(control);
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                // Shown modeless so that the driver can press its buttons at once, as the user would.
-                dialog.Show();
-                try
-                {
-                    _drive(dialog);
-                }
-                finally
-                {
-                    dialog.Dispose();
-                }
-                return DialogResult.OK;
-            }
-        }
-
         private static readonly string[] Units = { "days", "hours", "minutes", "seconds", "milliseconds" };
 
+        /// <summary>
+        /// Runs the editor on the value; <paramref name="drive"/> plays the user on its drop-down or dialog, the dialog
+        /// shown modeless so that the driver can press its buttons at once.
+        /// </summary>
         private static object Edit(UITypeEditor editor, object value, Action<Control> drive = null)
         {
-            var host = new EditorHost(drive ?? (control => { }));
-            return editor.EditValue(host, host, value);
+            drive = drive ?? (control => { });
+            var context = new EditorContext
+            {
+                DropDown = drive,
+                Dialog = dialog =>
+                {
+                    dialog.Show();
+                    try
+                    {
+                        drive(dialog);
+                    }
+                    finally
+                    {
+                        dialog.Dispose();
+                    }
+                    return DialogResult.OK;
+                },
+            };
+            return editor.EditValue(context, context, value);
         }
 
         private static IEnumerable<Control> Descendants(Control parent) =>
