@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using JetBrains.Annotations;
+using BriviNex.BaseLib.Extensions;
 
 namespace BriviNex.BaseLib.Design
 {
@@ -22,8 +23,8 @@ namespace BriviNex.BaseLib.Design
             // The .NET property grid hands its context as the provider; Mono's hands a service container whose
             // editor service is a control of the grid, whose selected item is the context.
             var context = provider as ITypeDescriptorContext
-                ?? provider?.GetService(typeof(ITypeDescriptorContext)) as ITypeDescriptorContext
-                ?? GridContext(provider?.GetService(typeof(IWindowsFormsEditorService)) as Control);
+                ?? provider?.GetService<ITypeDescriptorContext>()
+                ?? GridContext(provider?.GetService<IWindowsFormsEditorService>() as Control);
             object instance = context?.Instance;
             return FindPropertyValue(instance, propertyName, ref value)
                 || FindPropertyValue((instance as IComponent)?.Site, propertyName, ref value);

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
+using BriviNex.BaseLib.Collections.Generic.Extensions;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.Connectivity
@@ -13,14 +13,6 @@ namespace BriviNex.BaseLib.Connectivity
     public class CompositeConnectivity : Component, IConnectivity, IExtenderProvider
     {
         private readonly List<IConnectivity> _included = new List<IConnectivity>();
-
-        /// <summary>
-        /// The connectivities that are included, in the order they were included.
-        /// </summary>
-        [Browsable(false)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        [NotNull]
-        public IEnumerable<IConnectivity> Connectivities => _included.ToArray();
 
         /// <summary>
         /// Any other connectivity component can be included.
@@ -47,8 +39,8 @@ namespace BriviNex.BaseLib.Connectivity
         {
             if (!value)
                 _included.Remove(connectivity);
-            else if (!_included.Contains(connectivity))
-                _included.Add(connectivity);
+            else
+                _included.TryAddNew(connectivity);
         }
     }
 }

@@ -38,8 +38,15 @@ namespace BriviNex.BaseLib.LiveBinding
         {
             return _bindingBags.TryGetValue(extendee, out BindingBag bindingBag)
                 ? bindingBag
-                : new BindingBag(Container?.Components.OfType<PointBinder>().FirstOrDefault(binder => binder.BindingExtender == this), null);
+                : new BindingBag(DefaultBindingProvider, null);
         }
+
+        /// <summary>
+        /// The point binder of this extender on the form, or null.
+        /// </summary>
+        [CanBeNull]
+        private IBindingProvider DefaultBindingProvider =>
+            Container?.Components.OfType<PointBinder>().FirstOrDefault(binder => binder.BindingExtender == this);
 
         /// <summary>
         /// Replaces the bindings of the extendee; a null or empty bag removes them.
@@ -69,7 +76,7 @@ namespace BriviNex.BaseLib.LiveBinding
                     foreach (var binding in pair.Value.Bindings.Where(binding => binding.ValueTarget.TargetComponent == null))
                         binding.ValueTarget.TargetComponent = pair.Key;
                 }
-                return new BindingBag(GetBindingBag(this).BindingProvider, _bindingBags.Values.SelectMany(bag => bag.Bindings).ToArray());
+                return new BindingBag(DefaultBindingProvider, _bindingBags.Values.SelectMany(bag => bag.Bindings).ToArray());
             }
             set
             {

@@ -1,5 +1,5 @@
-using System;
 using System.ComponentModel;
+using BriviNex.BaseLib.Utilities;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.LiveBinding
@@ -23,7 +23,7 @@ namespace BriviNex.BaseLib.LiveBinding
         public override object Clone()
         {
             var clone = (PointBinding) base.Clone();
-            clone.Point = (Point as ICloneable)?.Clone() ?? Point;
+            clone.Point = ObjectUtilities.WeakClone(Point);
             return clone;
         }
     }

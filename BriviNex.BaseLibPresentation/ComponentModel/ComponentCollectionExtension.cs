@@ -33,14 +33,7 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel
         [CanBeNull]
         public static IComponent FindComponentByName([NotNull] this ComponentCollection components, [CanBeNull] string name)
         {
-            if (string.IsNullOrEmpty(name))
-                return null;
-            foreach (IComponent component in components)
-            {
-                if (string.Equals(component.GetObjectName(), name, StringComparison.Ordinal))
-                    return component;
-            }
-            return null;
+            return (IComponent)components.FindByObjectName(name);
         }
     }
 }

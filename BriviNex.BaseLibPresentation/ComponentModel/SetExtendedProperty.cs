@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using JetBrains.Annotations;
 using BriviNex.BaseLib.LiveBinding;
+using BriviNex.BaseLib.Utilities;
 
 namespace BriviNex.BaseLib.Presentation.ComponentModel
 {
@@ -96,7 +97,7 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel
             var clone = (SetExtendedProperty)base.Clone();
             clone._owner = null;
             clone._components = null;
-            clone.Value = (Value as ICloneable)?.Clone() ?? Value;
+            clone.Value = ObjectUtilities.WeakClone(Value);
             return clone;
         }
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using JetBrains.Annotations;
 using BriviNex.BaseLib.LiveBinding;
+using BriviNex.BaseLib.Utilities;
 
 namespace BriviNex.BaseLib.Presentation.LiveBinding
 {
@@ -27,7 +28,7 @@ namespace BriviNex.BaseLib.Presentation.LiveBinding
         {
             var clone = new BindingCollection();
             foreach (IAbstractBinding binding in this)
-                clone.Add((binding as ICloneable)?.Clone() as IAbstractBinding ?? binding);
+                clone.Add(ObjectUtilities.WeakClone(binding) as IAbstractBinding ?? binding);
             return clone;
         }
 

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using JetBrains.Annotations;
+using BriviNex.BaseLib.Extensions;
 
 namespace BriviNex.BaseLib.Design.Extensions
 {
@@ -15,7 +16,7 @@ namespace BriviNex.BaseLib.Design.Extensions
         /// </summary>
         public static void NotifyDesignerOfChange([NotNull] this IComponent component)
         {
-            var componentChangeService = component.Site?.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+            var componentChangeService = component.Site?.GetService<IComponentChangeService>();
             componentChangeService?.OnComponentChanged(component, null, null, null);
         }
     }

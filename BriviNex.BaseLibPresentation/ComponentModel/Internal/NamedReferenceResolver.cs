@@ -25,14 +25,8 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal
         [CanBeNull]
         public object Resolve([CanBeNull] string name)
         {
-            if (string.IsNullOrEmpty(name))
-                return null;
-            foreach (object component in _provider.NamedReferences)
-            {
-                if (string.Equals(component.GetObjectName(), name, StringComparison.Ordinal))
-                    return (component as IObjectProxy)?.ProxiedObject ?? component;
-            }
-            return null;
+            object found = _provider.NamedReferences.FindByObjectName(name);
+            return (found as IObjectProxy)?.ProxiedObject ?? found;
         }
 
         [NotNull]

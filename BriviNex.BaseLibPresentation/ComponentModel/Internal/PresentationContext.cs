@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Xaml;
 using JetBrains.Annotations;
+using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
 
 namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal
 {
@@ -48,15 +49,8 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal
         [CanBeNull]
         private static object FindInRoot([NotNull] DependencyObject root, [NotNull] string name)
         {
-            object found = (root as FrameworkElement)?.FindName(name);
-            if (found != null)
-                return found;
-            foreach (var component in (IEnumerable<IComponent>)Live.GetComponentBag(root)?.Components ?? Array.Empty<IComponent>())
-            {
-                if (string.Equals(Utilities.PresentationComponentModelUtilities.GetObjectName(component), name))
-                    return component;
-            }
-            return null;
+            return (root as FrameworkElement)?.FindName(name)
+                ?? Live.GetComponentBag(root)?.Components.FindByObjectName(name);
         }
     }
 }

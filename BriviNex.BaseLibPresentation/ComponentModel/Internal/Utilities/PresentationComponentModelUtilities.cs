@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -24,6 +26,23 @@ namespace BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities
                     return namedReference.GetReferenceName();
                 case DependencyObject element:
                     return GetElementName(element);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The first of the items that has the given name (see <see cref="GetObjectName"/>); null if none, or for an
+        /// empty name.
+        /// </summary>
+        [CanBeNull]
+        public static object FindByObjectName([NotNull] this IEnumerable items, [CanBeNull] string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            foreach (object item in items)
+            {
+                if (string.Equals(item.GetObjectName(), name, StringComparison.Ordinal))
+                    return item;
             }
             return null;
         }
