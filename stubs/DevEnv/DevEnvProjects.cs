@@ -18,12 +18,12 @@ namespace DevEnv
         }
 
         global::EnvDTE.DTE global::EnvDTE.Projects.Parent { get => throw Unsupported(); }
-        global::System.Int32 global::EnvDTE.Projects.Count => _projects.Count;
+        global::System.Int32 global::EnvDTE.Projects.Count => throw Unsupported();
         global::EnvDTE.DTE global::EnvDTE.Projects.DTE { get => throw Unsupported(); }
         global::EnvDTE.Properties global::EnvDTE.Projects.Properties { get => throw Unsupported(); }
         global::System.String global::EnvDTE.Projects.Kind { get => throw Unsupported(); }
-        global::EnvDTE.Project global::EnvDTE.Projects.Item(global::System.Object @index) => index is int i ? _projects[i - 1] : _projects.Find(p => p.Name == (string)index || p.UniqueName == (string)index) ?? throw new System.ArgumentException("No such project.", nameof(index));
-        global::System.Collections.IEnumerator global::EnvDTE.Projects.GetEnumerator() => _projects.GetEnumerator();
+        global::EnvDTE.Project global::EnvDTE.Projects.Item(global::System.Object @index) => throw Unsupported();
+        global::System.Collections.IEnumerator global::EnvDTE.Projects.GetEnumerator() => throw Unsupported();
         global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => _projects.GetEnumerator();
     }
 }

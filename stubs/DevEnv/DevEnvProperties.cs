@@ -20,10 +20,10 @@ namespace DevEnv
 
         global::System.Object global::EnvDTE.Properties.Application { get => throw Unsupported(); }
         global::System.Object global::EnvDTE.Properties.Parent { get => throw Unsupported(); }
-        global::System.Int32 global::EnvDTE.Properties.Count => _values.Count;
+        global::System.Int32 global::EnvDTE.Properties.Count => throw Unsupported();
         global::EnvDTE.DTE global::EnvDTE.Properties.DTE { get => throw Unsupported(); }
         global::EnvDTE.Property global::EnvDTE.Properties.Item(global::System.Object @index) => _values.TryGetValue(index as string ?? "", out var value) ? new DevEnvProperty((string)index, value) : throw new System.ArgumentException("No such property.", nameof(index));
-        global::System.Collections.IEnumerator global::EnvDTE.Properties.GetEnumerator() => _values.Select(pair => new DevEnvProperty(pair.Key, pair.Value)).GetEnumerator();
-        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => ((Properties)this).GetEnumerator();
+        global::System.Collections.IEnumerator global::EnvDTE.Properties.GetEnumerator() => throw Unsupported();
+        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => throw Unsupported();
     }
 }

@@ -22,7 +22,7 @@ namespace DevEnv
         global::System.Int16 global::EnvDTE.Property.NumIndices { get => throw Unsupported(); }
         global::System.Object global::EnvDTE.Property.Application { get => throw Unsupported(); }
         global::EnvDTE.Properties global::EnvDTE.Property.Parent { get => throw Unsupported(); }
-        global::System.String global::EnvDTE.Property.Name => _name;
+        global::System.String global::EnvDTE.Property.Name => throw Unsupported();
         global::EnvDTE.Properties global::EnvDTE.Property.Collection { get => throw Unsupported(); }
         global::System.Object global::EnvDTE.Property.Object { get => throw Unsupported(); set => throw Unsupported(); }
         global::EnvDTE.DTE global::EnvDTE.Property.DTE { get => throw Unsupported(); }

@@ -28,10 +28,10 @@ namespace DevEnv
         global::EnvDTE.DTE global::VSLangProj.Reference.DTE { get => throw Unsupported(); }
         global::VSLangProj.References global::VSLangProj.Reference.Collection { get => throw Unsupported(); }
         global::EnvDTE.Project global::VSLangProj.Reference.ContainingProject { get => throw Unsupported(); }
-        global::System.String global::VSLangProj.Reference.Name => Name;
+        global::System.String global::VSLangProj.Reference.Name => throw Unsupported();
         global::VSLangProj.prjReferenceType global::VSLangProj.Reference.Type { get => throw Unsupported(); }
-        global::System.String global::VSLangProj.Reference.Identity => Name;
-        global::System.String global::VSLangProj.Reference.Path => Path;
+        global::System.String global::VSLangProj.Reference.Identity => throw Unsupported();
+        global::System.String global::VSLangProj.Reference.Path => throw Unsupported();
         global::System.String global::VSLangProj.Reference.Description { get => throw Unsupported(); }
         global::System.String global::VSLangProj.Reference.Culture { get => throw Unsupported(); }
         global::System.Int32 global::VSLangProj.Reference.MajorVersion { get => throw Unsupported(); }
@@ -39,7 +39,7 @@ namespace DevEnv
         global::System.Int32 global::VSLangProj.Reference.RevisionNumber { get => throw Unsupported(); }
         global::System.Int32 global::VSLangProj.Reference.BuildNumber { get => throw Unsupported(); }
         global::System.Boolean global::VSLangProj.Reference.StrongName { get => throw Unsupported(); }
-        global::EnvDTE.Project global::VSLangProj.Reference.SourceProject => SourceProject;
+        global::EnvDTE.Project global::VSLangProj.Reference.SourceProject => throw Unsupported();
         global::System.Boolean global::VSLangProj.Reference.CopyLocal { get => throw Unsupported(); set => throw Unsupported(); }
         global::System.Object global::VSLangProj.Reference.ExtenderNames { get => throw Unsupported(); }
         global::System.String global::VSLangProj.Reference.ExtenderCATID { get => throw Unsupported(); }

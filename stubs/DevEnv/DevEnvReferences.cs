@@ -41,14 +41,14 @@ namespace DevEnv
 
         global::EnvDTE.DTE global::VSLangProj.References.DTE { get => throw Unsupported(); }
         global::System.Object global::VSLangProj.References.Parent { get => throw Unsupported(); }
-        global::EnvDTE.Project global::VSLangProj.References.ContainingProject => _owner.OwnerProject;
-        global::System.Int32 global::VSLangProj.References.Count => List.Count;
-        global::VSLangProj.Reference global::VSLangProj.References.Item(global::System.Object @index) => index is int i ? List[i - 1] : List.Find(r => string.Equals(r.Name, index as string, StringComparison.OrdinalIgnoreCase));
-        global::System.Collections.IEnumerator global::VSLangProj.References.GetEnumerator() => List.GetEnumerator();
+        global::EnvDTE.Project global::VSLangProj.References.ContainingProject => throw Unsupported();
+        global::System.Int32 global::VSLangProj.References.Count => throw Unsupported();
+        global::VSLangProj.Reference global::VSLangProj.References.Item(global::System.Object @index) => throw Unsupported();
+        global::System.Collections.IEnumerator global::VSLangProj.References.GetEnumerator() => throw Unsupported();
         global::VSLangProj.Reference global::VSLangProj.References.Find(global::System.String @bstrIdentity) => List.Find(r => string.Equals(r.Name, bstrIdentity, StringComparison.OrdinalIgnoreCase));
         global::VSLangProj.Reference global::VSLangProj.References.Add(global::System.String @bstrPath) => AddReference(new DevEnvReference(GetIdentity(bstrPath), File.Exists(bstrPath) ? Path.GetFullPath(bstrPath) : null, null));
         global::VSLangProj.Reference global::VSLangProj.References.AddActiveX(global::System.String @bstrTypeLibGuid, global::System.Int32 @lMajorVer, global::System.Int32 @lMinorVer, global::System.Int32 @lLocaleId, global::System.String @bstrWrapperTool) => throw Unsupported();
         global::VSLangProj.Reference global::VSLangProj.References.AddProject(global::EnvDTE.Project @pProject) => AddReference(new DevEnvReference((string)pProject.Properties.Item("AssemblyName").Value, null, pProject));
-        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => List.GetEnumerator();
+        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => throw Unsupported();
     }
 }

@@ -21,10 +21,10 @@ namespace DevEnv
             return project;
         }
 
-        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => ProjectList.GetEnumerator();
+        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() => throw Unsupported();
         global::EnvDTE.DTE global::EnvDTE._Solution.DTE { get => throw Unsupported(); }
         global::EnvDTE.DTE global::EnvDTE._Solution.Parent { get => throw Unsupported(); }
-        global::System.Int32 global::EnvDTE._Solution.Count => ProjectList.Count;
+        global::System.Int32 global::EnvDTE._Solution.Count => throw Unsupported();
         global::System.String global::EnvDTE._Solution.FileName { get => throw Unsupported(); }
         global::EnvDTE.Properties global::EnvDTE._Solution.Properties { get => throw Unsupported(); }
         global::System.Boolean global::EnvDTE._Solution.IsDirty { get => throw Unsupported(); set => throw Unsupported(); }
@@ -38,7 +38,7 @@ namespace DevEnv
         global::EnvDTE.SolutionBuild global::EnvDTE._Solution.SolutionBuild { get => throw Unsupported(); }
         global::EnvDTE.Projects global::EnvDTE._Solution.Projects => new DevEnvProjects(ProjectList.Cast<Project>().ToList());
         global::EnvDTE.Project global::EnvDTE._Solution.Item(global::System.Object @index) => throw Unsupported();
-        global::System.Collections.IEnumerator global::EnvDTE._Solution.GetEnumerator() => ProjectList.GetEnumerator();
+        global::System.Collections.IEnumerator global::EnvDTE._Solution.GetEnumerator() => throw Unsupported();
         void global::EnvDTE._Solution.SaveAs(global::System.String @FileName) => throw Unsupported();
         global::EnvDTE.Project global::EnvDTE._Solution.AddFromTemplate(global::System.String @FileName, global::System.String @Destination, global::System.String @ProjectName, global::System.Boolean @Exclusive) => throw Unsupported();
         global::EnvDTE.Project global::EnvDTE._Solution.AddFromFile(global::System.String @FileName, global::System.Boolean @Exclusive) => throw Unsupported();

@@ -24,7 +24,7 @@ namespace DevEnv
         global::VSLangProj.References global::VSLangProj.VSProject.References => ReferenceList;
         global::VSLangProj.BuildManager global::VSLangProj.VSProject.BuildManager { get => throw Unsupported(); }
         global::EnvDTE.DTE global::VSLangProj.VSProject.DTE { get => throw Unsupported(); }
-        global::EnvDTE.Project global::VSLangProj.VSProject.Project => OwnerProject;
+        global::EnvDTE.Project global::VSLangProj.VSProject.Project => throw Unsupported();
         global::EnvDTE.ProjectItem global::VSLangProj.VSProject.WebReferencesFolder { get => throw Unsupported(); }
         global::System.String global::VSLangProj.VSProject.TemplatePath { get => throw Unsupported(); }
         global::System.Boolean global::VSLangProj.VSProject.WorkOffline { get => throw Unsupported(); set => throw Unsupported(); }

@@ -30,7 +30,7 @@ namespace OpcServers
         /// The object id (CLSID) in registry format.
         /// </summary>
         [NotNull]
-        public string ObjectId { get; set; } = System.Guid.NewGuid().ToString("B");
+        public string ObjectId { get; } = System.Guid.NewGuid().ToString("B");
 
         /// <summary>
         /// The computer the server is registered on; null or empty is this computer.

@@ -28,15 +28,6 @@ namespace OpcServers
         }
 
         /// <summary>
-        /// Removes a registered server; false when it was not registered.
-        /// </summary>
-        public static bool Unregister([NotNull] OpcServer server)
-        {
-            lock (Servers)
-                return Servers.Remove(server);
-        }
-
-        /// <summary>
         /// Finds the server on the given computer by its server class, or by its object id when no server class is
         /// given. Returns null when there is none.
         /// </summary>

@@ -14,12 +14,10 @@ namespace Microsoft.Windows.Design.Interaction
         /// <summary>Raised by <see cref="Update"/> so the provider sets names and states for the context.</summary>
         public event EventHandler<MenuActionEventArgs> UpdateItemStatus;
 
-        /// <summary>Gives every entry the context, then raises <see cref="UpdateItemStatus"/>.</summary>
+        /// <summary>Raises <see cref="UpdateItemStatus"/>, then gives every entry (those the handler added too) the context.</summary>
         public void Update(EditingContext context)
         {
-            SetContext(Items, context);
             UpdateItemStatus?.Invoke(this, new MenuActionEventArgs(context));
-            // Entries the handler added get the context as well.
             SetContext(Items, context);
         }
 

@@ -17,12 +17,6 @@ namespace Microsoft.Windows.Design.Metadata
         /// <summary>Type → member name ("" for the type itself) → attributes, in the order added.</summary>
         internal Dictionary<Type, Dictionary<string, List<Attribute>>> Attributes { get; }
 
-        /// <summary>The types that have attributes in the table.</summary>
-        public IEnumerable<Type> AttributedTypes => Attributes.Keys;
-
-        /// <summary>The attributes added to the type itself.</summary>
-        public IEnumerable<Attribute> GetCustomAttributes(Type type) => GetCustomAttributes(type, null);
-
         /// <summary>The attributes added to the member of the type (the type itself for a null name).</summary>
         public IEnumerable<Attribute> GetCustomAttributes(Type ownerType, string memberName)
         {

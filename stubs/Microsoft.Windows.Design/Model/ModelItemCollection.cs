@@ -18,7 +18,7 @@ namespace Microsoft.Windows.Design.Model
             _list = list;
         }
 
-        public int Count => Items.Count;
+        public int Count => _list.Count;
 
         public ModelItem this[int index] => Items[index];
 

@@ -4,21 +4,10 @@ using System.Windows;
 
 namespace Microsoft.Windows.Design.PropertyEditing
 {
-    /// <summary>A property editor with a dialog; the base dialog shows <see cref="DialogEditorTemplate"/> in a window.</summary>
-    public class DialogPropertyValueEditor : PropertyValueEditor
+    /// <summary>A property editor with a dialog, which the design assembly's editor shows.</summary>
+    public abstract class DialogPropertyValueEditor : PropertyValueEditor
     {
-        public DataTemplate DialogEditorTemplate { get; set; }
-
         /// <summary>Opens the dialog for the property value.</summary>
-        public virtual void ShowDialog(PropertyValue propertyValue, IInputElement commandSource)
-        {
-            new Window
-            {
-                Title = propertyValue?.ParentProperty.PropertyName,
-                Content = propertyValue,
-                ContentTemplate = DialogEditorTemplate,
-                SizeToContent = SizeToContent.WidthAndHeight,
-            }.ShowDialog();
-        }
+        public abstract void ShowDialog(PropertyValue propertyValue, IInputElement commandSource);
     }
 }

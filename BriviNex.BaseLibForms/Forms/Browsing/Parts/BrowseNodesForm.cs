@@ -53,7 +53,6 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
         private TreeNode _listBranch;
         private bool _navigating;
         private List<object> _closedPath;
-        private List<IEnumerable<object>> _closedSelectedNodePaths;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="BrowseNodesForm"/> class.
@@ -109,22 +108,6 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
         }
 
         /// <summary>
-        /// Gets the paths of all leaves selected in the list.
-        /// </summary>
-        [NotNull]
-        public IEnumerable<IEnumerable<object>> SelectedNodePaths
-        {
-            get
-            {
-                if (_closedSelectedNodePaths != null)
-                    return _closedSelectedNodePaths;
-                var branchPath = BranchPath(_tree.SelectedNode);
-                return _list.SelectedItems.Cast<ListViewItem>()
-                    .Select(item => (IEnumerable<object>)branchPath.Concat(new[] { item.Tag }).ToArray()).ToList();
-            }
-        }
-
-        /// <summary>
         /// Configures the form from a browse support: loads the tree from the first node of its current path and
         /// selects that path.
         /// </summary>
@@ -141,7 +124,6 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
                 ApplyAppearance();
 
             _closedPath = null;
-            _closedSelectedNodePaths = null;
             _tree.Nodes.Clear();
             _leaves.Clear();
             _listBranch = null;
@@ -166,10 +148,7 @@ namespace BriviNex.BaseLib.Forms.Browsing.Parts
         {
             base.OnFormClosing(e);
             if (!e.Cancel)
-            {
                 _closedPath = CurrentPath.ToList();
-                _closedSelectedNodePaths = SelectedNodePaths.ToList();
-            }
         }
 
         private void ApplyAppearance()

@@ -29,18 +29,10 @@ namespace BriviNex.BaseLib.Forms.Browsing.Generalized.Internal
         [NotNull]
         public IEnumerable<object> ResultPath { get; private set; } = Enumerable.Empty<object>();
 
-        /// <summary>
-        /// Gets the paths of the leaves selected when the dialog was last closed with OK.
-        /// </summary>
-        [Browsable(false)]
-        [NotNull]
-        public IEnumerable<IEnumerable<object>> ResultSelectedNodePaths { get; private set; } = Enumerable.Empty<IEnumerable<object>>();
-
         /// <inheritdoc />
         public override void Reset()
         {
             ResultPath = Enumerable.Empty<object>();
-            ResultSelectedNodePaths = Enumerable.Empty<IEnumerable<object>>();
         }
 
         /// <inheritdoc />
@@ -65,7 +57,6 @@ namespace BriviNex.BaseLib.Forms.Browsing.Generalized.Internal
         protected virtual void RetrieveResults([NotNull] BrowseNodesForm browseNodesForm)
         {
             ResultPath = browseNodesForm.CurrentPath.ToArray();
-            ResultSelectedNodePaths = browseNodesForm.SelectedNodePaths.ToArray();
         }
 
         /// <summary>
