@@ -248,6 +248,7 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
                 }
             };
             editor.ItemPresentation = new ComponentPresentation();
+            editor.BrowseInstances = () => ComponentModel.Toolbox.ToolboxBrowseDialog.CreateComponentsFromToolbox(designerHost);
             // Verify this is not NULL, it can be for example when there are no parent
             PropertyDescriptor propertyDescriptor = null;
             // Without a property name, or when no descriptor is found, the context is built with a

@@ -14,7 +14,8 @@ namespace BriviNex.BaseLib.Design
     /// <summary>
     /// A collection editor whose "Add" offers the new-item types that the edited property declares (an attribute named
     /// NewItemTypesAttribute with a <c>Types</c> list, as the WPF designer's metadata gives), shows item images, and
-    /// tells which items were removed and whether the user canceled.
+    /// tells which items were removed and whether the user canceled; it can also take new items from a browse
+    /// (<see cref="BrowseInstances"/>).
     /// </summary>
     public class NewItemTypesCollectionEditor : CollectionEditor2
     {
@@ -36,6 +37,13 @@ namespace BriviNex.BaseLib.Design
         /// </summary>
         [CanBeNull]
         public IItemPresentation ItemPresentation { get; set; }
+
+        /// <summary>
+        /// When set, the dialog gets a "Toolbox…" button that calls it and adds the instances it returns (none when the
+        /// user cancels) as new items.
+        /// </summary>
+        [CanBeNull]
+        public Func<IEnumerable<object>> BrowseInstances { get; set; }
 
         /// <summary>
         /// Whether the user canceled the last edit.
@@ -75,6 +83,16 @@ namespace BriviNex.BaseLib.Design
         }
 
         /// <summary>
+        /// Hands the dialog's Add the instance being added from a browse, else creates one of the type.
+        /// </summary>
+        protected override object CreateInstance(Type itemType)
+        {
+            object browsed = _browsedInstance;
+            _browsedInstance = null;
+            return browsed ?? base.CreateInstance(itemType);
+        }
+
+        /// <summary>
         /// Tells that the instance is removed, then destroys it.
         /// </summary>
         protected override void DestroyInstance(object instance)
@@ -97,8 +115,33 @@ namespace BriviNex.BaseLib.Design
                 listBox.DrawMode = drawText ? DrawMode.OwnerDrawFixed : listBox.DrawMode;
                 listBox.DrawItem += (sender, e) => DrawItemImage(listBox, e, drawText);
             }
+            // The browsed instances go in through the dialog's own Add button (.NET Framework's form, and Mono's), one
+            // click each, so that the dialog lists them as it lists any new item.
+            Button addButton = FindButton(form, "addButton", "doAdd");
+            Button removeButton = FindButton(form, "removeButton", "doRemove");
+            if (addButton != null && removeButton != null && BrowseInstances != null)
+            {
+                var browseButton = new Button
+                {
+                    Text = Resource1.NewItemTypesCollectionEditor_BrowseButton, AutoSize = true, Anchor = addButton.Anchor,
+                    Location = new Point(removeButton.Right + 6, removeButton.Top)
+                };
+                browseButton.Click += (sender, e) =>
+                {
+                    foreach (object instance in BrowseInstances?.Invoke() ?? Enumerable.Empty<object>())
+                    {
+                        _browsedInstance = instance;
+                        addButton.PerformClick();
+                    }
+                    _browsedInstance = null;
+                };
+                removeButton.Parent.Controls.Add(browseButton);
+            }
             return form;
         }
+
+        [CanBeNull]
+        private object _browsedInstance;
 
         private void DrawItemImage([NotNull] ListBox listBox, [NotNull] DrawItemEventArgs e, bool drawText)
         {
@@ -121,6 +164,11 @@ namespace BriviNex.BaseLib.Design
 
         [CanBeNull]
         private ITypeDescriptorContext _context;
+
+        [CanBeNull]
+        private static Button FindButton([NotNull] Form form, [NotNull] params string[] fieldNames) =>
+            fieldNames.Select(name => form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as Button)
+                .FirstOrDefault(button => button != null);
 
         [CanBeNull]
         private static ListBox FindListBox([NotNull] Control control)

@@ -42,6 +42,12 @@ namespace BriviNex.BaseLib.Design
             ResourceManager.GetString(nameof(ConcreteCommonDialogDesigner_Verbs_TestDialog), Culture);
 
         /// <summary>
+        /// Gets the caption of the collection dialog's button that adds items from the toolbox ("Toolbox…").
+        /// </summary>
+        internal static string NewItemTypesCollectionEditor_BrowseButton =>
+            ResourceManager.GetString(nameof(NewItemTypesCollectionEditor_BrowseButton), Culture);
+
+        /// <summary>
         /// Gets the image of the close (cancel) buttons.
         /// </summary>
         internal static Bitmap close => (Bitmap) ResourceManager.GetObject(nameof(close), Culture);

@@ -36,7 +36,10 @@ namespace DevEnv
         {
             if (File.Exists(path))
                 return AssemblyName.GetAssemblyName(path).Name;
-            return path.IndexOf(',') >= 0 ? new AssemblyName(path).Name : Path.GetFileNameWithoutExtension(path);
+            // A file name drops its extension; an assembly name ("System.Xml", or a display name) is kept whole.
+            var extension = Path.GetExtension(path);
+            return string.Equals(extension, ".dll", StringComparison.OrdinalIgnoreCase) || string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase)
+                ? Path.GetFileNameWithoutExtension(path) : new AssemblyName(path).Name;
         }
 
         global::EnvDTE.DTE global::VSLangProj.References.DTE { get => throw Unsupported(); }

@@ -1,17 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BriviNex.BaseLib.Browsing;
+using BriviNex.BaseLib.Design;
+using BriviNex.BaseLib.Drawing;
 using BriviNex.BaseLib.Forms.Browsing.Parts;
 using BriviNex.BaseLib.LiveBinding;
 using BriviNex.BaseLib.Presentation.Design;
+using BriviNex.BaseLib.Presentation.Design.ComponentModel;
 using BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox;
 using BriviNex.EasyOpc.DataAccess.Connectivity;
 using BriviNex.EasyOpc.Toolbox;
+using BriviNex.EasyOpc.UA.Connectivity;
 using DevEnv;
 using Microsoft.Win32;
 using Xunit;
@@ -36,7 +42,7 @@ namespace BriviNex.Tests
         {
             var directory = Path.Combine(Path.GetTempPath(), "BriviNexToolbox" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(directory);
-            foreach (var type in new[] { typeof(PointBinder), typeof(DAConnectivity), typeof(DAConnectivityToolboxItem), typeof(ToolboxBrowseTests) })
+            foreach (var type in new[] { typeof(PointBinder), typeof(DAConnectivity), typeof(UAConnectivity), typeof(DAConnectivityToolboxItem), typeof(ToolboxBrowseTests) })
                 File.Copy(type.Assembly.Location, Path.Combine(directory, Path.GetFileName(type.Assembly.Location)));
             using (var hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32))
             {
@@ -60,8 +66,9 @@ namespace BriviNex.Tests
             return ModalDriver.Run(form => form is BrowseNodesForm, form => drive((BrowseNodesForm)form), dialog.ShowDialog);
         }
 
-        private static T Find<T>(Control parent) where T : Control =>
-            parent.Controls.OfType<T>().Concat(parent.Controls.Cast<Control>().Select(Find<T>)).FirstOrDefault(c => c != null);
+        private static T Find<T>(Control parent, string text = null) where T : Control =>
+            parent.Controls.OfType<T>().Where(control => text == null || control.Text == text)
+                .Concat(parent.Controls.Cast<Control>().Select(child => Find<T>(child, text))).FirstOrDefault(c => c != null);
 
         [Fact]
         public void BrowseDialogShowsTheIsolatedScansItemsByCategoryAndReturnsThePick()
@@ -76,6 +83,7 @@ namespace BriviNex.Tests
                 var daItem = items.Single(item => item.TypeName == typeof(DAConnectivity).FullName);
                 Assert.Equal(typeof(DAConnectivity).Namespace, daItem.GetItemTypeNamespace());
                 Assert.Equal(Path.Combine(directory, Path.GetFileName(typeof(DAConnectivity).Assembly.Location)), daItem.GetItemTypeOriginalAssemblyLocation());
+                Assert.Equal(new[] { "BriviNex.BaseLib", "BriviNex.EasyOpcClassic" }, daItem.DependentAssemblies.Select(name => name.Name));
 
                 using (var dialog = new ToolboxBrowseDialog())
                 {
@@ -107,6 +115,53 @@ namespace BriviNex.Tests
         }
 
         [Fact]
+        public void CollectionDialogAddsAToolboxItemsComponentsAndReferencesItsAssemblies()
+        {
+            WithToolboxDirectory(directory =>
+            {
+                var solution = new DevEnvSolution();
+                var application = solution.AddProject("Application", "Application");
+                RunningDevEnv.Register(solution);
+                try
+                {
+                    // The temporary host of the component-bag dialog, with the services NamedValueCollectionEditor gives it.
+                    var host = new DesignerHost(new ServiceContainer());
+                    host.AddService(typeof(ProjectService), new ProjectService("Application"));
+                    host.AddService(typeof(ITypeResolutionService), new TypeResolutionService());
+                    var editor = new NewItemTypesCollectionEditor(typeof(List<object>), SizeFactors.Large)
+                    {
+                        BrowseInstances = () => ToolboxBrowseDialog.CreateComponentsFromToolbox(host)
+                    };
+
+                    var items = (IEnumerable<object>)ModalDriver.Run(form => Find<Button>(form, "Toolbox…") != null, form =>
+                    {
+                        var toolbox = Find<Button>(form, "Toolbox…");
+                        ModalDriver.Run(browse => browse is BrowseNodesForm, browse =>
+                        {
+                            var tree = Find<TreeView>(browse);
+                            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(node => ((ToolboxCategoryNode)node.Tag).CategoryName == "");
+                            Find<ListView>(browse).Items.Cast<ListViewItem>().Single(item => item.Text == nameof(UAConnectivity)).Selected = true;
+                            ((Button)browse.AcceptButton).PerformClick();
+                        }, () => { toolbox.PerformClick(); return 0; });
+                        ((Button)form.AcceptButton).PerformClick();
+                    }, () => editor.EditValue(new EditorTypeDescriptorContext(null, null, null, host), new EditorServiceProvider(new WindowsFormsEditorService()), new List<object>()));
+
+                    var connectivity = Assert.IsType<UAConnectivity>(items.First());
+                    var binder = items.OfType<PointBinder>().Single();
+                    Assert.Same(connectivity, binder.Connectivity);
+                    Assert.Same(items.OfType<BindingExtender>().Single(), binder.BindingExtender);
+                    var references = ((DevEnvDte)RunningDevEnv.GetDte()).OpenSolution.ProjectList.Single(project => project.Name == application.Name)
+                        .LanguageProject.ReferenceList.List.Select(reference => reference.Name);
+                    Assert.Equal(new[] { "BriviNex.BaseLib", "BriviNex.EasyOpcUA" }, references.OrderBy(name => name));
+                }
+                finally
+                {
+                    RunningDevEnv.Register(null);
+                }
+            });
+        }
+
+        [Fact]
         public void AddReferencesPrefersProjectsOfTheSolutionAndAddsNoDuplicates()
         {
             var solution = new DevEnvSolution();
@@ -115,7 +170,7 @@ namespace BriviNex.Tests
             RunningDevEnv.Register(solution);
             try
             {
-                var toolboxItem = new ToolboxItem(typeof(DAConnectivity)) { DependentAssemblies = new[] { typeof(PointBinder).Assembly.GetName() } };
+                var toolboxItem = new ToolboxItem(typeof(DAConnectivity)) { DependentAssemblies = new[] { typeof(PointBinder).Assembly.GetName(), new AssemblyName("System.Xml") } };
                 var projectService = new ProjectService("Application");
 
                 projectService.AddReferencesFor(toolboxItem, true);
@@ -123,7 +178,7 @@ namespace BriviNex.Tests
 
                 var openSolution = ((DevEnvDte)RunningDevEnv.GetDte()).OpenSolution;
                 var references = openSolution.ProjectList.Single(project => project.Name == application.Name).LanguageProject.ReferenceList.List;
-                Assert.Equal(2, references.Count);
+                Assert.Equal(new[] { "BriviNex.BaseLib", classicProject.AssemblyName, "System.Xml" }, references.Select(reference => reference.Name).OrderBy(name => name));
                 var classicReference = references.Single(reference => reference.Name == classicProject.AssemblyName);
                 Assert.Equal(classicProject.Name, ((DevEnvProject)classicReference.SourceProject).Name);
                 var baseLib = references.Single(reference => reference.Name == "BriviNex.BaseLib");

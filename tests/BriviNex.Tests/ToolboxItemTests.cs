@@ -8,8 +8,10 @@ using System.Windows.Forms;
 using BriviNex.BaseLib.Connectivity;
 using BriviNex.BaseLib.LiveBinding;
 using BriviNex.EasyOpc.DataAccess.Connectivity;
+using BriviNex.EasyOpc.DataAccess.Forms.Browsing;
 using BriviNex.EasyOpc.Toolbox;
 using BriviNex.EasyOpc.UA.Connectivity;
+using BriviNex.EasyOpc.UA.Forms.Browsing;
 using BriviNex.EasyOpc.UA.Toolbox;
 using Xunit;
 using UACommonToolboxItem = BriviNex.EasyOpc.UA.Toolbox.CommonToolboxItem;
@@ -92,10 +94,13 @@ namespace BriviNex.Tests
 
             Assert.Equal(new[] { "BriviNex.BaseLib", "BriviNex.EasyOpcClassic" },
                 new BriviNex.EasyOpc.Toolbox.CommonToolboxItem(typeof(DAConnectivity)).DependentAssemblies.Select(name => name.Name));
+            // The Forms dialogs name their items, as the toolbox makes them.
+            System.Drawing.Design.ToolboxItem ItemOf(Type type) => (System.Drawing.Design.ToolboxItem)Activator.CreateInstance(
+                ((ToolboxItemAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxItemAttribute)]).ToolboxItemType, type);
             Assert.Equal(new[] { "BriviNex.BaseLib", "BriviNex.BaseLibForms", "BriviNex.EasyOpcClassic", "BriviNex.EasyOpcForms" },
-                new BriviNex.EasyOpc.Toolbox.FormsToolboxItem(typeof(DAConnectivity)).DependentAssemblies.Select(name => name.Name));
+                Assert.IsType<BriviNex.EasyOpc.Toolbox.FormsToolboxItem>(ItemOf(typeof(DAPropertyDialog))).DependentAssemblies.Select(name => name.Name));
             Assert.Equal(new[] { "BriviNex.BaseLib", "BriviNex.BaseLibForms", "BriviNex.EasyOpcUA", "BriviNex.EasyOpcForms" },
-                new UAFormsToolboxItem(typeof(UAConnectivity)).DependentAssemblies.Select(name => name.Name));
+                Assert.IsType<UAFormsToolboxItem>(ItemOf(typeof(UABrowseDialog))).DependentAssemblies.Select(name => name.Name));
         }
 
         [Fact]

@@ -11,6 +11,7 @@ namespace BriviNex.EasyOpc.Forms.Browsing
     /// the current value preselected, and takes the user's pick on OK.
     /// </summary>
     [Designer("BriviNex.BaseLib.Design.ConcreteCommonDialogDesigner, " + BaseLib.AssemblyNames.BaseLibVSDesign)]
+    [ToolboxItem("BriviNex.EasyOpc.Toolbox.FormsToolboxItem, " + AssemblyNames.EasyOpcVSToolbox)]
     public abstract class OpcBrowseDialog : CommonDialog
     {
         [NotNull]

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 using JetBrains.Annotations;
 
@@ -58,6 +59,8 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             base.Serialize(info, context);
             foreach (var name in CustomPropertyNames)
                 info.AddValue("Custom" + name, Properties[name] as string);
+            // Mono's base writes no dependent assemblies, so they are carried as the custom properties are.
+            info.AddValue("CustomDependentAssemblies", DependentAssemblies);
             info.AddValue("CustomBitmap", _bitmapBytes ?? ToBytes(Bitmap));
         }
 
@@ -67,6 +70,8 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             // Set first: the base may lock the item at its end.
             foreach (var name in CustomPropertyNames)
                 Properties[name] = info.GetString("Custom" + name);
+            if (info.GetValue("CustomDependentAssemblies", typeof(AssemblyName[])) is AssemblyName[] dependentAssemblies)
+                DependentAssemblies = dependentAssemblies;
             base.Deserialize(info, context);
             _bitmapBytes = (byte[])info.GetValue("CustomBitmap", typeof(byte[]));
             if (!Locked)

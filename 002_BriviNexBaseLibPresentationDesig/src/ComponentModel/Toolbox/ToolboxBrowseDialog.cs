@@ -1,8 +1,16 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing.Design;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using JetBrains.Annotations;
 using BriviNex.BaseLib.Annotations;
+using BriviNex.BaseLib.Extensions;
+using BriviNex.BaseLib.Reflection.Extensions;
 using BriviNex.BaseLib.Forms.Browsing.Generalized.Internal;
 using BriviNex.BaseLib.Forms.Browsing.Parts;
 
@@ -90,6 +98,35 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         protected override void SetupForm(BrowseNodesForm browseNodesForm, bool refreshAppearance)
         {
             base.SetupForm(browseNodesForm, refreshAppearance);
+        }
+
+        /// <summary>
+        /// Lets the user pick one of the installed toolbox items, adds its assemblies to the references of the project
+        /// (through the host's <see cref="ProjectService"/>, when it has one), and has the item's own toolbox item
+        /// class create its components in the host, as a drop on a design surface does.
+        /// </summary>
+        /// <returns>The components that the item added to the host; none when the user cancels.</returns>
+        [NotNull]
+        internal static IEnumerable<object> CreateComponentsFromToolbox([NotNull] IDesignerHost designerHost)
+        {
+            ToolboxItem picked;
+            using (var dialog = new ToolboxBrowseDialog())
+            {
+                dialog.Inputs.ToolboxItems = new IsolatedToolboxItemSource().GetToolboxItems(null);
+                picked = dialog.ShowDialog() == DialogResult.OK ? dialog.InputsOutputs.CurrentToolboxItem : null;
+            }
+            if (picked == null)
+                return Enumerable.Empty<object>();
+            designerHost.GetService<ProjectService>()?.AddReferencesFor(picked, true);
+
+            // The picked item is a plain copy; the item's type, found as the host finds types or else where the scan
+            // found it, names the toolbox item class.
+            Type type = (designerHost.GetService<ITypeResolutionService>()?.GetAssembly(picked.AssemblyName)
+                         ?? Assembly.LoadFrom(picked.GetItemTypeOriginalAssemblyLocation())).GetType(picked.TypeName, true);
+            var attribute = type.SelectSingleCustomAttribute<ToolboxItemAttribute>();
+            ToolboxItem toolboxItem = (attribute == null ? null : ToolboxItemUtilities.CreateToolboxItem(attribute, type)) ?? new ToolboxItem(type);
+            var existing = designerHost.Container.Components.Cast<IComponent>().ToList();
+            return toolboxItem.CreateComponents(designerHost, new Hashtable()).Where(component => !existing.Contains(component)).ToList();
         }
 
         #region Private methods
