@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Reflection;
+using System.Windows.Markup;
 
 namespace Microsoft.Windows.Design.Model
 {
@@ -69,8 +70,22 @@ namespace Microsoft.Windows.Design.Model
             }
         }
 
-        /// <summary>The value's node when the value is a list, else null.</summary>
-        public ModelItemCollection Collection => Value as ModelItemCollection;
+        /// <summary>
+        /// The value's node when the value is a list. A property whose type keeps its items in a list content property
+        /// ([ContentProperty], as a bag does) answers with the node of that list, or, while the property has no value,
+        /// with the node of an empty list that belongs to no object; else null.
+        /// </summary>
+        public ModelItemCollection Collection
+        {
+            get
+            {
+                var value = Value;
+                var contentName = PropertyType.GetCustomAttribute<ContentPropertyAttribute>(true)?.Name;
+                if (value is ModelItemCollection || contentName == null || !typeof(IList).IsAssignableFrom(PropertyType.GetProperty(contentName)?.PropertyType))
+                    return value as ModelItemCollection;
+                return value == null ? new ModelItemCollection(Parent.Context, new ArrayList(), Parent) : value.Properties.Find(contentName)?.Collection;
+            }
+        }
 
         /// <summary>Sets the value (or the object of a node) and returns the value's node.</summary>
         public ModelItem SetValue(object value)
