@@ -120,10 +120,10 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             designerHost.GetService<ProjectService>()?.AddReferencesFor(picked, true);
 
             // The picked item is a plain copy; the item's type, found as the host finds types or else where the scan
-            // found it, names the toolbox item class.
+            // found it, names the toolbox item class, read as the scan reads it (ToolboxItemSource).
             Type type = (designerHost.GetService<ITypeResolutionService>()?.GetAssembly(picked.AssemblyName)
                          ?? Assembly.LoadFrom(picked.GetItemTypeOriginalAssemblyLocation())).GetType(picked.TypeName, true);
-            var attribute = type.SelectSingleCustomAttribute<ToolboxItemAttribute>();
+            var attribute = type.SelectSingleCustomAttribute<ToolboxItemAttribute>(false);
             ToolboxItem toolboxItem = (attribute == null ? null : ToolboxItemUtilities.CreateToolboxItem(attribute, type)) ?? new ToolboxItem(type);
             var existing = designerHost.Container.Components.Cast<IComponent>().ToList();
             return toolboxItem.CreateComponents(designerHost, new Hashtable()).Where(component => !existing.Contains(component)).ToList();
