@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BriviNex.BaseLib.Drawing;
@@ -51,14 +53,17 @@ namespace BriviNex.BaseLib.Design
             if (!SupportOrdering)
             {
                 // The form offers no switch for its ordering buttons, so they are found by their fields and hidden.
-                foreach (string fieldName in OrderingButtonFields)
-                {
-                    FieldInfo field = form.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic);
-                    if (field?.GetValue(form) is Control button)
-                        button.Visible = false;
-                }
+                foreach (Button button in FindButtons(form, OrderingButtonFields))
+                    button.Visible = false;
             }
             return form;
         }
+
+        /// <summary>
+        /// The buttons of the form (.NET Framework's or Mono's) that the fields of these names hold, in the names' order.
+        /// </summary>
+        protected static IEnumerable<Button> FindButtons(Form form, params string[] fieldNames) =>
+            fieldNames.Select(name => form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as Button)
+                .Where(button => button != null);
     }
 }

@@ -117,8 +117,8 @@ namespace BriviNex.BaseLib.Design
             }
             // The browsed instances go in through the dialog's own Add button (.NET Framework's form, and Mono's), one
             // click each, so that the dialog lists them as it lists any new item.
-            Button addButton = FindButton(form, "addButton", "doAdd");
-            Button removeButton = FindButton(form, "removeButton", "doRemove");
+            Button addButton = FindButtons(form, "addButton", "doAdd").FirstOrDefault();
+            Button removeButton = FindButtons(form, "removeButton", "doRemove").FirstOrDefault();
             if (addButton != null && removeButton != null && BrowseInstances != null)
             {
                 var browseButton = new Button
@@ -164,11 +164,6 @@ namespace BriviNex.BaseLib.Design
 
         [CanBeNull]
         private ITypeDescriptorContext _context;
-
-        [CanBeNull]
-        private static Button FindButton([NotNull] Form form, [NotNull] params string[] fieldNames) =>
-            fieldNames.Select(name => form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as Button)
-                .FirstOrDefault(button => button != null);
 
         [CanBeNull]
         private static ListBox FindListBox([NotNull] Control control)
