@@ -33,14 +33,20 @@ namespace BriviNex.BaseLib.Presentation.Design
                 using (var bitmap = new System.Drawing.Bitmap(image))
                 {
                     var hBitmap = bitmap.GetHbitmap();
-                    result = Imaging.CreateBitmapSourceFromHBitmap(
-                        hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    // Freezing makes the result usable from other threads and stops later changes
-                    // to it.
-                    result.Freeze();
-                    // The GDI handle from GetHbitmap has to be freed by hand. If creating the
-                    // source throws, this line is skipped.
-                    NativeMethods.DeleteObject(hBitmap);
+                    try
+                    {
+                        result = Imaging.CreateBitmapSourceFromHBitmap(
+                            hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                        // Freezing makes the result usable from other threads and stops later changes
+                        // to it.
+                        result.Freeze();
+                    }
+                    finally
+                    {
+                        // The GDI handle from GetHbitmap has to be freed by hand, also when creating
+                        // the source throws.
+                        NativeMethods.DeleteObject(hBitmap);
+                    }
                 }
                 return result;
             }

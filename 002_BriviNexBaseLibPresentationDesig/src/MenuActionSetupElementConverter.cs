@@ -171,8 +171,8 @@ namespace BriviNex.BaseLib.Presentation.Design
                 if (checkBox.Tag is MenuAction menuAction)
                 {
                     // IsChecked has already toggled when Click fires, so the action takes the
-                    // negation of the new state. A null state maps to false.
-                    menuAction.Checked = !checkBox.IsChecked ?? false;
+                    // new state. A null state maps to false.
+                    menuAction.Checked = checkBox.IsChecked ?? false;
                     // Checked is set before the command runs, so the command sees the updated
                     // value.
                     menuAction.Command?.Execute(default);

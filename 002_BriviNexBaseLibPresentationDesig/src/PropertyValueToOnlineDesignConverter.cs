@@ -112,6 +112,14 @@ namespace BriviNex.BaseLib.Presentation.Design
                         {
                             LiveBindingDesignInstances.Current.OnlineChanged -= onlineChangedHandler;
                         };
+                        // Loaded again after an unload: the Tag keeps this method from wiring it anew, so the
+                        // subscription starts again here, and the state missed meanwhile is read.
+                        checkBox.Loaded += (sender, e) =>
+                        {
+                            LiveBindingDesignInstances.Current.OnlineChanged -= onlineChangedHandler;
+                            LiveBindingDesignInstances.Current.OnlineChanged += onlineChangedHandler;
+                            onlineChangedHandler(sender, e);
+                        };
                     }                  
                 }       
 

@@ -53,7 +53,7 @@ namespace BriviNex.Tests
             var connectivityReference = new ConnectivityNamedReference("connectivity1", connectivity);
             Assert.Same(container, connectivityReference.GetService(typeof(IContainer)));
             Assert.Throws<ArgumentNullException>(() => connectivityReference.GetService(null));
-            Assert.Throws<InvalidCastException>(() => new ConnectivityNamedReference("composite1", new CompositeConnectivity()).GetService(typeof(IContainer)));
+            Assert.Null(new ConnectivityNamedReference("composite1", new CompositeConnectivity()).GetService(typeof(IContainer)));
 
             var converterReference = new DataConverterNamedReference("converter1", new UpperCaseConverter());
             Assert.Equal("ABC", converterReference.Convert("abc", null, CultureInfo.InvariantCulture));

@@ -110,6 +110,15 @@ namespace BriviNex.Tests
                     Assert.Equal(DialogResult.OK, result);
                     Assert.Equal(new[] { "", "Test components" }, categories.OrderBy(name => name));
                     Assert.Equal(typeof(CategorizedComponent).FullName, dialog.InputsOutputs.CurrentToolboxItem?.TypeName);
+
+                    // After the designer's Reset of InputsOutputs, the browsing starts at the new object's item.
+                    TypeDescriptor.GetProperties(dialog)["InputsOutputs"].ResetValue(dialog);
+                    dialog.InputsOutputs.CurrentToolboxItem = items.Single(item => item.TypeName == typeof(PointBinder).FullName);
+                    ShowDriven(dialog, form =>
+                    {
+                        Assert.Equal(nameof(PointBinder), Find<ListView>(form).SelectedItems.Cast<ListViewItem>().Single().Text);
+                        form.CancelButton.PerformClick();
+                    });
                 }
             });
         }

@@ -632,7 +632,10 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                 return;
 
             // Reset also detaches the old root's Unloaded handler before the new root is recorded.
+            // While blocked, Reset keeps the contents, and the root with its handler stays as well.
             this.Reset();
+            if (_contentIsBlocked)
+                return;
             this._rootModelItem = rootModelItem;
             this._root = rootModelItem.GetCurrentValue() as FrameworkElement;
 

@@ -7,6 +7,7 @@ using System.Linq;
 
 using JetBrains.Annotations;
 
+using BriviNex.BaseLib.Diagnostics;
 using BriviNex.BaseLib.Testing;
 
 namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
@@ -81,6 +82,7 @@ internal class NamedValue : ICustomTypeDescriptor, IDisposable
         }
         set
         {
+            Always.RequiresNotNull(value, nameof(value));
             // Setting an equal string raises no event. The string != operator compares by value.
             if (_name != value)
             {

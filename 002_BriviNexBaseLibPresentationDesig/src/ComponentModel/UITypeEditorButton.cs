@@ -176,17 +176,25 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
       var result = new System.Windows.Controls.Image();
       using (var bitmap = new System.Drawing.Bitmap(20, 13))
       {
-        uiTypeEditor.PaintValue(value, System.Drawing.Graphics.FromImage(bitmap), new System.Drawing.Rectangle(0, 0, 20, 13));
+        using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+          uiTypeEditor.PaintValue(value, graphics, new System.Drawing.Rectangle(0, 0, 20, 13));
 
         // GetHbitmap allocates a GDI handle. The BitmapSource is built and frozen before the
-        // handle is released with DeleteObject, so each call frees its own handle.
+        // handle is released with DeleteObject, so each call frees its own handle, also when
+        // building the source throws.
         System.IntPtr hBitmap = bitmap.GetHbitmap();
-        var bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-            hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty,
-            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-        bitmapSource.Freeze();
-        Utilities.NativeMethods.DeleteObject(hBitmap);
-        result.Source = bitmapSource;
+        try
+        {
+          var bitmapSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+              hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty,
+              System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+          bitmapSource.Freeze();
+          result.Source = bitmapSource;
+        }
+        finally
+        {
+          Utilities.NativeMethods.DeleteObject(hBitmap);
+        }
       }
       return result;
     }
@@ -234,41 +242,46 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
     private void SetStringValueFrom([JetBrains.Annotations.NotNull] Microsoft.Windows.Design.PropertyEditing.PropertyValue propertyValue)
     {
       this._stringValueChanging = true;
-
-      string stringValue = propertyValue.StringValue;
-      if (string.IsNullOrEmpty(stringValue))
+      try
       {
-        if (propertyValue.IsDefaultValue)
+        string stringValue = propertyValue.StringValue;
+        if (string.IsNullOrEmpty(stringValue))
         {
-          // See if we can find a value not prefixed by the control name, and provide the value for it.
-          object instance = Utilities.WpfDesignUtilities.FindInstance(propertyValue);
-          var propertyDescriptor = Utilities.WpfDesignUtilities.RetrievePropertyDescriptor(propertyValue, instance);
-          bool converted = false;
-          if (propertyDescriptor != null)
+          if (propertyValue.IsDefaultValue)
           {
-            var typeConverter = propertyDescriptor.Converter;
-            var conversionContext = new EditorTypeDescriptorContext(propertyDescriptor, instance);
-            var value = instance == null ? null : propertyDescriptor.GetValue(instance);
-            var stringValueCandidate = typeConverter?.ConvertToString(conversionContext, value);
-            // A converter returning null counts as no conversion, so the model value fallback
-            // still runs.
-            if (stringValueCandidate != null)
+            // See if we can find a value not prefixed by the control name, and provide the value for it.
+            object instance = Utilities.WpfDesignUtilities.FindInstance(propertyValue);
+            var propertyDescriptor = Utilities.WpfDesignUtilities.RetrievePropertyDescriptor(propertyValue, instance);
+            bool converted = false;
+            if (propertyDescriptor != null)
             {
-              stringValue = stringValueCandidate;
-              converted = true;
+              var typeConverter = propertyDescriptor.Converter;
+              var conversionContext = new EditorTypeDescriptorContext(propertyDescriptor, instance);
+              var value = instance == null ? null : propertyDescriptor.GetValue(instance);
+              var stringValueCandidate = typeConverter?.ConvertToString(conversionContext, value);
+              // A converter returning null counts as no conversion, so the model value fallback
+              // still runs.
+              if (stringValueCandidate != null)
+              {
+                stringValue = stringValueCandidate;
+                converted = true;
+              }
+            }
+            if (!converted)
+            {
+              var value = propertyValue.GetModelProperty()?.Value?.GetCurrentValue();
+              if (value != null)
+                stringValue = value.ToString();
             }
           }
-          if (!converted)
-          {
-            var value = propertyValue.GetModelProperty()?.Value?.GetCurrentValue();
-            if (value != null)
-              stringValue = value.ToString();
-          }
         }
-      }
 
-      this.StringValue = stringValue;
-      this._stringValueChanging = false;
+        this.StringValue = stringValue;
+      }
+      finally
+      {
+        this._stringValueChanging = false;
+      }
     }
 
     /// <summary>

@@ -256,8 +256,8 @@ internal static class AdjustmentDesignUtilities
             var modelProperty = modelItem.Properties?.Find(propertyName);
             if (modelProperty != null)
             {
-                // It is a list or a set
-                if (modelProperty.IsCollection || modelProperty.IsSet)
+                // It is a list
+                if (modelProperty.IsCollection)
                 {
                     // Get the collection
                     if (propertyInfo.GetValue(value) is IEnumerable values)
@@ -293,19 +293,16 @@ internal static class AdjustmentDesignUtilities
                 // It is a simple object
                 else if (!modelProperty.IsDictionary)
                 {
-                    // Dictionaries are skipped entirely. A single object is paired only with the
-                    // first entry of the model property's collection.
+                    // Dictionaries are skipped entirely. A single object is paired with the model
+                    // property's value.
                     var draftObject = propertyInfo.GetValue(value);
                     if (draftObject != null)
                     {
-                        if (modelProperty.Collection?.Count > 0)
+                        var valueModelItem = modelProperty.Value;
+                        if (valueModelItem != null)
                         {
-                            var collectionModelItem = modelProperty.Collection?[0];
-                            if (collectionModelItem != null)
-                            {
-                                if (setNames) collectionModelItem.Name = (draftObject as IComponent)?.Site?.Name;
-                                if (recursive) SaveNames(collectionModelItem, draftObject);
-                            }
+                            if (setNames) valueModelItem.Name = (draftObject as IComponent)?.Site?.Name;
+                            if (recursive) SaveNames(valueModelItem, draftObject);
                         }
                     }
                 }

@@ -99,10 +99,9 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
             // ArgumentNullException whether or not a proxied object exists.
             Always.RequiresNotNull(serviceType, nameof(serviceType));
 
-            // Casting to IServiceProvider happens after the "as" test, so a proxied object that is
-            // not an IConnectivity yields null. An IConnectivity that does not also implement
-            // IServiceProvider throws InvalidCastException here instead of returning null.
-            return ((IServiceProvider)(ProxiedObject as IConnectivity))?.GetService(serviceType);
+            // A proxied object that is not an IConnectivity, or one that does not also implement
+            // IServiceProvider, yields null.
+            return ((ProxiedObject as IConnectivity) as IServiceProvider)?.GetService(serviceType);
         }
 
         #endregion
