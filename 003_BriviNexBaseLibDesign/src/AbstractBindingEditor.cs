@@ -53,7 +53,10 @@ namespace BriviNex.BaseLib.Design
             if (bitmapStream == null)
                 return null;
 
-            Bitmap bitmap = new Bitmap(bitmapStream);
+            // A bitmap read from a stream needs that stream for its lifetime, so a copy is returned.
+            Bitmap bitmap;
+            using (var streamBitmap = new Bitmap(bitmapStream))
+                bitmap = new Bitmap(streamBitmap);
             bitmapStream.Close();
             return bitmap;
         }

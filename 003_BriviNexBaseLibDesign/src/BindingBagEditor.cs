@@ -150,6 +150,7 @@ namespace BriviNex.BaseLib.Design
             DialogResult dialogResult = editorService != null
                 ? editorService.ShowDialog(editorForm)
                 : editorForm.ShowDialog();
+            editorForm.Dispose();
 
             // Any result other than OK undoes the edit. Added components are removed and the
             // originals are re-added under their names. The null return tells the caller to keep

@@ -63,6 +63,7 @@ namespace BriviNex.Tests
             {
                 shown = form;
                 Click(form, "addButton");
+                Assert.True(((ListView)form.Controls.Find("bindingListView", true).Single()).SmallImageList.Images.ContainsKey(nameof(PointBinding)));
                 Click(form, "okButton");
             }, () => editor.EditValue(context, context, bagProperty.GetValue(textBox)));
             bagProperty.SetValue(textBox, newValue);
@@ -73,7 +74,6 @@ namespace BriviNex.Tests
             Assert.Same(textBox, binding.ValueTarget.TargetComponent);
             Assert.Contains(binding, host.Container.Components.Cast<IComponent>());
             Assert.False(shown.AllowChangeTarget);
-            Assert.True(((ListView)shown.Controls.Find("bindingListView", true).Single()).SmallImageList.Images.ContainsKey(nameof(PointBinding)));
         }
 
         [Fact]
