@@ -161,10 +161,12 @@ namespace BriviNex.EasyOpc.Design
             // used.
             if (e.Graphics == null)
             {
+                image.Dispose();
                 base.PaintValue(e);
                 return;
             }
             e.Graphics.DrawImage(image, bounds);
+            image.Dispose();
         }
     }
 }

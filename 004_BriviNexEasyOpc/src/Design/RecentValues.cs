@@ -109,11 +109,11 @@ namespace BriviNex.EasyOpc.Design
             get { return _serverDescriptor; }
             set
             {
-                // Clearing copies the location and server class into their fallbacks. ObjectId is
-                // not copied, so it reads the older _objectId afterwards.
+                // Clearing copies the location, object ID and server class into their fallbacks.
                 if ((value == null) && (_serverDescriptor != null))
                 {
                     LocationKeeper = _serverDescriptor.Location;
+                    _objectId = _serverDescriptor.ObjectId;
                     _serverClass = _serverDescriptor.ServerClass;
                 }
 

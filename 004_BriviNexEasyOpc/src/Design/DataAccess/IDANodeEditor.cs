@@ -98,6 +98,7 @@ public class IDANodeEditor : CommonUITypeEditor
         // though an icon was found.
         if (!(e.Value is BriviNex.BaseLib.ObjectSpace.INode genericNode))
         {
+            imageOrNull.Dispose();
             base.PaintValue(e);
             return;
         }
@@ -105,7 +106,8 @@ public class IDANodeEditor : CommonUITypeEditor
         // A node whose name is null or empty is drawn in grayscale.
         if (string.IsNullOrEmpty(genericNode.Name))
         {
-            imageOrNull = imageOrNull.MakeGrayscale3();
+            using (Bitmap colored = imageOrNull)
+                imageOrNull = colored.MakeGrayscale3();
         }
 
         // Reduce the rectangle to keep the icon square
@@ -120,11 +122,13 @@ public class IDANodeEditor : CommonUITypeEditor
         // Without a Graphics there is nothing to draw on, so the base painting is used.
         if (e.Graphics is null)
         {
+            imageOrNull.Dispose();
             base.PaintValue(e); // Do not know how to paint - do not paint.
             return;
         }
 
         e.Graphics!.DrawImage(imageOrNull, bounds);
+        imageOrNull.Dispose();
     }
 }
 

@@ -128,10 +128,12 @@ namespace BriviNex.EasyOpc.UA.Design
             // used and the prepared image is not drawn.
             if (e.Graphics == null)
             {
+                image.Dispose();
                 base.PaintValue(e);
                 return;
             }
             e.Graphics.DrawImage(image, bounds);
+            image.Dispose();
         }
     }
 }
