@@ -312,6 +312,7 @@ namespace BriviNex.BaseLib.Design
             bounds = new Rectangle(bounds.Left + ((bounds.Width - bounds.Height) / 2), bounds.Top, bounds.Height, bounds.Height);
             bitmap.MakeTransparent();
             e.Graphics?.DrawImage(bitmap, bounds);
+            bitmap.Dispose();
         }
 
 
