@@ -1,4 +1,4 @@
 using System.Reflection;
 
 [assembly: AssemblyVersion(AssemblyProperties.AssemblyVersion)]
-[assembly: System.Reflection.AssemblyFileVersion(AssemblyProperties.AssemblyFileVersion)]
+[assembly: AssemblyFileVersion(AssemblyProperties.AssemblyFileVersion)]

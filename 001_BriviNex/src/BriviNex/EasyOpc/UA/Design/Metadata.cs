@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing.Design;
 using JetBrains.Annotations;
 using Microsoft.Windows.Design.Metadata;
 using BriviNex.BaseLib.Presentation.Design.ComponentModel;
@@ -67,7 +68,7 @@ namespace BriviNex.EasyOpc.UA.Design
                         // Looking up the editor makes its type, and what it depends on, load. The
                         // cast yields null when no UITypeEditor is registered for
                         // UANodeDescriptor.
-                        var uiTypeEditor = TypeDescriptor.GetEditor(typeof(UANodeDescriptor), typeof(System.Drawing.Design.UITypeEditor)) as System.Drawing.Design.UITypeEditor;
+                        var uiTypeEditor = TypeDescriptor.GetEditor(typeof(UANodeDescriptor), typeof(UITypeEditor)) as UITypeEditor;
                         MetadataManager.LoadAssembliesForObject(uiTypeEditor as IDisposable);
                     }
                     catch
