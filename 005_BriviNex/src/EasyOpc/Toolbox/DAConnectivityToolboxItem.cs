@@ -54,30 +54,26 @@ namespace BriviNex.EasyOpc.Toolbox
             if ((host == null) || (result == null) || (result.Length == 0))
                 return result;
 
-            // Obtain the instance of the jsut-created component
+            // Obtain the instance of the just-created component
             var newComponent = result[0];
             // With no first component there is no target for the composite or the binder, so the
             // base result is returned as it is.
             if (newComponent == null)
                 return result;
 
-            // Extra components get appended, while index zero keeps the new DA connectivity
-            // component.
-            var resultList = result;
-
             // Query, whether composite class exists
-            var compositeCondition_Type = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.Connectivity.CompositeConnectivity", true);
+            var compositeConnectivityType = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.Connectivity.CompositeConnectivity", true);
             // The BaseLib types are looked up by name through the host, and a missing type just
             // skips that step.
-            if (compositeCondition_Type != null)
+            if (compositeConnectivityType != null)
             {
-                // Try to find an instance of the composite condition component
-                var compositeCondition_Component = ToolboxUtilities.FindComponent(host.Container, compositeCondition_Type);
+                // Try to find an instance of the composite connectivity component
+                var compositeConnectivityComponent = ToolboxUtilities.FindComponent(host.Container, compositeConnectivityType);
                 // Only a composite already in the container is used; none gets created here.
-                if (compositeCondition_Component != null)
+                if (compositeConnectivityComponent != null)
                 {
                     // Configure "IsIncluded" on the new component
-                    ToolboxUtilities.ConfigureExtenderProperty(newComponent, compositeCondition_Component, "IsIncluded", true);
+                    ToolboxUtilities.ConfigureExtenderProperty(newComponent, compositeConnectivityComponent, "IsIncluded", true);
                 }
             }
 
@@ -87,7 +83,7 @@ namespace BriviNex.EasyOpc.Toolbox
             var pointBinderType = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.LiveBinding.PointBinder", true);
             // Without a point binder type there is no further wiring to do.
             if (pointBinderType == null)
-                return resultList;
+                return result;
 
             // Locate an existing instance
             var pointBinderComponent = ToolboxUtilities.FindComponent(host.Container, pointBinderType);
@@ -101,7 +97,7 @@ namespace BriviNex.EasyOpc.Toolbox
             {
                 // The binder is appended whether it was found or created, so the designer gets it
                 // back in the results.
-                resultList = ToolboxUtilities.AppendComponent(resultList, pointBinderComponent);
+                result = ToolboxUtilities.AppendComponent(result, pointBinderComponent);
 
                 // Configure "Connectivity" on the binding point, if not set explicitly
                 if (ToolboxUtilities.ObtainProperty(pointBinderComponent, "Connectivity") == null)
@@ -113,13 +109,13 @@ namespace BriviNex.EasyOpc.Toolbox
             // It is null when no binder exists or when the binder already has a Connectivity; both
             // cases leave the extender untouched.
             if (pointBinderComponent == null)
-                return resultList;
+                return result;
 
             // Obtain the type of the requested component
             var bindingExtenderType = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.LiveBinding.BindingExtender", true);
             // Without the extender type the binder stays connected but has no extender.
             if (bindingExtenderType == null)
-                return resultList;
+                return result;
 
             // Locate an existing instance
             var bindingExtenderComponent = ToolboxUtilities.FindComponent(host.Container, bindingExtenderType);
@@ -139,7 +135,7 @@ namespace BriviNex.EasyOpc.Toolbox
             {
                 // The extender link is set only if the binder has none, keeping any extender the
                 // user chose.
-                resultList = ToolboxUtilities.AppendComponent(resultList, bindingExtenderComponent);
+                result = ToolboxUtilities.AppendComponent(result, bindingExtenderComponent);
 
                 // Configure "BindingExtender" on the binding point, if not set explicitly
                 if (ToolboxUtilities.ObtainProperty(pointBinderComponent, "BindingExtender") == null)
@@ -147,7 +143,7 @@ namespace BriviNex.EasyOpc.Toolbox
             }
 
             // The first element is the new component, followed by any binder and extender.
-            return resultList;
+            return result;
         }
     }
 }

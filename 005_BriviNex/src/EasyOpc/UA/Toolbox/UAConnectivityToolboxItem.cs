@@ -53,30 +53,26 @@ namespace BriviNex.EasyOpc.UA.Toolbox
             if ((host == null) || (result == null) || (result.Length == 0))
                 return result;
 
-            // Obtain the instance of the jsut-created component
+            // Obtain the instance of the just-created component
             var newComponent = result[0];
             // Without a first component there is nothing to include or bind, so the base result is
             // returned unchanged.
             if (newComponent == null)
                 return result;
 
-            // From here on, extra components are appended to this array, and the first entry stays
-            // the new connectivity component.
-            var resultList = result;
-
             // Query, whether composite class exists
-            var compositeCondition_Type = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.Connectivity.CompositeConnectivity", true);
+            var compositeConnectivityType = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.Connectivity.CompositeConnectivity", true);
             // The BaseLib types are resolved through the host by name; when one is not available,
             // that step is skipped and nothing breaks.
-            if (compositeCondition_Type != null)
+            if (compositeConnectivityType != null)
             {
-                // Try to find an instance of the composite condition component
-                var compositeCondition_Component = ToolboxUtilities.FindComponent(host.Container, compositeCondition_Type);
+                // Try to find an instance of the composite connectivity component
+                var compositeConnectivityComponent = ToolboxUtilities.FindComponent(host.Container, compositeConnectivityType);
                 // Only an existing composite is used; none is created here.
-                if (compositeCondition_Component != null)
+                if (compositeConnectivityComponent != null)
                 {
                     // Configure "IsIncluded" on the new component
-                    ToolboxUtilities.ConfigureExtenderProperty(newComponent, compositeCondition_Component, "IsIncluded", true);
+                    ToolboxUtilities.ConfigureExtenderProperty(newComponent, compositeConnectivityComponent, "IsIncluded", true);
                 }
             }
 
@@ -87,7 +83,7 @@ namespace BriviNex.EasyOpc.UA.Toolbox
             // With no point binder type there is no binding to wire, so only the composite
             // inclusion is applied.
             if (pointBinderType == null)
-                return resultList;
+                return result;
 
             // Locate an existing instance
             var pointBinderComponent = ToolboxUtilities.FindComponent(host.Container, pointBinderType);
@@ -101,7 +97,7 @@ namespace BriviNex.EasyOpc.UA.Toolbox
             {
                 // An existing binder that is reused is still appended to the returned components,
                 // next to any newly created one.
-                resultList = ToolboxUtilities.AppendComponent(resultList, pointBinderComponent);
+                result = ToolboxUtilities.AppendComponent(result, pointBinderComponent);
 
                 // Configure "Connectivity" on the binding point, if not set explicitly
                 if (ToolboxUtilities.ObtainProperty(pointBinderComponent, "Connectivity") == null)
@@ -113,13 +109,13 @@ namespace BriviNex.EasyOpc.UA.Toolbox
             // It is null either when no binder could be made or when the binder already has a
             // Connectivity; in both cases its extender is left alone.
             if (pointBinderComponent == null)
-                return resultList;
+                return result;
 
             // Obtain the type of the requested component
             var bindingExtenderType = GetType(host, new AssemblyName("BriviNex.BaseLib"), "BriviNex.BaseLib.LiveBinding.BindingExtender", true);
             // Without the extender type the binder stays connected but has no extender set.
             if (bindingExtenderType == null)
-                return resultList;
+                return result;
 
             // Locate an existing instance
             var bindingExtenderComponent = ToolboxUtilities.FindComponent(host.Container, bindingExtenderType);
@@ -138,7 +134,7 @@ namespace BriviNex.EasyOpc.UA.Toolbox
             {
                 // The extender is linked only if the binder has none yet, so a binding the user
                 // already chose is kept.
-                resultList = ToolboxUtilities.AppendComponent(resultList, bindingExtenderComponent);
+                result = ToolboxUtilities.AppendComponent(result, bindingExtenderComponent);
 
                 // Configure "BindingExtender" on the binding point, if not set explicitly
                 if (ToolboxUtilities.ObtainProperty(pointBinderComponent, "BindingExtender") == null)
@@ -147,7 +143,7 @@ namespace BriviNex.EasyOpc.UA.Toolbox
 
             // The returned array starts with the new connectivity component, followed by any
             // binder and extender, whether found or created.
-            return resultList;
+            return result;
         }
     }
 }
