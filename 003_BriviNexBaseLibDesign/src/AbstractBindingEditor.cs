@@ -20,7 +20,7 @@ namespace BriviNex.BaseLib.Design
         internal static ImageList GetBindingImageList([NotNull, InstantHandle] IEnumerable<Type> bindingTypes)
         {
             // Disposed only when building fails. On success the caller owns the returned list.
-            ImageList result = null; // Will dispose the image list only in case of exception
+            ImageList result = null;
             try
             {
                 result = new ImageList();
@@ -35,8 +35,7 @@ namespace BriviNex.BaseLib.Design
             }
             catch (Exception)
             {
-                // ReSharper disable once MergeCastWithTypeCheck
-                (result as IDisposable)?.Dispose();
+                result?.Dispose();
                 throw;
             }
         }

@@ -203,11 +203,11 @@ namespace BriviNex.BaseLib.Design
 
             IComponent component = (context == null ? null : context.Instance) as IComponent;
             IContainer container = context == null ? null : context.Container;
-            BindingBag bindingBag1 = value as BindingBag;
+            BindingBag originalBindingBag = value as BindingBag;
 
-            BindingBag bindingBag = EditBindingBag(editorService, component, container, bindingBag1, component != null && !(component is BindingExtender));
+            BindingBag editedBindingBag = EditBindingBag(editorService, component, container, originalBindingBag, component != null && !(component is BindingExtender));
             // A cancelled edit returns null, which maps back to the incoming value.
-            return bindingBag ?? bindingBag1;
+            return editedBindingBag ?? originalBindingBag;
         }
 
 
@@ -281,13 +281,13 @@ namespace BriviNex.BaseLib.Design
             // bag or mixed types fall back to base painting.
             foreach (IAbstractBinding abstractBinding in bindingBag.Bindings)
             {
-                Type bindingType1 = abstractBinding.GetType();
+                Type currentBindingType = abstractBinding.GetType();
                 if (bindingType == null)
                 {
-                    bindingType = bindingType1;
+                    bindingType = currentBindingType;
                     continue;
                 }
-                if (bindingType1 != bindingType)
+                if (currentBindingType != bindingType)
                 {
                     bindingType = null;
                     break;

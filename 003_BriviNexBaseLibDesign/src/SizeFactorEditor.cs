@@ -63,9 +63,9 @@ namespace BriviNex.BaseLib.Design
                 // with nothing selected.
                 if (value is SizeF)
                 {
-                    SizeF clearanceFactors = (SizeF) value;
+                    SizeF sizeFactor = (SizeF) value;
                     string name;
-                    if (SizeFactors.NamedValues.FindName(clearanceFactors, out name))
+                    if (SizeFactors.NamedValues.FindName(sizeFactor, out name))
                         listbox.SelectedIndex = listbox.FindStringExact(name);
                 }
                 // Blocks until the drop-down closes, whether by a selection or by the user
