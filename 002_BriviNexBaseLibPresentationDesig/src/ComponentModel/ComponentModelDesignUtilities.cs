@@ -46,7 +46,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                     // WPF: An element can always be an extendee.
                     return instance;
 
-                case System.ComponentModel.IComponent _:
+                case IComponent _:
                     // WinForms: A model item is an extendee only if it has a name.
                     if (!String.IsNullOrEmpty(modelItem.Name))
                         return instance;
@@ -77,7 +77,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
 
                 // A component can only be referred to by its name from the root component bag, so
                 // an unnamed component cannot hold extensions here.
-                case System.ComponentModel.IComponent _:
+                case IComponent _:
                     // WinForms: Name must be used.
                     string instanceName = extendeeModelItem.Name;
                     // Model item must have a name.
@@ -415,8 +415,8 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
         {
             // Type names are compared without the assembly part, so "A.B, Asm" matches "A.B".
             string propertyValueEditorFullName = AllOrToComma(typeof(PropertyValueEditor).FullName);
-            string uITypeEditorTypeName = AllOrToComma(typeof(UITypeEditor).FullName);
-            EditorAttribute uITypeEditorFoundAttribute = null;
+            string uiTypeEditorTypeName = AllOrToComma(typeof(UITypeEditor).FullName);
+            EditorAttribute uiTypeEditorAttribute = null;
             foreach (Attribute attribute in attributes)
             {
                 if (attribute is EditorAttribute editorAttribute)
@@ -437,12 +437,12 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                             }
                             return null;
                         }
-                        if ((uITypeEditorFoundAttribute == null) && (String.Equals(uITypeEditorTypeName, editorTypeName)))
-                            uITypeEditorFoundAttribute = editorAttribute;
+                        if ((uiTypeEditorAttribute == null) && (String.Equals(uiTypeEditorTypeName, editorTypeName)))
+                            uiTypeEditorAttribute = editorAttribute;
                     }
                 }
             }
-            if (uITypeEditorFoundAttribute != null)
+            if (uiTypeEditorAttribute != null)
                 return new WpfUITypeEditor();
             return null;
         }

@@ -48,9 +48,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                     {
                         // Only the first entry with this name is removed; unnamed or unsited
                         // components are ignored.
-                        int namedComponentToRenameIndex = FindIndex(namedComponentToRemove.Site.Name);
-                        if (namedComponentToRenameIndex >= 0)
-                            _namedComponents.RemoveAt(namedComponentToRenameIndex);
+                        int namedComponentToRemoveIndex = FindIndex(namedComponentToRemove.Site.Name);
+                        if (namedComponentToRemoveIndex >= 0)
+                            _namedComponents.RemoveAt(namedComponentToRemoveIndex);
                     }
                 }
             }
