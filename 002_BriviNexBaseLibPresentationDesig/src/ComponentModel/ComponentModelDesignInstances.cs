@@ -518,7 +518,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                               ?? (keyValuePair.Value as IComponent)?.Site?.Name;
                 if (!string.IsNullOrEmpty(name))
                     continue;
-                // else string.IsNullOrEmpty(name) == true
 
                 IComponent newValue;
                 if ((newValue = keyValuePair.Value as IComponent) == null)
@@ -559,11 +558,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                 IsValid = true,
                 NameResolver = new NamedReferenceResolver(containerNamedReferenceProvider),
             };
-            var namedReferenceDesignNamesProvider = new PresentationContextProvider
-            {
-                PresentationContext = presentationContext,
-            };
-
             // All items go through the pre-clone adjustment before any item is adjusted for edit.
             // An item's AdjustObject may refer to another item's clone.
             if (allProcessedObjects.Any())
@@ -576,19 +570,19 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
                 foreach (IComponent item in allProcessedObjects)
                 {
                     item.AdjustObject(PropertyBehaviors.BeforeEditInWinFormsMask,
-                        namedReferenceDesignNamesProvider.PresentationContext, clones);
+                        presentationContext, clones);
                 }
 
                 if (loadedComponentExtensionCollection != null && arrayClonedComponentExtensions != null)
                 {
                     AdjustmentDesignUtilities.AdjustClonedExtensions(loadedComponentExtensionCollection,
                         arrayClonedComponentExtensions,
-                        namedReferenceDesignNamesProvider.PresentationContext, clones);
+                        presentationContext, clones);
                 }
 
                 AdjustmentDesignUtilities.AdjustAllClonedElementExtensionsBeforeEdit(
                     arrayElementExtensions, designerHost.Components,
-                    namedReferenceDesignNamesProvider.PresentationContext, clones);
+                    presentationContext, clones);
             }
 
             // The reference service is added last, after the provider has received the filled
@@ -628,7 +622,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
             }
 
             // If contents is the same, do not reload it
-            if (!useRecreation && IsContainsSame(this._rootModelItem))
+            if (!useRecreation && HasSameComponents(this._rootModelItem))
                 return;
 
             // Reset also detaches the old root's Unloaded handler before the new root is recorded.
@@ -654,7 +648,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
             return this._designerHost?.Components?.FindComponentByName(name);
         }
 
-        private bool IsContainsSame([NotNull] ModelItem rootModelItem)
+        private bool HasSameComponents([NotNull] ModelItem rootModelItem)
         {
             ModelProperty collectionModelProperty
                 = ComponentModelDesignUtilities.GetRootComponentBagComponentsModelProperty(rootModelItem);

@@ -73,7 +73,7 @@ internal class NamedValue : ICustomTypeDescriptor, IDisposable
     ////////////////////////////////////////////////////////////////////////////////////////////////////
 
     [NotNull]
-    [InvalidValue((string)null, typeof(ArgumentNullException))]
+    [InvalidValue(null, typeof(ArgumentNullException))]
     public string Name
     {
         get

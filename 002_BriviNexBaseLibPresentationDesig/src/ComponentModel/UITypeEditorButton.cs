@@ -380,8 +380,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
       context = new EditorTypeDescriptorContext(propertyDescriptor, instance);
 
       // Retrieve the UITypeEditor
-      var result = propertyDescriptor?.GetEditor(typeof(System.Drawing.Design.UITypeEditor)) as System.Drawing.Design.UITypeEditor;
-      return result;
+      return propertyDescriptor?.GetEditor(typeof(System.Drawing.Design.UITypeEditor)) as System.Drawing.Design.UITypeEditor;
     }
 
     [JetBrains.Annotations.CanBeNull]
@@ -548,10 +547,10 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel
           var uiTypeEditorService = new UITypeEditorService(this, this._uiTypeEditor?.IsDropDownResizable ?? true, valueRectangle, instanceCreationEditor?.Text);
 
           // Create the propertyGridEntryServiceProvider and assign the service to the editor host.
-          var propertyGridStyleServiceProvider0 = new GridEntryServiceProvider(uiTypeEditorService, null, instance);
+          var instanceServiceProvider = new GridEntryServiceProvider(uiTypeEditorService, null, instance);
           // The providers are chained. The outer one carries the edited value and falls back to
           // the inner one, which carries the instance.
-          var propertyGridStyleServiceProvider = new GridEntryServiceProvider(uiTypeEditorService, propertyGridStyleServiceProvider0, value);
+          var propertyGridStyleServiceProvider = new GridEntryServiceProvider(uiTypeEditorService, instanceServiceProvider, value);
 
           if (this._uiTypeEditor != null)
           {
