@@ -130,11 +130,11 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// other methods in BriviNex.BaseLib.Presentation.Design.Utilities.Utilities.</param>
         /// <param name="selection">The selection the context menu is being applied for.</param>
         /// <param name="extenderName">Object name of the binding extender.</param>
-        internal static void InternalAllEditLiveBindingsWithException([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection, [CanBeNull] string extenderName)
+        internal static void InternalEditAllLiveBindingsWithException([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection, [CanBeNull] string extenderName)
         {
             try
             {
-                InternalAllEditLiveBindings(editingContext, selection, extenderName);
+                InternalEditAllLiveBindings(editingContext, selection, extenderName);
             }
             catch (Exception ex)
             {
@@ -148,7 +148,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// <param name="editingContext">The "editing context". The method simply passes this value to
         /// other methods in BriviNex.BaseLib.Presentation.Design.Utilities.Utilities.</param>
         /// <param name="selection">The selection the context menu is being applied for.</param>
-        internal static void EditLiveComponentBag_Execute2([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection)
+        internal static void EditLiveComponentBagWithException([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection)
         {
             try
             {
@@ -289,7 +289,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// <param name="e">A MenuActionEventArgs that contains the data for this event.</param>
         private static void EditLiveComponentBag_Execute([NotNull] object sender, [NotNull] MenuActionEventArgs e)
         {
-            EditLiveComponentBag_Execute2(e.Context, e.Selection);
+            EditLiveComponentBagWithException(e.Context, e.Selection);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// other methods in BriviNex.BaseLib.Presentation.Design.Utilities.Utilities.</param>
         /// <param name="selection">The selection the context menu is being applied for.</param>
         /// <param name="extenderName">Object name of the binding extender.</param>
-        private static void InternalAllEditLiveBindings([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection, [CanBeNull] string extenderName)
+        private static void InternalEditAllLiveBindings([CanBeNull] EditingContext editingContext, [CanBeNull] Selection selection, [CanBeNull] string extenderName)
         {
             try
             {
@@ -421,7 +421,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                 // Ensure existing objects (2) - translate object "Control" to "Panel"
                 if (ReferenceEquals(selectedControl, selectedControl.Root))
                 {
-                    extendee = WpfDesignUtilities.FindFirstNoTypeElement<System.Windows.Forms.Panel>(selectedControl.Root).AsExtendee();
+                    extendee = WpfDesignUtilities.FindFirstNoTypeElement<Panel>(selectedControl.Root).AsExtendee();
                 }
 
                 #endregion
@@ -595,7 +595,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
 
                 UpdateMenuAction(this._globalLiveBindingMenuGroup, this._onlineDesignMenuGroup, this._onlineDesignMenuAction,
                     extendee != null ? bindingExtenderNames : noNames, this.OnlineDesign_Execute, any => true,
-                    Resource1.BindingContextMenuProvider_OnlineDesignMenuAction_DisplayNameTextFormat, name => name != null && LiveBindingDesignInstances.Current.IsOnline2(name, selectedControl),
+                    Resource1.BindingContextMenuProvider_OnlineDesignMenuAction_DisplayNameTextFormat, name => name != null && LiveBindingDesignInstances.Current.IsOnlineInDocumentOf(name, selectedControl),
                     menuAction => menuAction != null ? new OnlineChangedMonitoring(menuAction) : null);
 
                 UpdateMenuAction(this._globalLiveBindingMenuGroup, this._editAllLiveBindingsMenuGroup, this._editAllLiveBindingsMenuAction,
@@ -763,7 +763,6 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                     throw new InvalidOperationException(Resource1.BindingContextMenuProvider_NoElementIsSelectedText);
                 }
 
-                var menuAction = sender as NamedObjectMenuAction;
                 // Only an entry that carries an extender name can be edited. A single action with
                 // no name is rejected here.
                 if (!(sender is NamedObjectMenuAction namedObjectMenuAction) || string.IsNullOrEmpty(namedObjectMenuAction.ObjectName))
@@ -777,7 +776,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                     throw new InvalidOperationException(Resource1.RootElementNotFoundText);
                 }
 
-                string extenderName = menuAction.ObjectName;
+                string extenderName = namedObjectMenuAction.ObjectName;
 
                 // BindingExtender
                 if (!(ComponentModelDesignInstances.Current.PrepareForObject(root, extenderName) is BindingExtender bindingExtender))
@@ -826,7 +825,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
             {
                 // This goes through the wrapper that shows exceptions, so errors do not reach the
                 // designer.
-                InternalAllEditLiveBindingsWithException(e.Context, e.Selection, namedObjectMenuAction.ObjectName);
+                InternalEditAllLiveBindingsWithException(e.Context, e.Selection, namedObjectMenuAction.ObjectName);
             }
         }
 
@@ -904,17 +903,15 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                 throw new InvalidOperationException(Resource1.BindingContextMenuProvider_NoElementIsSelectedText);
             }
 
-            // The same sender is tested under two names. Only a NamedObjectMenuAction with a
-            // non-empty ObjectName passes.
-            if (!(sender is NamedObjectMenuAction pointBinderMenuAction) || !(sender is NamedObjectMenuAction bindingExtenderMenuAction) || (pointBinderMenuAction == null) || string.IsNullOrEmpty(bindingExtenderMenuAction.ObjectName))
+            if (!(sender is NamedObjectMenuAction extenderMenuAction) || string.IsNullOrEmpty(extenderMenuAction.ObjectName))
             {
                 throw new InvalidOperationException(Resource1.BindingContextMenuProvider_IncompleteMenuActionText);
             }
 
-            string defaultExtenderName = pointBinderMenuAction.ObjectName;
+            string extenderName = extenderMenuAction.ObjectName;
 
             // Use a simple, "nulling" property bag...
-            LiveBindingDesignUtilities.SaveSetBindingBag(selectedControl, defaultExtenderName, new IAbstractBinding[0], null);
+            LiveBindingDesignUtilities.SaveSetBindingBag(selectedControl, extenderName, new IAbstractBinding[0], null);
             WpfPropertiesWindowUtilities.Refresh(e.Context, true);
         }
 

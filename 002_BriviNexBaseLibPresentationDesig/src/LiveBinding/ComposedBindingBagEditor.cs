@@ -6,7 +6,6 @@ using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
 using BriviNex.BaseLib.Presentation.Design.ComponentModel;
 using BriviNex.BaseLib.Presentation.Design.Extensions;
 using BriviNex.BaseLib.Presentation.Design.Utilities;
-using Resource = BriviNex.BaseLib.Presentation.Design.Resource1;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
@@ -20,7 +19,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         {
             // The template is read from the shared editor resources; a missing key leaves the
             // inline template null.
-            this.InlineEditorTemplate = _editorResources["ComposedBindingBagEditorTemplate"] as System.Windows.DataTemplate;
+            this.InlineEditorTemplate = _editorResources["ComposedBindingBagEditorTemplate"] as DataTemplate;
         }
 
         /// <summary>
@@ -37,7 +36,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
             var extendee = propertyValue.FindInstance();
 
             // Perform the edit
-            BindingContextMenuProvider.InternalAllEditLiveBindingsWithException(propertyValue.ParentProperty?.Context,
+            BindingContextMenuProvider.InternalEditAllLiveBindingsWithException(propertyValue.ParentProperty?.Context,
                 propertyValue.ParentProperty?.Context?.Items?.GetValue<Selection>(), extendee.GetObjectName());
 
             // Raised after the edit so bound views pick up the changed bindings.

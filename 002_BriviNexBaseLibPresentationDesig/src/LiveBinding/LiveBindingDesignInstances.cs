@@ -39,7 +39,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// <summary>
         /// Whether the named extender is online for the document of the selected item (any document when it is null).
         /// </summary>
-        public bool IsOnline2([CanBeNull] string extenderName, [CanBeNull] ModelItem selectedItem)
+        public bool IsOnlineInDocumentOf([CanBeNull] string extenderName, [CanBeNull] ModelItem selectedItem)
         {
             return extenderName != null && _onlineRoots.TryGetValue(extenderName, out ModelItem root) &&
                    (selectedItem == null || ReferenceEquals(selectedItem.Root, root));
