@@ -262,20 +262,19 @@ internal static class AdjustmentDesignUtilities
                     // Get the collection
                     if (propertyInfo.GetValue(value) is IEnumerable values)
                     {
-                        // Data values
-                        var dataValuesCount = modelProperty.Collection?.Count ?? 0;
+                        var modelItemCount = modelProperty.Collection?.Count ?? 0;
                         // Runtime items are paired with model collection entries by position, and
                         // the loop returns once the model entries run out. Example: 5 items
                         // against 3 model entries update only the first 3.
-                        var dataValuesIndex = 0;
+                        var index = 0;
                         foreach (var item in values)
                         {
                             // Enough values?
-                            if (dataValuesIndex >= dataValuesCount)
+                            if (index >= modelItemCount)
                                 return;
 
                             // Update the name and recursed
-                            var collectionModelItem = modelProperty.Collection?[dataValuesIndex];
+                            var collectionModelItem = modelProperty.Collection?[index];
                             if (collectionModelItem != null)
                             {
                                 // Items that are not sited components get a null name.
@@ -285,7 +284,7 @@ internal static class AdjustmentDesignUtilities
                                 if (recursive && item != null) SaveNames(collectionModelItem, item);
                             }
 
-                            dataValuesIndex++;
+                            index++;
                         }
                     }
                 }
@@ -295,14 +294,14 @@ internal static class AdjustmentDesignUtilities
                 {
                     // Dictionaries are skipped entirely. A single object is paired with the model
                     // property's value.
-                    var draftObject = propertyInfo.GetValue(value);
-                    if (draftObject != null)
+                    var propertyValue = propertyInfo.GetValue(value);
+                    if (propertyValue != null)
                     {
                         var valueModelItem = modelProperty.Value;
                         if (valueModelItem != null)
                         {
-                            if (setNames) valueModelItem.Name = (draftObject as IComponent)?.Site?.Name;
-                            if (recursive) SaveNames(valueModelItem, draftObject);
+                            if (setNames) valueModelItem.Name = (propertyValue as IComponent)?.Site?.Name;
+                            if (recursive) SaveNames(valueModelItem, propertyValue);
                         }
                     }
                 }

@@ -24,11 +24,11 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
     /// as an extender).
     /// </para>
     /// </remarks>
-    [System.Serializable]
-    [System.CLSCompliant(true)]
+    [Serializable]
+    [CLSCompliant(true)]
     [System.Runtime.InteropServices.ComVisible(false)]
     [BriviNex.BaseLib.Annotations.Designable]
-    [System.ComponentModel.TypeConverter(typeof(AutoExtensibleComponentReferenceConverter<IExtenderEventProvider>))]
+    [TypeConverter(typeof(AutoExtensibleComponentReferenceConverter<IExtenderEventProvider>))]
     public sealed class ExtenderEventProviderNamedReference : NamedReference, IExtenderEventProvider
     {
         /// <summary>
@@ -70,7 +70,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
         /// </para>
         /// </remarks>
         public ExtenderEventProviderNamedReference([NotNull] ExtenderEventProviderNamedReference namedReference)
-            : base((NamedReference) Always.PassThroughNonNull(namedReference, "namedReference"))
+            : base(Always.PassThroughNonNull(namedReference, "namedReference"))
         {
         }
 

@@ -15,7 +15,6 @@ using BriviNex.BaseLib.Presentation.ComponentModel.Internal.Utilities;
 using BriviNex.BaseLib.Presentation.Design.ComponentModel;
 using BriviNex.BaseLib.Presentation.Design.Extensions;
 using BriviNex.BaseLib.Presentation.Design.Utilities;
-using Resource = BriviNex.BaseLib.Presentation.Design.Resource1;
 using JetBrains.Annotations;
 
 namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
@@ -24,7 +23,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
     {
         public SetBindingBagEditor()
         {
-            InlineEditorTemplate = _editorResources["SetBindingBagEditorTemplate"] as System.Windows.DataTemplate;
+            InlineEditorTemplate = _editorResources["SetBindingBagEditorTemplate"] as DataTemplate;
         }
 
         /// <summary>
@@ -110,18 +109,18 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                     }
                 }
 
-                var extendeComponentName = extendeeObjectContainerComponent.GetObjectName();
+                var extendeeComponentName = extendeeObjectContainerComponent.GetObjectName();
                 // Elements need a model item to save on; components need a name, since they are
                 // saved by name.
                 if ((extendeeObjectContainerComponent == null) ||
                     ((extendeeModelItem == null) && isElement == true) ||
-                    ((isElement == false) && string.IsNullOrEmpty(extendeComponentName)))
+                    ((isElement == false) && string.IsNullOrEmpty(extendeeComponentName)))
                 {
                     throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture,
                         Resource1.ElementNotFoundTextFormat, extendee));
                 }
 
-                // Part 2: Get the binding bag and show the binding collection editor.
+                // Get the binding bag and show the binding collection editor.
                 var bindingBagForEditing = bindingExtender.GetBindingBag(extendeeObjectContainerComponent);
                 var bindingBag =
                     new BindingBagEditor().EditBindingBag(null, extendeeObjectContainerComponent,
@@ -148,7 +147,7 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                     else
                     {
                         LiveBindingDesignUtilities.SaveSetComponentBindingBag(rootModelItem,
-                            extendeComponentName,
+                            extendeeComponentName,
                             extenderName, bindingBag.Bindings.ToArray(), null);
                     }
 
