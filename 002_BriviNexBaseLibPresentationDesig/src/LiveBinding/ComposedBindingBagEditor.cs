@@ -32,12 +32,12 @@ namespace BriviNex.BaseLib.Presentation.Design.LiveBinding
                 return;
             }
 
-            // Get the extendee object.
-            var extendee = propertyValue.FindInstance();
+            // Get the binding extender whose composed bag is edited.
+            var bindingExtender = propertyValue.FindInstance();
 
             // Perform the edit
             BindingContextMenuProvider.InternalEditAllLiveBindingsWithException(propertyValue.ParentProperty?.Context,
-                propertyValue.ParentProperty?.Context?.Items?.GetValue<Selection>(), extendee.GetObjectName());
+                propertyValue.ParentProperty?.Context?.Items?.GetValue<Selection>(), bindingExtender.GetObjectName());
 
             // Raised after the edit so bound views pick up the changed bindings.
             Refresher.RaiseRefresh();
