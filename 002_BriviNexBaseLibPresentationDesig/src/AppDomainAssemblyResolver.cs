@@ -85,8 +85,6 @@ namespace BriviNex.BaseLib.Presentation.Design
                 // Initial attempt - without locking
                 Assembly result = appDomain.ReflectionOnlyGetAssemblies()
                     ?.FirstOrDefault(asm => AssemblyUtilitiesR.IsSuitableAssembly(asm?.FullName, args.Name));
-                // This first scan runs without the lock so the common case, an assembly already
-                // loaded, never waits on other resolvers.
                 if (result != null)
                     return result;
 
@@ -96,8 +94,6 @@ namespace BriviNex.BaseLib.Presentation.Design
                     // Try to get the assembly from the current application domain (make sure we load only elements of our own)
                     result = appDomain.ReflectionOnlyGetAssemblies()
                         ?.FirstOrDefault(asm => AssemblyUtilitiesR.IsSuitableAssembly(asm?.FullName, args.Name));
-                    // The same scan is repeated under the lock because another thread may have
-                    // loaded the assembly between the two scans.
                     if (result != null)
                         return result;
 
@@ -137,8 +133,6 @@ namespace BriviNex.BaseLib.Presentation.Design
             }
             finally
             {
-                // This runs on every exit path, including the early returns and the catch blocks,
-                // so a name is never left marked as in progress.
                 if (_namesInReflectionOnlyResolveProcess.Contains(args.Name))
                     _namesInReflectionOnlyResolveProcess.Remove(args.Name);
             }

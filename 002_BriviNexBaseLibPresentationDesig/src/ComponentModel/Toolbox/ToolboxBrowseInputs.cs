@@ -66,8 +66,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             // An exact type match keeps equality symmetric between this class and any subclass.
             if (obj.GetType() != this.GetType())
                 return false;
-            // The cast selects the private typed overload; without it this call would recurse into
-            // itself.
             return this.Equals((ToolboxBrowseInputs) obj);
         }
 

@@ -61,7 +61,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
             // An exact type match keeps equality symmetric with any subclass.
             if (obj.GetType() != this.GetType())
                 return false;
-            // The cast selects the private typed overload instead of recursing into this one.
             return this.Equals((ToolboxBrowseInputsOutputs) obj);
         }
 

@@ -230,7 +230,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         /// <inheritdoc/>
         public void Dispose()
         {
-            // Dispose(true) has already run, so the finalizer's Dispose(false) is not needed.
             this.Dispose(true);
             GC.SuppressFinalize(this);
         }

@@ -39,8 +39,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         /// </summary>
         public static bool operator ==([CanBeNull] ToolboxCategoryNode left, [CanBeNull] ToolboxCategoryNode right)
         {
-            // The static object.Equals treats two nulls as equal and one null as unequal, and
-            // otherwise calls the virtual Equals below.
             return Equals(left, right);
         }
 

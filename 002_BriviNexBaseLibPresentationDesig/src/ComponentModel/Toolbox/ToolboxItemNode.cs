@@ -44,8 +44,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         /// </summary>
         public static bool operator ==([CanBeNull] ToolboxItemNode left, [CanBeNull] ToolboxItemNode right)
         {
-            // This goes through the static object.Equals, so null operands are handled before the
-            // virtual Equals runs.
             return Equals(left, right);
         }
 

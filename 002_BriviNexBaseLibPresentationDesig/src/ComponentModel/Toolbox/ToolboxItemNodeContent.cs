@@ -66,8 +66,6 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
                 }
                 else
                 {
-                    // FileInfo.DirectoryName gives the containing folder, for example
-                    // C:\Libs\Foo.dll gives C:\Libs.
                     assemblyDirectory = new System.IO.FileInfo(assemblyFileName).DirectoryName;
                 }
                 // There are three outcomes. No AssemblyName gives an empty line; a found directory
