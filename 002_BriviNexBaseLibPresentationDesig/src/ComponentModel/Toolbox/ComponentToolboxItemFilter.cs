@@ -29,7 +29,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         {
             return type.IsClass && type.IsVisible && !type.IsAbstract && !type.ContainsGenericParameters &&
                    type.GetConstructor(Type.EmptyTypes) != null &&
-                   type.GetInterfaces().Any(face => face.FullName == ComponentInterfaceName) &&
+                   type.GetInterfaces().Any(interfaceType => interfaceType.FullName == ComponentInterfaceName) &&
                    !IsMarkedFalse(type, "System.ComponentModel.ToolboxItemAttribute") &&
                    !IsMarkedFalse(type, "System.ComponentModel.DesignTimeVisibleAttribute");
         }

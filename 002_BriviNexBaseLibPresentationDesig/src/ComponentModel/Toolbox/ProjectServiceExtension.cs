@@ -1,15 +1,20 @@
+using System.Collections.Generic;
+using System.Drawing.Design;
+using System.Reflection;
+using JetBrains.Annotations;
+
 namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
 {
   internal static class ProjectServiceExtension
   {
     public static void AddReferencesFor(
-        [JetBrains.Annotations.NotNull] this ProjectService projectService,
-        [JetBrains.Annotations.NotNull] System.Drawing.Design.ToolboxItem toolboxItem,
+        [NotNull] this ProjectService projectService,
+        [NotNull] ToolboxItem toolboxItem,
         bool isolatedDomain)
     {
       // The toolbox item's own assembly goes first and its dependencies follow. The Reverse below
       // then makes it the last reference added.
-      var dependencies = new System.Collections.Generic.List<System.Reflection.AssemblyName>
+      var dependencies = new List<AssemblyName>
           {
             toolboxItem.AssemblyName
           };

@@ -74,8 +74,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         {
             // The hash follows the sequence instance, matching Equals. Do not reassign
             // ToolboxItems while an instance is a key in a hashed collection.
-            var result = ToolboxItems.GetHashCode();
-            return result;
+            return ToolboxItems.GetHashCode();
         }
 
         [UsedImplicitly]

@@ -69,8 +69,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         {
             // A null item hashes to 0. Reassigning CurrentToolboxItem changes the hash, so do not
             // do it while the instance is a hashed key.
-            var result = this.CurrentToolboxItem?.GetHashCode() ?? 0;
-            return result;
+            return this.CurrentToolboxItem?.GetHashCode() ?? 0;
         }
 
         [UsedImplicitly]

@@ -148,8 +148,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
                 case RootBrowseNode _:
                     // The root lists every item regardless of category, so each item appears both
                     // here and under its own category.
-                    var result = ToolboxItemNodes.ToList();
-                    leaves = result;
+                    leaves = ToolboxItemNodes.ToList();
                     break;
             }
         }
@@ -206,9 +205,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         {
             // The root has both branches (categories) and leaves (all items), and a category node
             // has only leaves. Item nodes and foreign objects have neither.
-            var result = parentNode is RootBrowseNode;
-            parentHasBranches = result;
-            parentHasLeaves = result || parentNode is ToolboxCategoryNode;
+            var isRoot = parentNode is RootBrowseNode;
+            parentHasBranches = isRoot;
+            parentHasLeaves = isRoot || parentNode is ToolboxCategoryNode;
             exceptions = Enumerable.Empty<Exception>();
         }
 

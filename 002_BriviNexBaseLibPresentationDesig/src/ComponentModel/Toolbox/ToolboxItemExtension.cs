@@ -71,9 +71,9 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         /// <summary>
         /// Sets the value of the OriginalAssemblyLocation property.
         /// </summary>
-        public static void SetItemTypeOriginalAssemblyLocation([NotNull] this ToolboxItem toolboxItem, [CanBeNull] string itemTypeNamespace)
+        public static void SetItemTypeOriginalAssemblyLocation([NotNull] this ToolboxItem toolboxItem, [CanBeNull] string itemTypeOriginalAssemblyLocation)
         {
-            toolboxItem.Properties[ItemTypeOriginalAssemblyLocationPropertyName] = itemTypeNamespace;
+            toolboxItem.Properties[ItemTypeOriginalAssemblyLocationPropertyName] = itemTypeOriginalAssemblyLocation;
         }
     }
 }

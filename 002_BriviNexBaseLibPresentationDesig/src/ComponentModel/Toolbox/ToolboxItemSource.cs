@@ -43,7 +43,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         /// new array.
         /// </summary>
         [NotNull]
-        private ToolboxItem[] GetTypes(bool refresh)
+        private ToolboxItem[] GetToolboxItems(bool refresh)
         {
             lock (this._toolboxItemsLock)
             {
@@ -299,7 +299,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         {
             // A copy is taken so the enumerator is unaffected by a later refresh. The first
             // enumeration runs the full scan.
-            return this.GetTypes(false).ToList().GetEnumerator();
+            return this.GetToolboxItems(false).ToList().GetEnumerator();
         }
 
         /// <inheritdoc/>

@@ -24,13 +24,11 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
 
             // ToList runs the whole scan within this call, wrapping each item in a
             // CrossDomainToolboxItem.
-            var result = new ToolboxItemSource(filter)
+            return new ToolboxItemSource(filter)
                 .Where(toolboxItem => toolboxItem != null)
                 .Select(toolboxItem => new CrossDomainToolboxItem(toolboxItem))
                 .Cast<ToolboxItem>()
                 .ToList();
-
-            return result;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
     internal static class ToolboxItemUtilities
     {
         [CanBeNull]
-        public static ToolboxItem CreateToolboxItem([NotNull] System.Type toolboxItemType, [NotNull] System.Type itemType)
+        public static ToolboxItem CreateToolboxItem([NotNull] Type toolboxItemType, [NotNull] Type itemType)
         {
             try
             {
@@ -18,7 +18,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
                 var result = (ToolboxItem) Activator.CreateInstance(toolboxItemType, itemType);
                 if (result == null)
                 {
-                    var constructor = toolboxItemType.GetConstructor(new[] { typeof(System.Type) });
+                    var constructor = toolboxItemType.GetConstructor(new[] { typeof(Type) });
                     if (constructor != null)
                     {
                         result = constructor.Invoke(new object[] { itemType }) as ToolboxItem;
@@ -31,7 +31,7 @@ namespace BriviNex.BaseLib.Presentation.Design.ComponentModel.Toolbox
         }
 
         [CanBeNull]
-        public static ToolboxItem CreateToolboxItem([NotNull] ToolboxItemAttribute toolboxItemAttribute, [NotNull] System.Type itemType)
+        public static ToolboxItem CreateToolboxItem([NotNull] ToolboxItemAttribute toolboxItemAttribute, [NotNull] Type itemType)
         {
             var wpfToolboxItemAttribute = toolboxItemAttribute as WpfToolboxItemAttribute;
             // A WpfToolboxItemAttribute supplies its WPF item type in place of ToolboxItemType.
