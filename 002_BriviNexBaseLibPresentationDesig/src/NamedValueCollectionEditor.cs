@@ -155,11 +155,11 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
                     {
                         // Creating the missing value inside an editing scope records it in the
                         // design model as one undoable change.
-                        using (var ms = modelItem.BeginEdit(Resource1.NamedValueCollectionEditor_EditingScopeDescription_CreateValueInContentPropertyText))
+                        using (var editingScope = modelItem.BeginEdit(Resource1.NamedValueCollectionEditor_EditingScopeDescription_CreateValueInContentPropertyText))
                         {
                             propertyValue.Value = TypeDescriptor.CreateInstance(null, type, new Type[0], new object[0]);
-                            ms?.Update();
-                            ms?.Complete();
+                            editingScope?.Update();
+                            editingScope?.Complete();
                         }
                         // This marks the value as editor-made, so it can be taken back out below
                         // if the dialog adds no items.
@@ -303,15 +303,15 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
                 {
                     throw new InvalidOperationException(Resource1.NamedValueCollectionEditor_ModelServiceNotFoundText);
                 }
-                ModelItem modelItem2 = modelService2.Root;
-                if (modelItem2 == null)
+                ModelItem currentModelItemRoot = modelService2.Root;
+                if (currentModelItemRoot == null)
                     throw new InvalidOperationException(Resource1.RootElementNotFoundText);
                 #endregion
                 // Editing inside the dialog can replace the root model item. The stale property is
                 // then located again by its path, and the extender property is reread from it.
-                if (!ReferenceEquals(modelItemRoot, modelItem2))
+                if (!ReferenceEquals(modelItemRoot, currentModelItemRoot))
                 {
-                    collectionModelProperty = modelItem2.FindModelProperty(modelPropertyPath);
+                    collectionModelProperty = currentModelItemRoot.FindModelProperty(modelPropertyPath);
                     #region Verification
                     if (collectionModelProperty?.Collection == null)
                     {
@@ -331,14 +331,14 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
                 if (collectionModelItem == null)
                     throw new InvalidOperationException(Resource1.NamedValueCollectionEditor_CollectionModelItemNotFoundText);
                 #endregion
-                using (ModelEditingScope me = collectionModelItem.BeginEdit())
+                using (ModelEditingScope editingScope = collectionModelItem.BeginEdit())
                 {
                     var usedNames = new List<string>();
 
                     // The collection is cleared and rebuilt from the dialog result, so the item
                     // order follows the dialog.
                     collectionModelProperty.Collection.Clear();
-                    var presentationContext = new PresentationContext { RootObjectProvider = new RootObjectProvider(modelItem2.GetCurrentValue()), IsValid = true };
+                    var presentationContext = new PresentationContext { RootObjectProvider = new RootObjectProvider(currentModelItemRoot.GetCurrentValue()), IsValid = true };
                     foreach (var obj in okInstances)
                     {
                         // Remove from list
@@ -371,15 +371,15 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
 
                     // Save element extension properties using trick below
 
-                    foreach (ModelItem modelItem in modelItem2.GetAllContentedModelItems())
+                    foreach (ModelItem modelItem in currentModelItemRoot.GetAllContentedModelItems())
                     {
                         IComponent modelItemComponent = null;
-                        object instance2 = modelItem.GetCurrentValue();
-                        if (instance2 != null)
+                        object modelItemInstance = modelItem.GetCurrentValue();
+                        if (modelItemInstance != null)
                         {
                             // A component is matched by its element first; when no element match
                             // is found, it is looked up by the model item's name.
-                            modelItemComponent = designerHost.Components.FindComponentWithElement(instance2);
+                            modelItemComponent = designerHost.Components.FindComponentWithElement(modelItemInstance);
                         }
                         // Names of elements in the model also count as used, so their components
                         // are not saved a second time as top-level extenders.
@@ -434,7 +434,7 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
                     }
 
                     // Completing the scope commits all the steps above as a single undo unit.
-                    me.Complete();
+                    editingScope.Complete();
                 }
 
             }
@@ -456,7 +456,7 @@ class NamedValueCollectionEditor : DialogPropertyValueEditor
         }
     }
 
-    private static void DesignerHost_ComponentRemoved([NotNull] object sender, [NotNull] System.ComponentModel.Design.ComponentEventArgs e)
+    private static void DesignerHost_ComponentRemoved([NotNull] object sender, [NotNull] ComponentEventArgs e)
     {
         if (!(sender is DesignerHost designerHost) || (designerHost.Components == null))
         {

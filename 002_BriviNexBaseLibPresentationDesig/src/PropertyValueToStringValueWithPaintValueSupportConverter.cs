@@ -59,9 +59,9 @@ namespace BriviNex.BaseLib.Presentation.Design
 
                 IValueConverter baseConverter =
                     parameter as IValueConverter;
-                var textBox = values.Length > 2
+                var paintValueControl = values.Length > 2
                     ? values[2] as ContentControl : null;
-                if (textBox != null)
+                if (paintValueControl != null)
                 {
                     if (baseConverter != null)
                     {
@@ -74,8 +74,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                             typeof(UITypeEditor)) as UITypeEditor;
                         if (editor != null)
                         {
-                            object image = UITypeEditorButton.CreateImage(editor, null, value);
-                            textBox.Content = image;
+                            paintValueControl.Content = UITypeEditorButton.CreateImage(editor, null, value);
                             // Converts the already converted value rather than values[0], so the
                             // displayed text matches the painted image.
                             return baseConverter.Convert(value, targetType, null, culture);
@@ -83,7 +82,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                     }
 
                     // Clears a stale image when there is no converter or no UITypeEditor for T.
-                    textBox.Content = null;
+                    paintValueControl.Content = null;
                 }
 
                 if (baseConverter != null)

@@ -29,7 +29,7 @@ namespace BriviNex.BaseLib.Presentation.Design
         /// </summary>
         [CanBeNull]
         public object Convert([CanBeNull] object[] values, [CanBeNull] Type targetType,
-            [CanBeNull] object parameter, [CanBeNull] System.Globalization.CultureInfo culture)
+            [CanBeNull] object parameter, [CanBeNull] CultureInfo culture)
         {
             try
             {
@@ -51,7 +51,7 @@ namespace BriviNex.BaseLib.Presentation.Design
 
                 var standardValues = values[2] as IEnumerable;
 
-                var propertyData = (value as IComponent)?.Site as INamedReference;
+                var namedReference = (value as IComponent)?.Site as INamedReference;
 
                 var comboBox = values[3] as System.Windows.Controls.ComboBox;
 
@@ -62,7 +62,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                 // A value whose site is an INamedReference is resolved by name against the design
                 // root; if no object is found, a NamedReference carrying just the name is returned
                 // and nothing else is updated.
-                if (propertyData != null)
+                if (namedReference != null)
                 {
                     bool found = false;
                     Microsoft.Windows.Design.Services.ModelService modelService =
@@ -71,7 +71,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                     {
                         // Searches from the model root's current value, so references are resolved
                         // within the document being edited.
-                        var foundObject = NameScopeHelper.FindObject(propertyData.GetReferenceName(),
+                        var foundObject = NameScopeHelper.FindObject(namedReference.GetReferenceName(),
                             new PresentationContextProvider
                             {
                                 PresentationContext = new PresentationContext
@@ -89,8 +89,7 @@ namespace BriviNex.BaseLib.Presentation.Design
 
                     if (!found)
                     {
-                        NamedReference namedReference = new NamedReference(propertyData.GetReferenceName());
-                        return namedReference;
+                        return new NamedReference(namedReference.GetReferenceName());
                     }
                 }
 
@@ -146,7 +145,7 @@ namespace BriviNex.BaseLib.Presentation.Design
 
         [CanBeNull]
         public object[] ConvertBack([CanBeNull] object value, [CanBeNull] Type[] targetTypes,
-            [CanBeNull] object parameter, [CanBeNull] System.Globalization.CultureInfo culture)
+            [CanBeNull] object parameter, [CanBeNull] CultureInfo culture)
         {
             // Only the first source is written back; the other three bindings are left unchanged
             // with DoNothing, so the array length must match the four inputs of Convert.
@@ -189,7 +188,7 @@ namespace BriviNex.BaseLib.Presentation.Design
             }
 
             // Copies all standard values and appends the value at the end only if no item equals
-            // it; e.g. standard values A, B with value C give A, B, C.
+            // it.
             var result = new Collection<object>();
             bool found = false;
             if (standardValues != null)
