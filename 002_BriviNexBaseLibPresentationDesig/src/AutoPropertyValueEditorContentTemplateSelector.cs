@@ -31,7 +31,7 @@ namespace BriviNex.BaseLib.Presentation.Design
             // Prefers the runtime type of the current value and falls back to the declared
             // property type when the value is null, so a null bool property still gets the boolean
             // template.
-            System.Type valueType = (item as PropertyValue)?.Value?.GetType()
+            Type valueType = (item as PropertyValue)?.Value?.GetType()
                                     ?? (item as PropertyValue)?.ParentProperty?.PropertyType;
 
             // Only an exact bool matches; nullable bool and every other type fall through to the

@@ -18,7 +18,7 @@ namespace BriviNex.BaseLib.Presentation.Design
         #region Private Fields
 
         [NotNull]
-        private readonly Dictionary<Type, System.Drawing.Bitmap?> _bitmaps = new Dictionary<Type, Bitmap?>();
+        private readonly Dictionary<Type, Bitmap?> _bitmaps = new Dictionary<Type, Bitmap?>();
 
         #endregion
 

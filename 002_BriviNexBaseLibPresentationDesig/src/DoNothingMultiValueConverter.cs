@@ -44,12 +44,8 @@ namespace BriviNex.BaseLib.Presentation.Design
             // A null types array gives a null result instead of an empty array.
             if (targetTypes == null)
                 return null;
-            int targetTypesLength = targetTypes.Length;
-            object[] values = new object[targetTypesLength];
-            for (int i = 0; i < targetTypesLength; i++)
-                values[i] = Binding.DoNothing;
             // Returns one DoNothing value per target type, so no source binding of the
-            // MultiBinding is updated; for three target types the result has three entries.
+            // MultiBinding is updated.
             return DoNothing(targetTypes);
         }
 

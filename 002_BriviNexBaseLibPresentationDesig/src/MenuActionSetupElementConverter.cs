@@ -73,7 +73,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                                 // hold the action before any click arrives.
                                 checkBox.Tag = menuAction;
                                 // Is there a <see cref="NamedObjectMenuAction"/>?
-                                if (menuAction as NamedObjectMenuAction is {} namedObjectMenuAction)
+                                if (menuAction is NamedObjectMenuAction namedObjectMenuAction)
                                 {
                                     // This is a local function so the same delegate instance can
                                     // be removed again in the Unloaded handler.

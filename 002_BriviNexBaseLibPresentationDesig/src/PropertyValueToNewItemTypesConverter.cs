@@ -23,13 +23,12 @@ namespace BriviNex.BaseLib.Presentation.Design
         {
             try
             {
-                PropertyEntry parentProperty;
                 // Input that is not a PropertyValue yields null, which means no creatable types
                 // are shown.
-                if (!(value is PropertyValue))
+                if (!(value is PropertyValue propertyValue))
                     return default;
 
-                parentProperty = (value as PropertyValue).ParentProperty;
+                PropertyEntry parentProperty = propertyValue.ParentProperty;
 
                 // Something went wrong, return default.
                 if (parentProperty == default)

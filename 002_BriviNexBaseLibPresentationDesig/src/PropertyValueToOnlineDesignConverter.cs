@@ -149,8 +149,7 @@ namespace BriviNex.BaseLib.Presentation.Design
         {
             try
             {
-                var c = (sender as CheckBox)?.Tag;
-                if (c is KeyValuePair<string, KeyValuePair<ModelItem, ModelItem>> data)
+                if ((sender as CheckBox)?.Tag is KeyValuePair<string, KeyValuePair<ModelItem, ModelItem>> data)
                 {
                     ModelItem currentModelItem = data.Value.Key;            
                     ModelItem primarySelectionItem = data.Value.Value;                            
@@ -166,7 +165,7 @@ namespace BriviNex.BaseLib.Presentation.Design
             {
                 // On failure the component model state is reset instead of propagating the
                 // exception into the UI event.
-                ComponentModel.ComponentModelDesignInstances.Current.ResetWithoutException();
+                ComponentModelDesignInstances.Current.ResetWithoutException();
             }
         }
 
@@ -178,8 +177,7 @@ namespace BriviNex.BaseLib.Presentation.Design
         {
             try
             {
-                var c = (sender as CheckBox)?.Tag;
-                if (c is KeyValuePair<string, KeyValuePair<ModelItem, ModelItem>> data)
+                if ((sender as CheckBox)?.Tag is KeyValuePair<string, KeyValuePair<ModelItem, ModelItem>> data)
                 {
                     ModelItem currentModelItem = data.Value.Key;
                     ModelItem primarySelectionItem = data.Value.Value;   
@@ -193,7 +191,7 @@ namespace BriviNex.BaseLib.Presentation.Design
             }
             catch
             {
-                ComponentModel.ComponentModelDesignInstances.Current.ResetWithoutException();
+                ComponentModelDesignInstances.Current.ResetWithoutException();
             }
         }
     }

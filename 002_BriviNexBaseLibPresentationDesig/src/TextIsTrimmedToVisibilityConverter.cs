@@ -36,8 +36,7 @@ namespace BriviNex.BaseLib.Presentation.Design
                     // compared against the actual rendered width.
                     element.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
                     // A ComboBox loses room to its drop-down button, approximated by the scroll
-                    // bar width; e.g. ActualWidth 120 and scrollbar 17 leave 103, so content of
-                    // 110 counts as trimmed.
+                    // bar width.
                     double scrollWidth = element is ComboBox
                         ? SystemParameters.VerticalScrollBarWidth : 0;
                     if (element.ActualWidth - scrollWidth < element.DesiredSize.Width)

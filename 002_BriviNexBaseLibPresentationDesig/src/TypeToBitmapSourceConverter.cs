@@ -16,8 +16,7 @@ namespace BriviNex.BaseLib.Presentation.Design {
             [CanBeNull] CultureInfo culture)
         {
             // A value that is not a Type passes null to the image converter.
-            Type type = value as Type;
-            return new ImageToBitmapSourceConverter().Convert(type?.GetImageOf(), targetType, parameter, culture);
+            return new ImageToBitmapSourceConverter().Convert((value as Type)?.GetImageOf(), targetType, parameter, culture);
         }
 
         public object ConvertBack(
