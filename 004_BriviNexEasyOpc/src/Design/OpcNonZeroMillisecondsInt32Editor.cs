@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using BriviNex.BaseLib;
 using BriviNex.BaseLib.Design;
 using BriviNex.BaseLib.Diagnostics;
+using BriviNex.BaseLib.Forms.Common;
 
 
 namespace BriviNex.EasyOpc.Design
@@ -18,15 +19,15 @@ namespace BriviNex.EasyOpc.Design
         /// </summary>
         /// <param name="context">Context.</param>
         /// <param name="timeSpanInput"><see cref="TimeSpanInput"/> to initialize.</param>
-        protected override void InitializeTimeSpanInput([NotNull] System.ComponentModel.ITypeDescriptorContext context, [NotNull] BaseLib.Forms.Common.TimeSpanInput timeSpanInput)
+        protected override void InitializeTimeSpanInput([NotNull] ITypeDescriptorContext context, [NotNull] TimeSpanInput timeSpanInput)
         {
-            // The base sets the full range and the disabled value of -1. Only the lower bound is
-            // raised afterwards, so this line must follow the base call.
             Always.RequiresNotNull(context, nameof(context));
             Always.RequiresNotNull(timeSpanInput, nameof(timeSpanInput));
 
             base.InitializeTimeSpanInput(context, timeSpanInput);
 
+            // The base sets the full range and the disabled value of -1. Only the lower bound is
+            // raised afterwards, so this line must follow the base call.
             // Excludes zero. The disabled value -1 remains available.
             timeSpanInput.MinValue = 1;
         }

@@ -96,7 +96,7 @@ public class IDANodeEditor : CommonUITypeEditor
 
         // The name check needs INode, and a node without it is painted by the base class even
         // though an icon was found.
-        if (!(e.Value is BriviNex.BaseLib.ObjectSpace.INode genericNode))
+        if (!(e.Value is INode genericNode))
         {
             imageOrNull.Dispose();
             base.PaintValue(e);
@@ -127,7 +127,7 @@ public class IDANodeEditor : CommonUITypeEditor
             return;
         }
 
-        e.Graphics!.DrawImage(imageOrNull, bounds);
+        e.Graphics.DrawImage(imageOrNull, bounds);
         imageOrNull.Dispose();
     }
 }

@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using BriviNex.BaseLib;
 using BriviNex.BaseLib.Design;
 using BriviNex.BaseLib.Diagnostics;
+using BriviNex.BaseLib.Forms.Common;
 
 
 namespace BriviNex.EasyOpc.UA.Design
@@ -18,7 +19,7 @@ namespace BriviNex.EasyOpc.UA.Design
         /// </summary>
         /// <param name="context">Context.</param>
         /// <param name="timeSpanInput"><see cref="TimeSpanInput"/> to initialize.</param>
-        protected override void InitializeTimeSpanInput([NotNull] System.ComponentModel.ITypeDescriptorContext context, [NotNull] BaseLib.Forms.Common.TimeSpanInput timeSpanInput)
+        protected override void InitializeTimeSpanInput([NotNull] ITypeDescriptorContext context, [NotNull] TimeSpanInput timeSpanInput)
         {
             Always.RequiresNotNull(context, nameof(context));
             Always.RequiresNotNull(timeSpanInput, nameof(timeSpanInput));
