@@ -30,7 +30,6 @@ namespace BriviNex.EasyOpc.Design
         {
             get
             {
-                // Created lazily and cached for the life of the process.
                 if (_baseLibFormsBrowsingResourceManager == null)
                 {
                     _baseLibFormsBrowsingResourceManager = new ResourceManager(
@@ -82,7 +81,6 @@ namespace BriviNex.EasyOpc.Design
             // Get the element type
             // ReSharper disable once HeuristicUnreachableCode
             OpcElementType elementType;
-            // Any value other than an OpcElementType, including null, is drawn by the base editor.
             if(e.Value is OpcElementType)
                 elementType = (OpcElementType)e.Value;
             else
@@ -93,7 +91,6 @@ namespace BriviNex.EasyOpc.Design
 
             // Obtain the image
             Bitmap image = null;
-            // Element types with no case leave the image null and fall back to the base drawing.
             switch (elementType)
             {
                 case OpcElementType.Computer:
@@ -121,17 +118,13 @@ namespace BriviNex.EasyOpc.Design
                     image = BitmapUtilities.FromIcon((Icon)EasyOpcFormsResourceManager.GetObject("File_Types_Default_Document"));
                     break;
 
-                // Both branch kinds share one flag icon.
                 case OpcElementType.Branch:
                 case OpcElementType.SimpleContainerBranch:
                     image = BitmapUtilities.FromIcon((Icon)EasyOpcFormsResourceManager.GetObject("flag_orange"));
                     break;
 
-                // Items and complex container branches share a bitmap resource that is separate
-                // from the branch icon.
                 case OpcElementType.Item:
                 case OpcElementType.ComplexContainerBranch:
-                    // The direct cast throws if the resource is an Icon rather than a Bitmap.
                     image = ((Bitmap)EasyOpcFormsResourceManager.GetObject("flag_orange_icon"));
                     break;
 
@@ -144,7 +137,6 @@ namespace BriviNex.EasyOpc.Design
                     break;
             }
 
-            // Also reached when the resource lookup returns null.
             if (image == null)
             {
                 base.PaintValue(e);
@@ -157,8 +149,6 @@ namespace BriviNex.EasyOpc.Design
             bounds = new Rectangle(bounds.Left + (bounds.Width - bounds.Height)/2, bounds.Top, bounds.Height, bounds.Height);
             // Make the image transparent and paint it
             image.MakeTransparent();
-            // Checked only after the image is prepared. Without a Graphics, the base drawing is
-            // used.
             if (e.Graphics == null)
             {
                 image.Dispose();

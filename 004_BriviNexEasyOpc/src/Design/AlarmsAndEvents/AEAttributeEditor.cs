@@ -38,7 +38,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
     /// <c>false</c> to release only unmanaged resources.</param>
     protected virtual void Dispose(bool disposing)
     {
-        // The flag keeps a second Dispose call from disposing the dialog again.
         if (!this._disposed)
         {
             if (disposing)
@@ -56,7 +55,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
     /// </summary>
     ~AEAttributeEditor()
     {
-        // On the finalizer path false is passed, so the managed dialog is left alone.
         Dispose(false);
     }
 
@@ -66,7 +64,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        // Nothing remains for the finalizer after an explicit Dispose.
         GC.SuppressFinalize(this);
     }
 
@@ -90,16 +87,12 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
     {
         if (provider is null)
         {
-            // With no service provider the dialog is neither created nor shown, and null is
-            // returned.
             return null!;
         }
 
         // Create the dialog if we have not done so already.
         if (this._aeAttributeDialog is null)
         {
-            // The dialog is created once and reused for later edits by this editor.
-            // InitializeDialog switches it to single selection.
             this._aeAttributeDialog = new AEAttributeDialog();
             InitializeDialog(this._aeAttributeDialog);
         }
@@ -107,8 +100,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
         // Set the server to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
         ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
-        // Design.RecentValues holds the server shared across editors, and a server found on the
-        // component overrides it. A null result leaves the dialog's server as it was.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
         if (serverDescriptor != null)
         {
@@ -118,10 +109,7 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
         // Setting category id from the recent value or from the Component, because we won't want to show
         // attributes for all categories in the dialog.
         long categoryId = RecentValues.CategoryId;
-        // The category comes from this namespace's RecentValues and is overridden by either
-        // category property found on the component. It limits the attributes the dialog lists.
         DesignUtilities.FindPropertyValueInContext(provider, new[]{ SitePropertyNames.CategoryId, SitePropertyNames.AECategoryId }, ref categoryId);
-        // Zero stands for no category, and the dialog then keeps its previous category.
         if (categoryId != 0)
         {
             this._aeAttributeDialog.CategoryId = categoryId;
@@ -135,7 +123,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
         {
             case long i64:
                 attributeId = i64;
-                // An attribute id of zero is not preselected.
                 if (attributeId != 0)
                 {
                     this._aeAttributeDialog.AttributeId = attributeId;
@@ -143,7 +130,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
                 break;
         }
 
-        // On cancel the original value is returned and the recent attribute id stays unchanged.
         if (this._aeAttributeDialog.ShowDialog() != DialogResult.OK)
         {
             return value;
@@ -154,7 +140,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
         // Remember me for next time
         RecentValues.AttributeId = attributeId;
 
-        // The result is always returned as a boxed long, whatever type the incoming value had.
         return attributeId;
     }
 
@@ -178,7 +163,6 @@ public class AEAttributeEditor : CommonUITypeEditor, IDisposable
         // Make sure that browser gets disposed if no one else handles it.
         attributeDialog.Site = new LicensingSite(attributeDialog, LicensingContext.Empty.AddContextType(this.GetStaticType()));
 
-        // Single selection means the dialog's AttributeId is the one value this editor returns.
         attributeDialog.MultiSelect = false;
     }
 }

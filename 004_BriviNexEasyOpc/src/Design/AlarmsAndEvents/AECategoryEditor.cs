@@ -38,7 +38,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
     /// <c>false</c> to release only unmanaged resources.</param>
     protected virtual void Dispose(bool disposing)
     {
-        // The flag keeps a second Dispose call from disposing the dialog again.
         if (!this._disposed)
         {
             if (disposing)
@@ -56,7 +55,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
     /// </summary>
     ~AECategoryEditor()
     {
-        // On the finalizer path false is passed, so the managed dialog is not touched.
         Dispose(false);
     }
 
@@ -66,7 +64,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        // The finalizer is suppressed because an explicit Dispose already did its work.
         GC.SuppressFinalize(this);
     }
 
@@ -90,15 +87,12 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
     {
         if (provider is null)
         {
-            // With no service provider nothing is shown and null is returned.
             return null!;
         }
 
         // Create the dialog if we have not done so already.
         if (this._aeCategoryDialog is null)
         {
-            // The dialog is created once and reused for later edits. InitializeDialog makes it
-            // single-select.
             this._aeCategoryDialog = new AECategoryDialog();
             InitializeDialog(this._aeCategoryDialog);
         }
@@ -106,8 +100,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
         // Set the server to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
         ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
-        // The recent server is the default and a server on the component overrides it. A null
-        // result leaves the dialog's server unchanged.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
         if (serverDescriptor != null)
         {
@@ -122,7 +114,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
         {
             case long i64:
                 categoryId = i64;
-                // Zero is treated as no category and is not preselected.
                 if (categoryId != 0)
                 {
                     this._aeCategoryDialog.CategoryId = categoryId;
@@ -130,7 +121,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
                 break;
         }
 
-        // Cancelling returns the incoming value and leaves RecentValues.CategoryId unchanged.
         if (this._aeCategoryDialog.ShowDialog() != DialogResult.OK)
         {
             return value;
@@ -166,7 +156,6 @@ public class AECategoryEditor : CommonUITypeEditor, IDisposable
         // Make sure that browser gets disposed if no one else handles it.
         categoryDialog.Site = new LicensingSite(categoryDialog, LicensingContext.Empty.AddContextType(this.GetStaticType()));
 
-        // Single selection means CategoryId holds the one chosen category.
         categoryDialog.MultiSelect = false;
     }
 }

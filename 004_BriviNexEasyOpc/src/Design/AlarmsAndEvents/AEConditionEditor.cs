@@ -38,7 +38,6 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
     /// <c>false</c> to release only unmanaged resources.</param>
     protected virtual void Dispose(bool disposing)
     {
-        // The flag prevents a second Dispose call from disposing the dialog twice.
         if (!this._disposed)
         {
             if (disposing)
@@ -56,7 +55,6 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
     /// </summary>
     ~AEConditionEditor()
     {
-        // The finalizer passes false so the managed dialog is never referenced from it.
         Dispose(false);
     }
 
@@ -66,7 +64,6 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        // After an explicit Dispose the finalizer would have nothing to release.
         GC.SuppressFinalize(this);
     }
 
@@ -90,14 +87,12 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
     {
         if (provider is null)
         {
-            // With no service provider the dialog is not created or shown, and null is returned.
             return null!;
         }
 
         // Create the dialog if we have not done so already.
         if (this._aeCategoryConditionDialog is null)
         {
-            // The dialog is created once and reused across edits, so its state carries over.
             this._aeCategoryConditionDialog = new AECategoryConditionDialog();
             InitializeDialog(this._aeCategoryConditionDialog);
         }
@@ -105,8 +100,6 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
         // Set the server to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
         ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
-        // The recent server is the default and one on the component replaces it. A null result
-        // leaves the dialog's server as it was.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
         if (serverDescriptor != null)
         {
@@ -116,10 +109,7 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
         // Setting category id from the recent value or from the Component, because we won't want to show
         // conditions for all categories in the dialog.
         long categoryId = RecentValues.CategoryId;
-        // The category comes from RecentValues and can be overridden by either category property
-        // on the component. It keeps the dialog from listing conditions of every category.
         DesignUtilities.FindPropertyValueInContext(provider, new[]{ SitePropertyNames.CategoryId, SitePropertyNames.AECategoryId }, ref categoryId);
-        // Zero means no category, so the dialog keeps the category it already had.
         if (categoryId != 0)
         {
             this._aeCategoryConditionDialog.CategoryId = categoryId;
@@ -129,15 +119,12 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
         string conditionName;
         switch (value)
         {
-            // Null never matches the string pattern, and strings that IsEmpty reports as empty are
-            // skipped, so the dialog keeps its previous condition name in both cases.
             case string aeString when !aeString.IsEmpty():
                 conditionName = aeString;
                 this._aeCategoryConditionDialog.ConditionName = conditionName;
                 break;
         }
 
-        // On cancel the original value is returned and the recent condition name is kept.
         if (this._aeCategoryConditionDialog.ShowDialog() != DialogResult.OK)
         {
             return value;
@@ -148,7 +135,6 @@ public class AEConditionEditor : CommonUITypeEditor, IDisposable
         // Remember me for next time
         RecentValues.ConditionName = conditionName;
 
-        // The dialog's ConditionName is both remembered and returned as it is.
         return conditionName;
     }
 

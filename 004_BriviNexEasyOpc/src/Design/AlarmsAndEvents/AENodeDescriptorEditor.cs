@@ -39,7 +39,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
     /// <c>false</c> to release only unmanaged resources.</param>
     protected virtual void Dispose(bool disposing)
     {
-        // The flag makes a repeated Dispose call harmless.
         if (!this._disposed)
         {
             if (disposing)
@@ -57,7 +56,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
     /// </summary>
     ~AENodeDescriptorEditor()
     {
-        // The finalizer passes false so the managed dialog is left untouched.
         Dispose(false);
     }
 
@@ -67,7 +65,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        // An explicit Dispose has already released everything, so finalization is skipped.
         GC.SuppressFinalize(this);
     }
 
@@ -94,7 +91,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
     {
         if (provider is null)
         {
-            // With no service provider the dialog is not created or shown, and null is returned.
             return null!;
         }
 
@@ -113,8 +109,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
         // Set the server to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
         ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
-        // The recent server is the default and a server on the component replaces it. A null
-        // result leaves the dialog's server as it was.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
         if (serverDescriptor != null)
         {
@@ -141,8 +135,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
 
         // Set the node's server class to the last server class that was set previously.
         string? serverClass = Design.RecentValues.ServerClass;
-        // The recent server class is the default and a value on the component overrides it. A null
-        // result leaves the dialog's server class as it is.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerClass, ref serverClass);
 
         if (serverClass != null)
@@ -152,8 +144,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
 
         // Set the node's object id to the last object id that was set previously.
         string? objectId = Design.RecentValues.ObjectId;
-        // The object id follows the same order: first the recent value, then any value on the
-        // component, and only a non-null result is applied.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ObjectId, ref objectId);
 
         if (objectId != null)
@@ -164,15 +154,12 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
         // If there already is a value, make sure it's preselected in the dialog.
         if (value is AENodeDescriptor aeNodeDescriptor)
         {
-            // A descriptor whose IsNull is true is not preselected, so the dialog keeps its
-            // previous node.
             if (!aeNodeDescriptor.IsNull)
             {
                 this._aeAreaOrSourceDialog.NodeDescriptor = aeNodeDescriptor;
             }
         }
 
-        // Cancelling returns the incoming value and leaves the recent node descriptor unchanged.
         if (this._aeAreaOrSourceDialog.ShowDialog() != DialogResult.OK)
         {
             return value;
@@ -184,8 +171,6 @@ public class AENodeDescriptorEditor : CommonUITypeEditor, IDisposable
         // Remember me for next time
         RecentValues.NodeDescriptor = aeNodeDescriptor; // must be non-null
 
-        // The recent store keeps a new AENodeDescriptor built from this one, so the returned
-        // object and the remembered one are separate instances.
         return aeNodeDescriptor;
     }
 

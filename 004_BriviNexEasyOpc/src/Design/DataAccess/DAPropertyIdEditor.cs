@@ -40,7 +40,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
     /// <c>false</c> to release only unmanaged resources.</param>
     protected virtual void Dispose(bool disposing)
     {
-        // The flag makes repeated Dispose calls harmless, so the dialog is disposed at most once.
         if (!this._disposed)
         {
             if (disposing)
@@ -58,8 +57,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
     /// </summary>
     ~DAPropertyIdEditor()
     {
-        // Passes false so the finalizer never touches the dialog, which may already have been
-        // finalized itself.
         Dispose(false);
     }
 
@@ -69,7 +66,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        // After an explicit Dispose the finalizer has nothing left to do, so it is suppressed.
         GC.SuppressFinalize(this);
     }
 
@@ -96,16 +92,12 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
     {
         if (provider == null)
         {
-            // Without a service provider no dialog is created or shown, and null is returned
-            // instead of the incoming value.
             return null!;
         }
 
         // Create the dialog if we have not done so already.
         if (this._daPropertyDialog is null)
         {
-            // One dialog per editor instance is created here and reused for every later edit, so
-            // its browse state carries over between edits. Dispose releases it.
             this._daPropertyDialog = new DAPropertyDialog();
             InitializeDialog(this._daPropertyDialog);
         }
@@ -113,9 +105,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
         // Set the server to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (but only up to Visual Studio 2013).
         ServerDescriptor? serverDescriptor = Design.RecentValues.ServerDescriptor;
-        // The session's recent server is the default, and a server descriptor found on the
-        // component replaces it. If neither yields one, the dialog keeps whatever server it
-        // already had.
         DesignUtilities.FindPropertyValueInContext(provider, SitePropertyNames.ServerDescriptor, ref serverDescriptor);
         if (serverDescriptor != null)
         {
@@ -125,8 +114,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
         // Set the node to those that were set previously while the Designer was open.
         // This is updated with any value available on the Component also (available since Visual Studio 2015).
         DANodeDescriptor? nodeDescriptor = RecentValues.NodeDescriptor;
-        // Either site property name may supply the node descriptor. As with the server, only a
-        // non-null result reaches the dialog.
         DesignUtilities.FindPropertyValueInContext(provider, new[] { SitePropertyNames.NodeDescriptor, SitePropertyNames.DANodeDescriptor }, ref nodeDescriptor);
         if (nodeDescriptor != null)
         {
@@ -136,15 +123,12 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
         // If there already is a value, make sure it's preselected in the dialog.
         if (value is DAPropertyId daProperty)
         {
-            // A property id equal to DAPropertyIds.Null is not preselected, so the dialog's
-            // previous selection stays in place.
             if (daProperty.InternalValue != DAPropertyIds.Null)
             {
                 this._daPropertyDialog.PropertyDescriptor = daProperty;
             }
         }
 
-        // Cancelling returns the original value untouched and leaves the recent values unchanged.
         if (this._daPropertyDialog.ShowDialog() != DialogResult.OK)
         {
             return value;
@@ -156,8 +140,6 @@ public class DAPropertyIdEditor : CommonUITypeEditor, IDisposable
         // Remember me for next time
         if (RecentValues.PropertyDescriptor == null)
         {
-            // The descriptor is created on first use so that the property id below always has
-            // somewhere to be stored.
             RecentValues.PropertyDescriptor = DAPropertyDescriptor.Null;
         }
         RecentValues.PropertyDescriptor.PropertyId = daProperty;

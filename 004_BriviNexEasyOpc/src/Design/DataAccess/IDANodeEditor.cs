@@ -46,8 +46,6 @@ public class IDANodeEditor : CommonUITypeEditor
     /// </summary>
     public override bool GetPaintValueSupported(ITypeDescriptorContext? context)
     {
-        // Always true, so the property grid calls PaintValue for every value, including values
-        // that end up with the base painting.
         return true;
     }
 
@@ -63,7 +61,6 @@ public class IDANodeEditor : CommonUITypeEditor
     {
         Always.RequiresNotNull(e, nameof(e));
 
-        // Values that are not an IDANode get the base painting.
         if (!(e.Value is IDANode node))
         {
             base.PaintValue(e);
@@ -73,8 +70,6 @@ public class IDANodeEditor : CommonUITypeEditor
         DANodeKind nodeKind = node.NodeKind;
 
         Bitmap? imageOrNull = null;
-        // Only Leaf, Branch and Multiple have icons. Any other kind leaves the image null and
-        // falls back to the base painting below.
         switch (nodeKind)
         {
             case DANodeKind.Leaf:
@@ -112,14 +107,10 @@ public class IDANodeEditor : CommonUITypeEditor
 
         // Reduce the rectangle to keep the icon square
         Rectangle bounds = e.Bounds;
-        // This centres a square as tall as the cell horizontally. For example, a 40x20 cell at
-        // left 0 puts the icon at x 10 with size 20x20. A cell taller than it is wide gives a
-        // negative offset and a square wider than the cell.
         bounds = new Rectangle(bounds.Left + ((bounds.Width - bounds.Height) / 2), bounds.Top, bounds.Height, bounds.Height);
 
         imageOrNull.MakeTransparent();
 
-        // Without a Graphics there is nothing to draw on, so the base painting is used.
         if (e.Graphics is null)
         {
             imageOrNull.Dispose();

@@ -28,8 +28,6 @@ namespace BriviNex.EasyOpc.UA.Design
         {
             get
             {
-                // Created on first use and then reused. Two threads arriving at once may each
-                // create one, which only costs a duplicate manager.
                 if (_baseLibFormsBrowsingResourceManager == null)
                 {
                     _baseLibFormsBrowsingResourceManager = new ResourceManager(
@@ -79,7 +77,6 @@ namespace BriviNex.EasyOpc.UA.Design
             // Get the element type
             // ReSharper disable once HeuristicUnreachableCode
             UAElementType elementType;
-            // Any other value, including null, is drawn by the base editor.
             if(e.Value is UAElementType)
                 elementType = (UAElementType)e.Value;
             else
@@ -90,8 +87,6 @@ namespace BriviNex.EasyOpc.UA.Design
 
             // Obtain the image
             System.Drawing.Bitmap image = null;
-            // Element types with no case leave the image null and fall back to the base drawing
-            // below.
             switch (elementType)
             {
                 case UAElementType.Host:
@@ -111,7 +106,6 @@ namespace BriviNex.EasyOpc.UA.Design
                     break;
             }
 
-            // A resource lookup that finds nothing also leads here.
             if (image == null)
             {
                 base.PaintValue(e);
@@ -124,8 +118,6 @@ namespace BriviNex.EasyOpc.UA.Design
             bounds = new System.Drawing.Rectangle(bounds.Left + (bounds.Width - bounds.Height)/2, bounds.Top, bounds.Height, bounds.Height);
             // Make the image transparent and paint it
             image.MakeTransparent();
-            // Checked only after the image is prepared, so with no Graphics the base drawing is
-            // used and the prepared image is not drawn.
             if (e.Graphics == null)
             {
                 image.Dispose();

@@ -33,13 +33,9 @@ namespace BriviNex.EasyOpc.UA.Design
             Always.RequiresNotNull(editValue, nameof(editValue));
             Always.RequiresNotNull(value, nameof(value));
 
-            // Only this collection type is refilled in place, and the same instance is returned.
-            // Any other object goes to the base implementation.
             var collection = editValue as UAMonitoredItemArgumentsCollection;
             if (collection != null)
             {
-                // Clearing first replaces the contents, so items removed in the editor are
-                // dropped. An empty array leaves the collection empty.
                 collection.Clear();
                 // Cast throws if an element is not a UAMonitoredItemArguments. Cast is lazy, so
                 // this happens inside AddRange, after the collection has already been cleared.
